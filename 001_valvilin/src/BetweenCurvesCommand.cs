@@ -10,7 +10,6 @@ using Rhino.PlugIns;
 using Rhino.DocObjects.Tables;
 using Rhino.Display;
 using Rhino.Runtime;
-using Kernel;
 using valvilin;
 
 namespace valvilin

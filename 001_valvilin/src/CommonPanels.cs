@@ -1,7 +1,6 @@
 using System;
 using Eto.Forms;
 using Eto.Drawing;
-using Mc = garviNia.madCAMProc;
 using Rhino;
 using System.Globalization;
 using Rhino.UI;

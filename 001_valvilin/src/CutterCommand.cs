@@ -38,7 +38,7 @@ namespace valvilin
             if (!Mc.Command("NewCutter"))
                 return Result.Failure;
 
-            if (mode == RunMode.Script)
+            if (mode == RunMode.Scripted)
             {
                 string Name = "";
                 RhinoGet.GetString("Enter Cutter Name ", true, ref Name);

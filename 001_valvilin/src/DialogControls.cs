@@ -12,9 +12,8 @@ using System.Security.Policy;
 using Rhino.Geometry.Collections;
 using System.Security.Cryptography;
 using Rhino.UI;
-using norleLio;
 using Rhino.Commands;
-using Util = norleLio.Util;
+using Util = valvilin.Util;
 
 namespace valvilin
 {

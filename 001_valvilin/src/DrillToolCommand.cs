@@ -9,7 +9,6 @@ using Rhino.PlugIns;
 using Rhino.DocObjects.Tables;
 using Rhino.Display;
 using Rhino.Runtime;
-using Kernel;
 using valvilin;
 using IO = System.IO;
 

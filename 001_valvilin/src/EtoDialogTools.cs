@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using Eto.Drawing;
 using Eto.Forms;
-using MCForms;
 
 namespace valvilin
 {
@@ -75,7 +74,7 @@ namespace valvilin
                 {
                     ImageView image = new ImageView
                     {
-                        Image = Bitmap.FromResource(immagepath, null),
+                        Image = Bitmap.FromResource(immagepath, typeof(EtoDialogTools).Assembly),
                         Size = new Eto.Drawing.Size(32, 32)
                     };
 
@@ -167,7 +166,7 @@ namespace valvilin
                         {
                             ImageView image = new ImageView
                             {
-                                Image = Bitmap.FromResource(imgPath, null),
+                                Image = Bitmap.FromResource(imgPath, typeof(EtoDialogTools).Assembly),
                                 Size = new Eto.Drawing.Size(32, 32)
                             };
 

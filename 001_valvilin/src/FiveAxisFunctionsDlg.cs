@@ -5,6 +5,7 @@ using Rhino.Geometry;
 using System;
 using System.ComponentModel;
 using System.Drawing;
+using Point = System.Drawing.Point;
 using System.Windows.Forms;
 
 /// <summary>

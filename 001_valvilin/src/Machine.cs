@@ -216,7 +216,7 @@ namespace valvilin
             {
                 CutterDirectory = tr.ReadLine();
                 // Keeps the cutter module's library path the same as the machine's.
-                selmeLin.Mc.Cutter.CuttersPath = CutterDirectory;
+                Mc.Cutter.CuttersPath = CutterDirectory;
             }
             else if (str == "Axis_Mode")
             {
@@ -373,7 +373,7 @@ namespace valvilin
                     if(drive_surface_settings < 3) 
                         SetDefaultDriveSurfaceParameters();
 
-					selmeLin.Mc.LoadCutSimulator(selmeLin.Mc.GetmadCAMPath() + "\\" + McSim.Parameters.simulatordll);
+					Mc.LoadCutSimulator(Mc.GetmadCAMPath() + "\\" + McSim.Parameters.simulatordll);
 
 
 				}

@@ -12,12 +12,9 @@ using Rhino.Input.Custom;
 using Rhino.UI;
 
 using garviNia;
-using TrochDLL;
-using PockettingDLL;
 
 using valvilin.Properties;
 using jaltaVel;
-using rhCommon;
 using Microsoft.Win32;
 using System.Runtime.InteropServices.ComTypes;
 using System.Runtime.InteropServices.WindowsRuntime;
@@ -207,7 +204,7 @@ namespace valvilin
         /// </summary>
         public static void SetDefaultSettings(double d, double tool, double offset)
         {
-            if (!Mc.Cutter.PrevCutter)
+            if (!Mc.Cutter.PrevCutter.get)
             {
                 (MC_Dlgs[(int)McDlg.Roughing].dlg as RoughingDLG).DefaultSettings(d, tool, offset);
                 (MC_Dlgs[(int)McDlg.Zlevel].dlg as ZlevelDLG).DefaultSettings(d, tool, offset);

@@ -1,12 +1,11 @@
-using madcam;
 using Eto.Drawing;
 using Eto.Forms;
 using Rhino.Commands;
 using Rhino.UI;
 using System.Collections.Generic;
 using System.Reflection;
-using static madcam.DialogControls;
-using static madcam.CommonPanels;
+using static valvilin.DialogControls;
+using static valvilin.CommonPanels;
 
 namespace valvilin
 {

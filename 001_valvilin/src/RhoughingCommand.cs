@@ -6,7 +6,6 @@ using Rhino.Commands;
 using Rhino.Geometry;
 using Rhino.Input;
 using Rhino.Input.Custom;
-using MadCAM.JaltaVel;
 
 using Result = Rhino.Commands.Result;
 

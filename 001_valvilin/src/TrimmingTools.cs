@@ -415,7 +415,7 @@ namespace valvilin
 
             // Scripted runs ask once for the direction and apply it to every curve; interactive
             // runs pick side and direction per curve from the preview.
-            if (mode == Rhino.Commands.RunMode.Script)
+            if (mode == Rhino.Commands.RunMode.Scripted)
                 dir = ProfilingTools.GetBoolean("Direction", true, "Conventional", "Climb");
             else
                 gcr = new GetTrimmingDirection();

@@ -9,12 +9,9 @@ using Eto.Forms;
 using Rhino;
 using Rhino.Commands;
 
-using garviNia.Mc;
-using garviNia.Mc.Command;
 using jaltaVel;
 using selmeLin;
 using garviNia;
-using garviNia.Geo;
 
 using valvilin;
 
