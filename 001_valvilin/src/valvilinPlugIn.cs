@@ -1,3 +1,4 @@
+using System.IO;
 using Rhino.PlugIns;
 
 namespace valvilin
@@ -12,6 +13,23 @@ namespace valvilin
         public valvilinPlugIn()
         {
             Instance = this;
+        }
+
+        /// <summary>
+        /// Sets up the machine (the one last chosen in the options, else the plain 3-axis machine
+        /// next to the plug-in) and creates the dialogs.
+        /// </summary>
+        protected override LoadReturnCode OnLoad(ref string errorMessage)
+        {
+            Machine.MachinePath = Mc.RegistryRead("MachinePath");
+            if (!File.Exists(Machine.MachinePath))
+                Machine.MachinePath = Path.Combine(Mc.GetmadCAMPath(), "Machines", "3-axis.mch");
+            Machine.ReadMachine(Machine.MachinePath);
+            Machine.CheckPostProcessorPath();
+            Machine.Options_to_CAM();
+            Machine.CustomDLL.RegReadHeadOffset();
+            McDialogs.InitToolPathDialogs();
+            return LoadReturnCode.Success;
         }
     }
 }

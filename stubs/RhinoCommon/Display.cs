@@ -11,6 +11,7 @@ namespace Rhino.Display
 
         public void Draw2dText(string text, Color color, Point3d worldCoordinate, bool middleJustified) { }
         public void DrawCircle(Circle circle, Color color) { }
+        public void DrawCurve(Curve curve, Color color) { }
         public void DrawDirectionArrow(Point3d location, Vector3d direction, Color color) { }
         public void DrawLine(Line line, Color color) { }
         public void DrawLine(Point3d from, Point3d to, Color color) { }

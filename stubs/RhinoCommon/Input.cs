@@ -373,7 +373,8 @@ namespace Rhino.Input.Custom
             if (objs.Count == 0) return "No object named \"" + name + "\".";
             foreach (var o in objs)
             {
-                if (!Accepts(o, face, edge)) return "\"" + word + "\" can't be selected here.";
+                if (!Accepts(o, face, edge))
+                    return "\"" + word + "\" can't be selected here." + (o.Geometry is Brep && face < 0 && edge < 0 ? " A face or edge is picked as " + name + ":faceN or " + name + ":edgeN." : "");
                 AddRef(refs, new ObjRef(o, face, edge));
                 if (GroupSelect)
                     foreach (int g in o.Attributes.GetGroupList() ?? new int[0])

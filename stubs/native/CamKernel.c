@@ -23,6 +23,8 @@ static float frame[3][3] = { { 1, 0, 0 }, { 0, 1, 0 }, { 0, 0, 1 } };
 static int radiuscomp;
 static float (*startpoints)[3];
 static int nstartpoints;
+static float (*drivesurfaceframes)[4][3];
+static int ndrivesurfaceframes;
 
 /* cutters: the pending one (SetCutter) and the active one ("NewCutter") */
 static float pendingcutter[8], cutter[8];
@@ -340,7 +342,9 @@ void TransformFiveAxisModel(float *vx, float *vy, float *vz)
 
 void ResetDriveSurface(void)
 {
-    /* no drive surface is ever sent to the stand-in: nothing to reset */
+    free(drivesurfaceframes);
+    drivesurfaceframes = NULL;
+    ndrivesurfaceframes = 0;
 }
 
 void FromBoundaryOrthoLinesFree(void)
@@ -501,6 +505,22 @@ void SetStockBox(float *p1, float *p2)
     copy3(boxmin, p1);
     copy3(boxmax, p2);
     hasbox = 1;
+}
+
+/* One frame of the drive surface: a point and its x, y and z axes; the index grows the list. */
+void SetDriveSurfaceFrame(int index, float *p, float *vx, float *vy, float *vz)
+{
+    if (index < 0)
+        return;
+    if (index >= ndrivesurfaceframes) {
+        drivesurfaceframes = realloc(drivesurfaceframes, (index + 1) * sizeof(*drivesurfaceframes));
+        memset(drivesurfaceframes + ndrivesurfaceframes, 0, (index + 1 - ndrivesurfaceframes) * sizeof(*drivesurfaceframes));
+        ndrivesurfaceframes = index + 1;
+    }
+    copy3(drivesurfaceframes[index][0], p);
+    copy3(drivesurfaceframes[index][1], vx);
+    copy3(drivesurfaceframes[index][2], vy);
+    copy3(drivesurfaceframes[index][3], vz);
 }
 
 int Command(const char *cmd)

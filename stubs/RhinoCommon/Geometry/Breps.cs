@@ -14,6 +14,7 @@ namespace Rhino.Geometry
         internal Surface() { }
         internal Surface(Plane frame, Interval u, Interval v) { Frame = frame; U = u; V = v; }
         public override bool IsValid => Frame.IsValid && U.Length > 0 && V.Length > 0;
+        public Interval Domain(int direction) => direction == 0 ? U : V;
         internal override IEnumerable<Point3d> Vertices()
         {
             yield return Frame.PointAt(U.T0, V.T0); yield return Frame.PointAt(U.T1, V.T0);

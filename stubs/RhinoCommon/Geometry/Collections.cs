@@ -63,13 +63,11 @@ namespace Rhino.Geometry
             int removed = 0;
             for (int i = 1; i < Count && Count > 2; )
             {
-                if (this[i].DistanceTo(this[i - 1]) <= tolerance)
-                {
-                    RemoveAt(i == Count - 1 ? i - 1 : i);
-                    removed++;
-                    if (i == Count) break;
-                }
-                else i++;
+                if (this[i].DistanceTo(this[i - 1]) > tolerance) { i++; continue; }
+                if (i < Count - 1) RemoveAt(i);
+                else if (i - 1 > 0) { RemoveAt(i - 1); i--; }
+                else break;
+                removed++;
             }
             return removed;
         }

@@ -122,7 +122,8 @@ namespace Rhino.Geometry
         internal double Clamp(double t) => Math.Max(T[0], Math.Min(T[N], t));
         internal static Vector3d Unit(Vector3d v) { v.Unitize(); return v; }
 
-        public Point3d PointAt(double t)
+        public Point3d PointAt(double t) => PointAtCore(t);
+        internal virtual Point3d PointAtCore(double t)
         {
             if (P.Count == 0) return Point3d.Unset;
             if (HasArc) return A.PointAtAngle(ArcAngle(t));
@@ -130,7 +131,8 @@ namespace Rhino.Geometry
             int i = SegIndex(t); double d = T[i + 1] - T[i];
             return P[i] + (d > 0 ? (t - T[i]) / d : 0) * (P[i + 1] - P[i]);
         }
-        public Vector3d TangentAt(double t)
+        public Vector3d TangentAt(double t) => TangentAtCore(t);
+        internal virtual Vector3d TangentAtCore(double t)
         {
             if (HasArc) return A.TangentAt(ArcAngle(t));
             if (N < 1) return new Vector3d();
@@ -142,14 +144,22 @@ namespace Rhino.Geometry
         public Point3d PointAtStart => P.Count > 0 ? P[0] : Point3d.Unset;
         public Point3d PointAtEnd => P.Count > 0 ? P[N] : Point3d.Unset;
         public Vector3d TangentAtStart => P.Count > 1 ? TangentAt(T[0]) : new Vector3d();
-        public Vector3d TangentAtEnd => P.Count > 1 ? (HasArc ? TangentAt(T[N]) : TangentBefore(N)) : new Vector3d();
+        public Vector3d TangentAtEnd => TangentEnd();
+        internal virtual Vector3d TangentEnd() => P.Count > 1 ? (HasArc ? TangentAt(T[N]) : TangentBefore(N)) : new Vector3d();
         private Vector3d TangentBefore(int j)
         {
             for (int k = j - 1; k >= 0; k--) { var v = P[k + 1] - P[k]; if (v.Unitize()) return v; }
             return new Vector3d();
         }
-        public int SpanCount => Math.Max(0, N);
-        public Interval SpanDomain(int spanIndex) => new Interval(T[spanIndex], T[spanIndex + 1]);
+        /// <summary>Span ends: a polyline's vertices; an arc is cut in spans of at most a quarter turn.</summary>
+        internal virtual List<double> SpanParams()
+        {
+            if (!HasArc || P.Count < 2) return T;
+            int k = Math.Max(1, (int)Math.Ceiling(A.Angle / (0.5 * Math.PI) - 1e-9));
+            return Enumerable.Range(0, k + 1).Select(i => T[0] + (T[N] - T[0]) * i / k).ToList();
+        }
+        public int SpanCount => Math.Max(0, SpanParams().Count - 1);
+        public Interval SpanDomain(int spanIndex) { var sp = SpanParams(); return new Interval(sp[spanIndex], sp[spanIndex + 1]); }
         public bool IsClosed => P.Count > 1 && (HasArc ? A.IsCircle : P.Count >= 4 && P[0].DistanceTo(P[N]) <= 1e-8);
 
         // ---- lengths ----
@@ -160,7 +170,7 @@ namespace Rhino.Geometry
             return c;
         }
         /// <summary>Length from the start to parameter t (t clamped to the domain).</summary>
-        internal double LengthAt(double t)
+        internal virtual double LengthAt(double t)
         {
             if (P.Count < 2) return 0;
             t = Clamp(t);
@@ -169,7 +179,7 @@ namespace Rhino.Geometry
             return Cum()[i] + P[i].DistanceTo(PointAt(t));
         }
         /// <summary>Parameter at arc length s from the start (s clamped to the length).</summary>
-        internal double ParamAtLength(double s)
+        internal virtual double ParamAtLength(double s)
         {
             if (P.Count < 2) return 0;
             if (HasArc) return T[0] + Math.Max(0, Math.Min(1, s / (A.Radius * A.Angle))) * (T[N] - T[0]);
@@ -181,7 +191,7 @@ namespace Rhino.Geometry
             double l = c[i + 1] - c[i];
             return T[i] + (l > 0 ? (s - c[i]) / l : 0) * (T[i + 1] - T[i]);
         }
-        public double GetLength() => P.Count < 2 ? 0 : HasArc ? A.Radius * A.Angle : Cum()[N];
+        public double GetLength() => LengthAt(double.MaxValue);
         public double GetLength(Interval subdomain) => Math.Abs(LengthAt(subdomain.Max) - LengthAt(subdomain.Min));
         public double GetLength(double fractionalTolerance, Interval subdomain) => GetLength(subdomain);
         public bool LengthParameter(double segmentLength, out double t)
@@ -206,7 +216,7 @@ namespace Rhino.Geometry
         public Point3d[] DivideEquidistant(double distance)
         {
             if (!(distance > 0) || P.Count < 2) return null;
-            var pl = HasArc ? P : P;
+            var pl = P;
             var r = new List<Point3d> { pl[0] };
             Point3d cur = pl[0];
             int seg = 0;
@@ -238,7 +248,7 @@ namespace Rhino.Geometry
             var d = b - a; double l2 = d * d;
             return l2 > 0 ? Math.Max(0, Math.Min(1, ((p - a) * d) / l2)) : 0;
         }
-        internal double ClosestParam(Point3d p, out double dist)
+        internal virtual double ClosestParam(Point3d p, out double dist)
         {
             if (HasArc)
             {
@@ -448,10 +458,11 @@ namespace Rhino.Geometry
         }
         public bool IsClosable(double tolerance)
         {
-            if (IsClosed || P.Count < 3) return false;
+            // true for closed curves too: the gap (0 then) is within tolerance and small against the size
+            if (P.Count < 2) return false;
             double gap = P[0].DistanceTo(P[N]);
-            var box = GetBoundingBox(true);
-            return gap <= tolerance && box.Diagonal.Length > 10 * gap && (P.Count >= 4 || gap > 1e-8);
+            double size = GetBoundingBox(true).Diagonal.Length;
+            return gap <= tolerance && size > 0 && size > 10 * gap;
         }
         public bool MakeClosed(double tolerance)
         {
@@ -459,7 +470,8 @@ namespace Rhino.Geometry
             if (P.Count < 3) return false;
             double gap = P[0].DistanceTo(P[N]);
             if (tolerance > 0 && gap > tolerance) return false;
-            if (gap <= 1e-8 || P.Count < 4) { if (gap <= 1e-8) P[N] = P[0]; else { P.Add(P[0]); T.Add(T[N] + 1); } }
+            // the end point moves onto the start; a wide gap (any gap allowed) gets a closing segment instead
+            if (gap > Geo.Tol) { P.Add(P[0]); T.Add(T[N] + 1); }
             else P[N] = P[0];
             Edited();
             return IsClosed;
@@ -470,13 +482,11 @@ namespace Rhino.Geometry
             bool closed = IsClosed, removed = false;
             for (int i = 1; i < P.Count && P.Count > 2; )
             {
-                if (P[i].DistanceTo(P[i - 1]) < tolerance)
-                {
-                    int k = i == P.Count - 1 ? i - 1 : i;
-                    if (k == 0) break;
-                    P.RemoveAt(k); T.RemoveAt(k); removed = true;
-                }
-                else i++;
+                if (P[i].DistanceTo(P[i - 1]) >= tolerance) { i++; continue; }
+                int k = i < P.Count - 1 ? i : i - 1;   // the end point stays
+                if (k == 0) break;
+                P.RemoveAt(k); T.RemoveAt(k); removed = true;
+                if (k < i) i--;
             }
             if (closed && !IsClosed && P.Count >= 4) P[N] = P[0];
             if (removed) Edited();
@@ -762,7 +772,8 @@ namespace Rhino.Geometry
         public Collections.NurbsCurvePointList Points => new Collections.NurbsCurvePointList(this);
         public double GrevilleParameter(int index) => T[index];
         public double[] GrevilleParameters() => T.ToArray();
-        /// <summary>Spiral around the axis from radius0 to radius1, advancing pitch along the axis per turn.</summary>
+        /// <summary>Spiral around the axis from radius0 to radius1, advancing pitch along the axis per turn; it starts
+        /// at the height of radiusPoint, on the side of radiusPoint.</summary>
         public static NurbsCurve CreateSpiral(Point3d axisStart, Vector3d axisDir, Point3d radiusPoint, double pitch, double turnCount, double radius0, double radius1)
         {
             var z = Unit(axisDir);
@@ -776,7 +787,7 @@ namespace Rhino.Geometry
             for (int i = 0; i <= n; i++)
             {
                 double f = (double)i / n, a = f * total, r = radius0 + f * (radius1 - radius0);
-                pts.Add(axisStart + (pitch * turnCount * f) * z + r * Math.Cos(a) * x + r * Math.Sin(a) * y);
+                pts.Add(axisStart + ((radiusPoint - axisStart) * z + pitch * turnCount * f) * z + r * Math.Cos(a) * x + r * Math.Sin(a) * y);
             }
             return new NurbsCurve(pts);
         }
@@ -809,14 +820,16 @@ namespace Rhino.Geometry
             return true;
         }
         internal override bool IsPoly => Segs.All(s => s.IsPoly);
+        private List<double> offs = new List<double>();
         internal void Rebuild()
         {
-            P = new List<Point3d>(); T = new List<double>(); HasArc = false;
+            P = new List<Point3d>(); T = new List<double>(); HasArc = false; offs = new List<double>();
             if (Segs.Count == 0) return;
             double s = double.IsNaN(start) ? Segs[0].T[0] : start;
             foreach (var c in Segs)
             {
                 double off = s - c.T[0];
+                offs.Add(off);
                 for (int j = 0; j <= c.N; j++)
                 {
                     if (j == 0 && P.Count > 0 && P[P.Count - 1].DistanceTo(c.P[0]) <= 1e-10) continue;
@@ -828,7 +841,53 @@ namespace Rhino.Geometry
         internal override void Edited()
         {
             var pl = new PolylineCurve { P = new List<Point3d>(P), T = new List<double>(T) };
-            Segs = new List<Curve> { pl }; start = double.NaN;
+            Segs = new List<Curve> { pl }; start = double.NaN; offs = new List<double> { 0 };
+        }
+        // points, tangents, lengths and closest points are taken from the segments (exact on arcs)
+        private int SegAt(double t)
+        {
+            int k = 0;
+            while (k + 1 < Segs.Count && Segs[k + 1].T[0] + offs[k + 1] <= t) k++;
+            return k;
+        }
+        internal override Point3d PointAtCore(double t) { if (Segs.Count == 0) return Point3d.Unset; int k = SegAt(t); return Segs[k].PointAt(t - offs[k]); }
+        internal override Vector3d TangentAtCore(double t) { if (Segs.Count == 0) return new Vector3d(); int k = SegAt(t); return Segs[k].TangentAt(t - offs[k]); }
+        internal override List<double> SpanParams()
+        {
+            var r = new List<double>();
+            for (int k = 0; k < Segs.Count; k++)
+                foreach (var t in Segs[k].SpanParams())
+                    if (r.Count == 0 || t + offs[k] > r[r.Count - 1]) r.Add(t + offs[k]);
+            return r;
+        }
+        internal override Vector3d TangentEnd() => Segs.Count == 0 ? new Vector3d() : Segs[Segs.Count - 1].TangentAtEnd;
+        internal override double LengthAt(double t)
+        {
+            if (Segs.Count == 0) return 0;
+            int k = SegAt(t); double l = 0;
+            for (int i = 0; i < k; i++) l += Segs[i].GetLength();
+            return l + Segs[k].LengthAt(t - offs[k]);
+        }
+        internal override double ParamAtLength(double s)
+        {
+            if (Segs.Count == 0) return 0;
+            for (int k = 0; k < Segs.Count; k++)
+            {
+                double l = Segs[k].GetLength();
+                if (s <= l || k == Segs.Count - 1) return Segs[k].ParamAtLength(s) + offs[k];
+                s -= l;
+            }
+            return T[N];
+        }
+        internal override double ClosestParam(Point3d p, out double dist)
+        {
+            dist = double.MaxValue; double best = 0;
+            for (int k = 0; k < Segs.Count; k++)
+            {
+                double t = Segs[k].ClosestParam(p, out double d);
+                if (d < dist) { dist = d; best = t + offs[k]; }
+            }
+            return best;
         }
         public override Curve DuplicateCurve()
         {

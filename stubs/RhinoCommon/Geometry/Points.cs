@@ -124,6 +124,14 @@ namespace Rhino.Geometry
     public struct BoundingBox
     {
         public BoundingBox(Point3d min, Point3d max) { Min = min; Max = max; }
+        public BoundingBox(double minX, double minY, double minZ, double maxX, double maxY, double maxZ) : this(new Point3d(minX, minY, minZ), new Point3d(maxX, maxY, maxZ)) { }
+        public static BoundingBox Empty => new BoundingBox(new Point3d(1, 0, 0), new Point3d(-1, 0, 0));
+        public bool IsValid => Min.X <= Max.X && Min.Y <= Max.Y && Min.Z <= Max.Z;
+        public void Union(BoundingBox other)
+        {
+            if (!other.IsValid) return;
+            this = IsValid ? Of(new[] { Min, Max, other.Min, other.Max }) : other;
+        }
         public Point3d Min { get; set; }
         public Point3d Max { get; set; }
         public Point3d Center => new Point3d(0.5 * (Min.X + Max.X), 0.5 * (Min.Y + Max.Y), 0.5 * (Min.Z + Max.Z));

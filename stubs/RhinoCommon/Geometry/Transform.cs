@@ -19,7 +19,7 @@ namespace Rhino.Geometry
         {
             o = origin; x = xDirection; x.Unitize();
             y = yDirection - (yDirection * x) * x; y.Unitize();
-            z = Vector3d.CrossProduct(x, y);
+            z = Vector3d.CrossProduct(x, y); z.Unitize();
         }
         public static Plane WorldXY => new Plane(Point3d.Origin, Vector3d.XAxis, Vector3d.YAxis);
         public bool IsValid => o.IsValid && Math.Abs(x.Length - 1) < 1e-6 && Math.Abs(y.Length - 1) < 1e-6 && Math.Abs(z.Length - 1) < 1e-6 && Math.Abs(x * y) < 1e-6;
@@ -29,7 +29,7 @@ namespace Rhino.Geometry
         public Vector3d YAxis { get => y; set => y = value; }
         public Vector3d ZAxis { get => z; set => z = value; }
         public void Flip() { var t = x; x = y; y = t; z = -z; }
-        internal Point3d PointAt(double u, double v) => o + u * x + v * y;
+        public Point3d PointAt(double u, double v) => o + u * x + v * y;
         internal Point3d PointAt(double u, double v, double w) => o + u * x + v * y + w * z;
         /// <summary>Coordinates of a point in this plane's frame.</summary>
         internal Point3d Local(Point3d p) { var d = p - o; return new Point3d(d * x, d * y, d * z); }

@@ -1,0 +1,2 @@
+Axis_Mode
+0
