@@ -253,18 +253,11 @@ public class CutterDLG : Form
     }
 
     /// <summary>
-    /// Shows the active cutter and the library it came from. Without a library folder, the
-    /// unit's cutter folder beside the machine folder is proposed, as DrillToolDLG does.
+    /// Shows the active cutter and the library it came from.
     /// </summary>
     private void CutterDLG_Load(object sender, EventArgs e)
     {
         var cutter = Mc.Cutter;
-        if (!Directory.Exists(cutter.CuttersPath) && Machine.MachinePath != "")
-        {
-            string root = Directory.GetParent(Machine.MachinePath).Parent.FullName;
-            string units = RhinoDoc.ActiveDoc.ModelUnitSystem.ToString().ToLower() == "inches" ? "Cutters_Inch" : "Cutters_mm";
-            cutter.CuttersPath = Path.Combine(root, "Cutters", units);
-        }
         Text = cutter.PrevCutter.get ? "Previous Cutter" : "Cutter";
         File_path.Text = cutter.CuttersPath;
         GetCutterNames();

@@ -44,9 +44,13 @@ namespace garviNia
                     new float[] { (float)box.Max.X, (float)box.Max.Y, (float)box.Max.Z });
         }
 
+        /// <summary>
+        /// The regions are dropped, from the kernel too, so the whole model is the stock again.
+        /// </summary>
         public bool ResetRegions()
         {
             valvilin.SetMCObjects.Regions.Clear();
+            valvilin.SetMCObjects.DisposeNurbsCurves();
             return true;
         }
     }

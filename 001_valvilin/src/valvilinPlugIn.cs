@@ -17,7 +17,7 @@ namespace valvilin
 
         /// <summary>
         /// Sets up the machine (the one last chosen in the options, else the plain 3-axis machine
-        /// next to the plug-in) and creates the dialogs.
+        /// next to the plug-in), creates the dialogs and fills them for the active cutter.
         /// </summary>
         protected override LoadReturnCode OnLoad(ref string errorMessage)
         {
@@ -27,8 +27,10 @@ namespace valvilin
             Machine.ReadMachine(Machine.MachinePath);
             Machine.CheckPostProcessorPath();
             Machine.Options_to_CAM();
+            Mc.Cutter.CuttersPath = Machine.CutterDirectory;
             Machine.CustomDLL.RegReadHeadOffset();
             McDialogs.InitToolPathDialogs();
+            McDialogs.SetDefaultSettings(Mc.Cutter.d, 0.01 * Mc.Cutter.d, Mc.Cutter.offs);
             return LoadReturnCode.Success;
         }
     }

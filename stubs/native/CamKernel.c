@@ -481,6 +481,15 @@ void SetStartPoint(float *pr, int index)
     copy3(startpoints[index], pr);
 }
 
+/* Getters give back what was stored: a start point, a drive-surface frame's point and z axis. */
+int GetStartPoint(int index, float *pr)
+{
+    static const float zero[3] = { 0, 0, 0 };
+    int ok = index >= 0 && index < nstartpoints;
+    copy3(pr, ok ? startpoints[index] : zero);
+    return ok;
+}
+
 /* ---- B. the functions the plug-in's own classes call ---- */
 
 double GetLicenseLevel(void)
@@ -521,6 +530,15 @@ void SetDriveSurfaceFrame(int index, float *p, float *vx, float *vy, float *vz)
     copy3(drivesurfaceframes[index][1], vx);
     copy3(drivesurfaceframes[index][2], vy);
     copy3(drivesurfaceframes[index][3], vz);
+}
+
+int GetDriveSurfaceFrame(int index, float *p, float *vz)
+{
+    static const float zero[3] = { 0, 0, 0 };
+    int ok = index >= 0 && index < ndrivesurfaceframes;
+    copy3(p, ok ? drivesurfaceframes[index][0] : zero);
+    copy3(vz, ok ? drivesurfaceframes[index][3] : zero);
+    return ok;
 }
 
 int Command(const char *cmd)
