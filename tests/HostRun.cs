@@ -23,6 +23,8 @@ namespace Tests
                 UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true,
                 WorkingDirectory = bin,
             };
+            // A new user each run: no dialog values or settings saved in the registry by an earlier run.
+            psi.EnvironmentVariables["HOME"] = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
             using (var p = Process.Start(psi))
             {
                 var err = p.StandardError.ReadToEndAsync();

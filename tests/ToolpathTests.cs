@@ -1,0 +1,183 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Rhino.Commands;
+using valvilin;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// The toolpath commands run scripted on the example model, each answering its dialog's
+    /// prompts with the defaults (Enter).
+    /// </summary>
+    public class ToolpathTests
+    {
+        const string Defaults = "\n\n\n\n\n\n\n\n\n\n\n\n";
+        // The example model's stock: the box from -5,-5,-10 to 45,25,0.
+        static readonly double[][] StockOutline = { new double[] { -5, -5 }, new double[] { 45, -5 }, new double[] { 45, 25 }, new double[] { -5, 25 }, new double[] { -5, -5 } };
+        static readonly double[][] Square = { new double[] { 0, 0 }, new double[] { 40, 0 }, new double[] { 40, 20 }, new double[] { 0, 20 }, new double[] { 0, 0 } };
+
+        static List<double[][]> Toolpath(string input, string layer)
+        {
+            string output = HostRun.Run(input);
+            Assert.Matches(" result: Success", output);
+            return HostRun.AddedPolylines(output, "Toolpath_" + layer);
+        }
+
+        /// <summary>
+        /// How far a point lies outside the square (0 on it or inside).
+        /// </summary>
+        static double OutsideSquare(double[] p)
+        {
+            double dx = System.Math.Max(System.Math.Max(-p[0], p[0] - 40), 0), dy = System.Math.Max(System.Math.Max(-p[1], p[1] - 20), 0);
+            return System.Math.Sqrt(dx * dx + dy * dy);
+        }
+
+        static double[] Levels(List<double[][]> paths) => paths.Select(p => p[0][2]).Distinct().ToArray();
+
+        static void AssertPath(double[][] expected, double[][] path)
+        {
+            Assert.Equal(expected.Length, path.Length);
+            Assert.All(path, p => Assert.Equal(path[0][2], p[2]));
+            foreach (double[] p in path)
+                Assert.Contains(expected, e => e[0] == p[0] && e[1] == p[1]);
+        }
+
+        // The Z-level dialogs' defaults: Top 0, Bottom -10, dz from the 10 mm cutter (1.99).
+        static readonly double[] DefaultLevels = { 0, -1.99, -3.98, -5.97, -7.96, -9.95, -10 };
+
+        [Fact]
+        public void PlanarFinishingAddsOnePassAtTheStockTop()
+        {
+            var paths = Toolpath("-MC_PlanarFinishing\n" + Defaults, "Planar");
+            AssertPath(StockOutline, Assert.Single(paths));
+            Assert.Equal(0, paths[0][0][2]);
+        }
+
+        [Fact]
+        public void ProjectCurvesRunsAlongThePickedCurve()
+        {
+            AssertPath(Square, Assert.Single(Toolpath("-MC_ProjectCurves\nsquare\n" + Defaults, "Project_Curves")));
+        }
+
+        [Fact]
+        public void FromBoundaryCurvesRunsAlongTheBoundary()
+        {
+            AssertPath(Square, Assert.Single(Toolpath("-MC_FromBoundaryCurves\nsquare\n" + Defaults, "From_Boundary")));
+        }
+
+        [Fact]
+        public void RegionCurvesBoundTheStockBoxUntilTheDefaultRegion()
+        {
+            string output = HostRun.Run("-MC_RegionCurves\nisland\n-MC_Box\n\n-MC_SetDefaultRegion\n-MC_Box\n\n");
+            var boxes = Regex.Matches(output, @"Stock box \( Xmin=(\S+) Ymin=(\S+) Zmin=(\S+) Xmax=(\S+) Ymax=(\S+) Zmax=(\S+) \)")
+                .Cast<Match>().Select(m => string.Join(" ", m.Groups.Cast<Group>().Skip(1))).ToArray();
+            Assert.Equal(new[] { "15 7.5 -10 25 12.5 0", "-5 -5 -10 45 25 0" }, boxes);
+        }
+
+        [Fact]
+        public void CancelledSelectionsEndAsEachCommandSays()
+        {
+            string output = HostRun.Run("-MC_Pocketing\nEscape\n-MC_RegionCurves\nEscape\n-MC_Drill\nEscape\n-MC_Profiling\nEscape\n");
+            foreach (string cancelled in new[] { "MC_Pocketing", "MC_RegionCurves", "MC_Drill", "MC_Profiling" })
+                Assert.Contains(cancelled + " result: Cancel", output);
+            Assert.DoesNotMatch(new Regex("^Added ", RegexOptions.Multiline), output);
+        }
+
+        [Fact]
+        public void RoughingAddsTheStockOutlineAtEachLevel()
+        {
+            var paths = Toolpath("-MC_Roughing\n" + Defaults, "Roughing");
+            Assert.Equal(DefaultLevels, Levels(paths));
+            Assert.All(paths, p => AssertPath(StockOutline, p));
+        }
+
+        [Fact]
+        public void ZlevelFinishingTakesTheLevelsTyped()
+        {
+            var paths = Toolpath("-MC_ZlevelFinishing\n\nTop\n-1\nBottom\n-4\ndz\n1.5\n" + Defaults, "Zlevels");
+            Assert.Equal(new double[] { -1, -2.5, -4 }, Levels(paths));
+        }
+
+        [Fact]
+        public void PencilTracingAddsOnePass()
+        {
+            AssertPath(StockOutline, Assert.Single(Toolpath("-MC_PencilTracing\n" + Defaults, "Pencil_Trace")));
+        }
+
+        [Fact]
+        public void PocketingRunsAlongTheBoundaryAndTheIsland()
+        {
+            var paths = Toolpath("-MC_Pocketing\nsquare island\n" + Defaults, "Pocketing");
+            Assert.Equal(2 * DefaultLevels.Length, paths.Count);
+            Assert.Equal(DefaultLevels, Levels(paths));
+        }
+
+        [Fact]
+        public void FacingRunsAlongTheRegion()
+        {
+            var paths = Toolpath("-MC_Facing\nsquare\n" + Defaults, "Facing");
+            Assert.Equal(DefaultLevels, Levels(paths));
+            Assert.All(paths, p => AssertPath(Square, p));
+        }
+
+        [Fact]
+        public void AlongCurvesRunsAlongTheCurve()
+        {
+            Assert.All(Toolpath("-MC_AlongCurves\nsquare\n" + Defaults, "Along_Curves"), p => AssertPath(Square, p));
+        }
+
+        [Fact]
+        public void BetweenCurvesTakesTwoCurves()
+        {
+            Assert.Equal(2, Toolpath("-MC_BetweenCurves\nsquare island\n" + Defaults, "Between_Curves").Count);
+        }
+
+        [Fact]
+        public void DrillPlungesAtThePointsAndHoleCentres()
+        {
+            var paths = Toolpath("-MC_Drill\nhole p1\nBottom\n-3\n" + Defaults, "Drill");
+            Assert.Equal(new[] { "8,14,5 8,14,-3", "5,5,5 5,5,-3" }, paths.Select(p => string.Join(" ", p.Select(q => string.Join(",", q)))));
+        }
+
+        [Fact]
+        public void ProfilingOffsetsTheCurveInThreeAxisMode()
+        {
+            var paths = Toolpath("-MC_Profiling\nsquare\n" + Defaults, "Profiling");
+            // The default 10 mm cutter runs outside the square, 5 from it.
+            Assert.NotEmpty(paths);
+            Assert.All(paths.SelectMany(p => p), p => Assert.InRange(OutsideSquare(p), 4.99, 5.01));
+        }
+
+        [Fact]
+        public void ProfilingGoesToTheKernelInFourAxisMode()
+        {
+            string output = HostRun.Run("MC_AxisMode\nAxisMode\n2\n\n-MC_Profiling\nsquare\n" + Defaults);
+            Assert.Contains("MC_Profiling result: Success", output);
+            // The kernel runs along the curve as sent, at each level.
+            var paths = HostRun.AddedPolylines(output, "Toolpath_Profiling");
+            Assert.Equal(DefaultLevels, Levels(paths));
+            Assert.All(paths.SelectMany(p => p), p => Assert.True(OutsideSquare(p) < 0.01 && (p[0] < 0.01 || p[0] > 39.99 || p[1] < 0.01 || p[1] > 19.99)));
+        }
+
+        /// <summary>
+        /// Behind their licence checks: the dialogs of re-machining and five-axis profiling give
+        /// the kernel their values.
+        /// </summary>
+        [Fact]
+        public void LicensedToolpathDialogsGiveTheirParameterStrings()
+        {
+            InProcess.Load();
+            foreach (var (index, expected) in new[] {
+                (McDlg.Re_Roughing, "Step_Size(Top=0:Bottom=-10:dz="), (McDlg.Re_Zlevel, "Previous_Cutter(PrevD="),
+                (McDlg.Re_Contour, "Previous_Cutter(PrevD="), (McDlg.FiveAxisProfiling, "Step_Size(Top=0:Bottom=-10:dz=") })
+            {
+                McDialogs.paramstring = "";
+                McDialogs.GetSettings(McDialogs.MC_Dlgs[(int)index].dlg);
+                Assert.Contains(expected, McDialogs.paramstring);
+                Assert.Contains("Traverse(Safe_Clearance=5:):", McDialogs.paramstring);
+            }
+        }
+    }
+}
