@@ -59,10 +59,15 @@ namespace Tests
         /// Runs a command with the typed answers; a modal dialog it shows is answered with OK.
         /// Returns what the command line printed.
         /// </summary>
-        public static string Run(Command command, RunMode mode, params string[] answers)
+        public static void Type(params string[] answers)
         {
             foreach (string a in answers)
                 typed.Lines.Add(a);
+        }
+
+        public static string Run(Command command, RunMode mode, params string[] answers)
+        {
+            Type(answers);
             var output = new StringWriter();
             TextWriter stdout = Console.Out;
             Console.SetOut(output);

@@ -210,6 +210,8 @@ namespace Rhino.Geometry
             if (includeStart) r.Add(T[0]);
             int count = (int)Math.Floor(len / segmentLength + 1e-9);
             for (int k = 1; k <= count; k++) r.Add(ParamAtLength(k * segmentLength));
+            // On a closed curve a division that ends on the start point is the start again.
+            if (IsClosed && r.Count > 1 && len - count * segmentLength < 1e-9) r.RemoveAt(r.Count - 1);
             return r.ToArray();
         }
         /// <summary>Points along the curve whose straight-line distance to the previous one is distance.</summary>

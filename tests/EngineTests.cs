@@ -1,0 +1,80 @@
+using System.Collections.Generic;
+using System.Linq;
+using garviNia;
+using Rhino.Collections;
+using Rhino.Geometry;
+using valvilin;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// The ortho-line offset engine and the trochoidal engine, through the parts' own code.
+    /// </summary>
+    public class EngineTests
+    {
+        static readonly Point3d[] Rectangle = { new Point3d(0, 0, 0), new Point3d(40, 0, 0), new Point3d(40, 20, 0), new Point3d(0, 20, 0), new Point3d(0, 0, 0) };
+
+        static double DistanceToRectangleSides(Point3d p) =>
+            new[] { p.X, 40 - p.X, p.Y, 20 - p.Y }.Min();
+
+        [Fact]
+        public void OffsetAndTrimOffsetsInwardByTheDistanceAsked()
+        {
+            InProcess.NewDocument();
+            foreach (double distance in new[] { 2.0, 9.5 })
+            {
+                McOffsetTools.settings = new SettingParameters { bottom = 0, stepover = 1, direction = 1, clearance = 5, iplane = Plane.WorldXY };
+                var curves = new CurveList { new PolylineCurve(Rectangle) };
+                double offset = distance;
+                var output = new List<Curve>();
+                Assert.True(McOffsetTools.OffsetAndTrim(Plane.WorldXY, curves, ref offset, 0.01, 0.01, ref output));
+                Curve offsetCurve = Assert.Single(output);
+                Assert.True(offsetCurve.IsClosed);
+                Assert.All(Enumerable.Range(0, 50).Select(i => offsetCurve.PointAtNormalizedLength(i / 50.0)),
+                    p => Assert.InRange(DistanceToRectangleSides(p), distance - 0.01, distance + 0.01));
+            }
+        }
+
+        [Fact]
+        public void OffsetAndTrimGivesNothingPastTheMiddle()
+        {
+            InProcess.NewDocument();
+            McOffsetTools.settings = new SettingParameters { stepover = 1, direction = 1, clearance = 5, iplane = Plane.WorldXY };
+            double offset = 11;
+            var output = new List<Curve>();
+            Assert.True(McOffsetTools.OffsetAndTrim(Plane.WorldXY, new CurveList { new PolylineCurve(Rectangle) }, ref offset, 0.01, 0.01, ref output));
+            Assert.Empty(output);
+        }
+
+        /// <summary>
+        /// Behind MC_TrochoidalRoughing's licence check: the pocket of trochoidal arcs.
+        /// </summary>
+        [Fact]
+        public void TrochoidalArcsStayInsideAtTheStepOverAsked()
+        {
+            InProcess.NewDocument();
+            garviNia.madCAMProc.Cutter.d = 6;
+            garviNia.madCAMProc.Cutter.offs = 0;
+            garviNia.madCAMProc.Cutter.r = 0;
+            garviNia.madCAMProc.Cutter.tol = 0.01f;
+            InProcess.Type("square");
+            Assert.True(SelectCurvesClass.Select("Select closed region curves", 0));
+            Assert.True(TrochoidalClass.OrthoLines.SetPocketingCurves());
+            TrochoidalClass.OrthoLines.CreatePocket(0, 0, 1, 0.6, 5, 0.6);
+            var arcs = new List<Arc>();
+            foreach (var item in TrochoidalClass.OrthoLines.output.toolpathCurves)
+                if (item.curve is PolyCurve pc && pc.SegmentCount == 1 && pc.SegmentCurve(0).TryGetArc(out Arc arc))
+                    arcs.Add(arc);
+            Assert.True(arcs.Count > 20);
+            Assert.All(arcs, a => Assert.True(a.Radius > 0));
+            Assert.All(arcs.SelectMany(a => new[] { a.StartPoint, a.MidPoint, a.EndPoint }), p => Assert.InRange(DistanceToRectangleSides(p), 3 - 0.02, 10));
+            // A trochoid is cut in two pieces at its lead, a blend between two trochoids is not: each
+            // trochoid's centre has the next one along its path within the step-over.
+            var trochoids = arcs.GroupBy(a => a.Center.ToString()).Where(g => g.Count() > 1).Select(g => g.First().Center).ToList();
+            Assert.True(trochoids.Count > 10);
+            Assert.All(trochoids, c => Assert.InRange(trochoids.Where(o => o != c).Min(o => c.DistanceTo(o)), 0.3, 0.6 + 1e-6));
+            SelectCurvesClass.Clear();
+        }
+    }
+}
