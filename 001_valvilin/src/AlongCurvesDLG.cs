@@ -1,35 +1,13 @@
-using System;
-using System.Windows.Forms;
 namespace valvilin;
 
 /// <summary>
-/// The settings of the "Along_Curves" toolpath: stock to leave, the Z levels from Top down to Bottom by
-/// dz, the safe clearance and the ramp approach.
+/// The settings of the "Along_Curves" toolpath: the same values as profiling's.
 /// </summary>
-public partial class AlongCurvesDLG : Form
+public class AlongCurvesDLG : ProfilingDLG
 {
     public AlongCurvesDLG()
     {
-        this.InitializeComponent();
-        DarkModeHelper.ApplyRhinoTheme(this);
-    }
-
-    /// <summary>
-    /// The values that follow the cutter (diameter d, step parameter tool, stock offset); Top and Bottom
-    /// belong to the part and are left as they are.
-    /// </summary>
-    public void DefaultSettings(double d, double tool, double offset)
-    {
-        double num = 2.0 * Math.Sqrt(d * tool - tool * tool);
-        Stock_To_Leave.Text = Util.DoubleToStr(offset);
-        dz.Text = Util.DoubleToStr(num);
-        Safe_Clearance.Text = Util.DoubleToStr(0.5 * d);
-        Ramp_depth.Text = Util.DoubleToStr(num);
-        Ramp_angle.Text = "45";
-    }
-
-    private void NumericalKeyCheck(object sender, KeyPressEventArgs e)
-    {
-        McDialogs.NumericalChecker(sender, ref e);
+        Name = "AlongCurvesDLG";
+        Text = "Along curves";
     }
 }

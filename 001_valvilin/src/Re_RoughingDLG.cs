@@ -1,37 +1,14 @@
-using System;
-using System.Windows.Forms;
 namespace valvilin;
 
 /// <summary>
-/// The settings of the "ReRoughing" toolpath (roughing what the stock model still holds): stock to
-/// leave, the Z levels from Top down to Bottom by dz with the step-over dxy, the safe clearance and the
-/// ramp approach.
+/// The settings of the "ReRoughing" toolpath (roughing what the stock model still holds): the same
+/// values as roughing's.
 /// </summary>
-public partial class Re_RoughingDLG : Form
+public class Re_RoughingDLG : RoughingDLG
 {
     public Re_RoughingDLG()
     {
-        this.InitializeComponent();
-        DarkModeHelper.ApplyRhinoTheme(this);
-    }
-
-    /// <summary>
-    /// The values that follow the cutter (diameter d, step parameter tool, stock offset); Top and Bottom
-    /// belong to the part and are left as they are.
-    /// </summary>
-    public void DefaultSettings(double d, double tool, double offset)
-    {
-        double num = 2.0 * Math.Sqrt(d * tool - tool * tool);
-        Stock_To_Leave.Text = Util.DoubleToStr(offset);
-        dz.Text = Util.DoubleToStr(num);
-        dxy.Text = Util.DoubleToStr(num);
-        Safe_Clearance.Text = Util.DoubleToStr(0.5 * d);
-        Ramp_depth.Text = Util.DoubleToStr(num);
-        Ramp_angle.Text = "45";
-    }
-
-    private void NumericalKeyCheck(object sender, KeyPressEventArgs e)
-    {
-        McDialogs.NumericalChecker(sender, ref e);
+        Name = "Re_RoughingDLG";
+        Text = "Re-roughing";
     }
 }
