@@ -37,6 +37,23 @@ namespace Tests
         }
 
         [Fact]
+        public void OffsetAndTrimOffsetsOutwardOnTheOtherSide()
+        {
+            InProcess.NewDocument();
+            McOffsetTools.settings = new SettingParameters { stepover = 1, direction = 1, curveside = 1, clearance = 5, iplane = Plane.WorldXY };
+            double offset = 2;
+            var output = new List<Curve>();
+            Assert.True(McOffsetTools.OffsetAndTrim(Plane.WorldXY, new CurveList { new PolylineCurve(Rectangle) }, ref offset, 0.01, 0.01, ref output));
+            // The corners are rounded at the offset distance.
+            Curve offsetCurve = Assert.Single(output);
+            Assert.All(Enumerable.Range(0, 50).Select(i => offsetCurve.PointAtNormalizedLength(i / 50.0)), p =>
+            {
+                double dx = System.Math.Max(System.Math.Max(-p.X, p.X - 40), 0), dy = System.Math.Max(System.Math.Max(-p.Y, p.Y - 20), 0);
+                Assert.InRange(System.Math.Sqrt(dx * dx + dy * dy), 1.99, 2.01);
+            });
+        }
+
+        [Fact]
         public void OffsetAndTrimGivesNothingPastTheMiddle()
         {
             InProcess.NewDocument();

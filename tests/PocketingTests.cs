@@ -21,6 +21,14 @@ namespace Tests
         }
 
         [Fact]
+        public void TestCommandAddsNothingWhenNoCurveEnclosesTheOthers()
+        {
+            string output = HostRun.Run("MC_TestCommand\nisland hole\n");
+            Assert.Contains("MC_TestCommand result: Nothing", output);
+            Assert.Empty(HostRun.AddedPolylines(output));
+        }
+
+        [Fact]
         public void TestCommandAddsNothingWhenSelectionEndsOrIsNoClosedCurve()
         {
             foreach (string answer in new[] { "\n", "p1\n\n", "Escape\n" })

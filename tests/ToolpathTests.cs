@@ -101,6 +101,14 @@ namespace Tests
         }
 
         [Fact]
+        public void DialogValuesAreKeptForTheCutterAfterASuccessfulRun()
+        {
+            string output = HostRun.Run("-MC_Roughing\n\nTop\n-2\n\n\n\n-MC_Roughing\n" + Defaults);
+            var paths = HostRun.AddedPolylines(output, "Toolpath_Roughing0");
+            Assert.Equal(-2, paths[0][0][2]);
+        }
+
+        [Fact]
         public void PencilTracingAddsOnePass()
         {
             AssertPath(StockOutline, Assert.Single(Toolpath("-MC_PencilTracing\n" + Defaults, "Pencil_Trace")));
