@@ -83,6 +83,7 @@ namespace Tests
             {
                 jaltaVel.LocalizeClass.strculture = "en-US";
                 garviNia.madCAMProc.RegistryWrite("LanguageFiles", "");
+                McDialogs.InitToolPathDialogs();
             }
         }
     }

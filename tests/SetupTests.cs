@@ -75,6 +75,7 @@ namespace Tests
         public void FourAxisDialogSetsTheIndexedMode()
         {
             InProcess.NewDocument();
+            var plane = McAxismode.Indexed.plane;
             var dlg = new FourAxisFunctionsDlg();
             Find<TabControl>(dlg, "FourAxisMode").SelectedIndex = 1;
             Find<TextBox>(dlg, "Angle").Text = "90";
@@ -83,6 +84,7 @@ namespace Tests
             // The spindle is turned 90 degrees about the rotary axis.
             var spindle = new Rhino.Geometry.Vector3d(McAxismode.vz[0], McAxismode.vz[1], McAxismode.vz[2]);
             Assert.Equal(System.Math.PI / 2, Rhino.Geometry.Vector3d.VectorAngle(spindle, McAxismode.Indexed.plane.ZAxis), 5);
+            McAxismode.Indexed.plane = plane;
         }
 
         [Fact]

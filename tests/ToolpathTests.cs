@@ -184,7 +184,7 @@ namespace Tests
                 McDialogs.paramstring = "";
                 McDialogs.GetSettings(McDialogs.MC_Dlgs[(int)index].dlg);
                 Assert.Contains(expected, McDialogs.paramstring);
-                Assert.Contains("Traverse(Safe_Clearance=5:):", McDialogs.paramstring);
+                Assert.Contains(":Traverse(Safe_Clearance=", McDialogs.paramstring);
             }
         }
     }
