@@ -124,7 +124,7 @@ namespace valvilin
                             continue;
                         if (reverse)
                             frame.Flip();
-                        SetDriveSurfaceFrame(index++, ToFloats(frame.Origin), ToFloats(frame.XAxis), ToFloats(frame.YAxis), ToFloats(frame.ZAxis));
+                        SetDriveSurfaceFrame(index++, Util.Point3DToFloatPoint(frame.Origin), Util.Vector3DToFloatVector(frame.XAxis), Util.Vector3DToFloatVector(frame.YAxis), Util.Vector3DToFloatVector(frame.ZAxis));
                     }
             }
         }
@@ -159,16 +159,6 @@ namespace valvilin
                 return false;
             direction = objref.Curve().PointAtEnd - objref.Curve().PointAtStart;
             return direction.Length > 0;
-        }
-
-        static float[] ToFloats(Point3d p)
-        {
-            return new float[] { (float)p.X, (float)p.Y, (float)p.Z };
-        }
-
-        static float[] ToFloats(Vector3d v)
-        {
-            return new float[] { (float)v.X, (float)v.Y, (float)v.Z };
         }
     }
 }

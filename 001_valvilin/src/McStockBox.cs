@@ -40,8 +40,7 @@ namespace garviNia
         {
             Box = box;
             if (box.IsValid)
-                SetStockBox(new float[] { (float)box.Min.X, (float)box.Min.Y, (float)box.Min.Z },
-                    new float[] { (float)box.Max.X, (float)box.Max.Y, (float)box.Max.Z });
+                SetStockBox(valvilin.Util.Point3DToFloatPoint(box.Min), valvilin.Util.Point3DToFloatPoint(box.Max));
         }
 
         /// <summary>
