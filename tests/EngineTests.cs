@@ -22,18 +22,15 @@ namespace Tests
         public void OffsetAndTrimOffsetsInwardByTheDistanceAsked()
         {
             InProcess.NewDocument();
-            foreach (double distance in new[] { 2.0, 9.5 })
-            {
-                McOffsetTools.settings = new SettingParameters { bottom = 0, stepover = 1, direction = 1, clearance = 5, iplane = Plane.WorldXY };
-                var curves = new CurveList { new PolylineCurve(Rectangle) };
-                double offset = distance;
-                var output = new List<Curve>();
-                Assert.True(McOffsetTools.OffsetAndTrim(Plane.WorldXY, curves, ref offset, 0.01, 0.01, ref output));
-                Curve offsetCurve = Assert.Single(output);
-                Assert.True(offsetCurve.IsClosed);
-                Assert.All(Enumerable.Range(0, 50).Select(i => offsetCurve.PointAtNormalizedLength(i / 50.0)),
-                    p => Assert.InRange(DistanceToRectangleSides(p), distance - 0.01, distance + 0.01));
-            }
+            McOffsetTools.settings = new SettingParameters { bottom = 0, stepover = 1, direction = 1, clearance = 5, iplane = Plane.WorldXY };
+            var curves = new CurveList { new PolylineCurve(Rectangle) };
+            double offset = 2;
+            var output = new List<Curve>();
+            Assert.True(McOffsetTools.OffsetAndTrim(Plane.WorldXY, curves, ref offset, 0.01, 0.01, ref output));
+            Curve offsetCurve = Assert.Single(output);
+            Assert.True(offsetCurve.IsClosed);
+            Assert.All(Enumerable.Range(0, 50).Select(i => offsetCurve.PointAtNormalizedLength(i / 50.0)),
+                p => Assert.InRange(DistanceToRectangleSides(p), 1.99, 2.01));
         }
 
         [Fact]

@@ -55,16 +55,16 @@ namespace Tests
             return doc;
         }
 
-        /// <summary>
-        /// Runs a command with the typed answers; a modal dialog it shows is answered with OK.
-        /// Returns what the command line printed.
-        /// </summary>
         public static void Type(params string[] answers)
         {
             foreach (string a in answers)
                 typed.Lines.Add(a);
         }
 
+        /// <summary>
+        /// Runs a command with the typed answers; a modal dialog it shows is answered with OK.
+        /// Returns what the command line printed.
+        /// </summary>
         public static string Run(Command command, RunMode mode, params string[] answers)
         {
             Type(answers);

@@ -24,14 +24,18 @@ namespace Tests
         static ObjRef Named(RhinoDoc doc, string name) => new ObjRef(doc.Objects.First(o => o.Name == name));
 
         /// <summary>
-        /// Behind MC_SurfPerpLines' licence check: the lines it adds.
+        /// Behind MC_SurfPerpLines' licence check: the lines that its form's OK adds along the curves
+        /// and surfaces named in it.
         /// </summary>
         [Fact]
         public void SurfPerpLinesStandOnTheSurfaceAlongTheCurve()
         {
             RhinoDoc doc = InProcess.NewDocument();
             int before = doc.Objects.Count();
-            CurveUtils.SurfPerpLines(new[] { Named(doc, "square") }, new[] { Named(doc, "stock") }, 10, 5, false, false, false);
+            var form = new PerpLinesForm();
+            foreach (var (name, text) in new[] { ("CurvesByName", "square"), ("SurfacesByName", "stock"), ("Distance", "10"), ("Length", "5") })
+                form.Controls.Find(name, true)[0].Text = text;
+            form.OKButton_Click(form, System.EventArgs.Empty);
             var lines = doc.Objects.Skip(before).Select(o => (Curve)o.Geometry).ToList();
             // The square lies on the stock's top face: one line every 10 of its 120, straight up.
             Assert.Equal(12, lines.Count);

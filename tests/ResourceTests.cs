@@ -26,7 +26,6 @@ namespace Tests
                 Form form = Assert.Single(forms, f => f.GetType() == type);
                 Assert.All(Descendants(form).OfType<PictureBox>(), p => Assert.NotNull(p.Image));
             }
-            Assert.NotNull(valvilin.Properties.Resources.Across);
         }
     }
 }

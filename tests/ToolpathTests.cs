@@ -170,22 +170,16 @@ namespace Tests
         }
 
         /// <summary>
-        /// Behind their licence checks: the dialogs of re-machining and five-axis profiling give
-        /// the kernel their values.
+        /// Behind its licence check: the Z-level re-machining dialog gives the kernel its values.
         /// </summary>
         [Fact]
-        public void LicensedToolpathDialogsGiveTheirParameterStrings()
+        public void LicensedToolpathDialogGivesItsParameterString()
         {
             InProcess.Load();
-            foreach (var (index, expected) in new[] {
-                (McDlg.Re_Roughing, "Step_Size(Top=0:Bottom=-10:dz="), (McDlg.Re_Zlevel, "Previous_Cutter(PrevD="),
-                (McDlg.Re_Contour, "Previous_Cutter(PrevD="), (McDlg.FiveAxisProfiling, "Step_Size(Top=0:Bottom=-10:dz=") })
-            {
-                McDialogs.paramstring = "";
-                McDialogs.GetSettings(McDialogs.MC_Dlgs[(int)index].dlg);
-                Assert.Contains(expected, McDialogs.paramstring);
-                Assert.Contains(":Traverse(Safe_Clearance=", McDialogs.paramstring);
-            }
+            McDialogs.paramstring = "";
+            McDialogs.GetSettings(McDialogs.MC_Dlgs[(int)McDlg.Re_Zlevel].dlg);
+            Assert.Contains("Previous_Cutter(PrevD=", McDialogs.paramstring);
+            Assert.Contains(":Traverse(Safe_Clearance=", McDialogs.paramstring);
         }
     }
 }

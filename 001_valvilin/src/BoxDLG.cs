@@ -34,9 +34,6 @@ public class BoxDLG : Form
     }
 
     /// <summary>
-    /// Sets the stock box and sends it; CylinderBoxDLG sends its box through here too.
-    /// </summary>
-    /// <summary>
     /// A message box while the dialog is shown; on the command line when a script drives it.
     /// </summary>
     internal static void ShowError(Form dlg, string message)

@@ -1,29 +1,18 @@
-using System;
-using System.Windows.Forms;
 namespace valvilin;
 
 /// <summary>
 /// The settings of the "Drill" toolpath: the depth (Bottom, the Z the holes are drilled to) and the safe
-/// clearance the drill starts from.
+/// clearance the drill starts from: the pencil-trace form with its stock group as the depth.
 /// </summary>
-public partial class DrillDLG : Form
+public class DrillDLG : PencilTraceDLG
 {
     public DrillDLG()
     {
-        this.InitializeComponent();
-        DarkModeHelper.ApplyRhinoTheme(this);
-    }
-
-    /// <summary>
-    /// The clearance follows the drill's diameter d; the depth belongs to the part and is left as it is.
-    /// </summary>
-    public void DefaultSettings(double d, double tool, double offset)
-    {
-        Safe_Clearance.Text = Util.DoubleToStr(0.5 * d);
-    }
-
-    private void NumericalKeyCheck(object sender, KeyPressEventArgs e)
-    {
-        McDialogs.NumericalChecker(sender, ref e);
+        Stock.Name = Stock.Text = "Depth";
+        Stock_To_Leave.Name = "Bottom";
+        Stock_To_Leave.Text = "-10";
+        label1.Text = "Drill to Z";
+        Name = "DrillDLG";
+        Text = "Drill";
     }
 }

@@ -1,34 +1,18 @@
-using System;
-using System.Windows.Forms;
+using System.Drawing;
 namespace valvilin;
 
 /// <summary>
 /// The settings of the "Facing" toolpath: stock to leave, the Z levels from Top down to Bottom by dz
-/// with the step-over dxy, and the safe clearance.
+/// with the step-over dxy, and the safe clearance: the roughing form without its approach.
 /// </summary>
-public partial class FacingDLG : Form
+public class FacingDLG : RoughingDLG
 {
     public FacingDLG()
     {
-        this.InitializeComponent();
-        DarkModeHelper.ApplyRhinoTheme(this);
-    }
-
-    /// <summary>
-    /// The values that follow the cutter (diameter d, step parameter tool, stock offset); Top and Bottom
-    /// belong to the part and are left as they are.
-    /// </summary>
-    public void DefaultSettings(double d, double tool, double offset)
-    {
-        double num = 2.0 * Math.Sqrt(d * tool - tool * tool);
-        Stock_To_Leave.Text = Util.DoubleToStr(offset);
-        dz.Text = Util.DoubleToStr(num);
-        dxy.Text = Util.DoubleToStr(num);
-        Safe_Clearance.Text = Util.DoubleToStr(0.5 * d);
-    }
-
-    private void NumericalKeyCheck(object sender, KeyPressEventArgs e)
-    {
-        McDialogs.NumericalChecker(sender, ref e);
+        Controls.Remove(Approach);
+        OKButton.Top = Cancel.Top = 260;
+        ClientSize = new Size(300, 293);
+        Name = "FacingDLG";
+        Text = "Facing";
     }
 }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using System.IO;
 using System.Windows.Forms;
 using Rhino.Commands;
 
@@ -47,7 +46,7 @@ namespace jaltaVel
         {
             if (strculture.Contains("en-US"))
                 return;
-            SetAllStrings(form, ReadFile(FormName(form)));
+            SetAllStrings(form, LocalizeEtoClass.ReadFile(FormName(form)));
         }
 
         /// <summary>
@@ -56,7 +55,7 @@ namespace jaltaVel
         /// </summary>
         public static void ReadLocalTextFromFile(string table, ref string[,] strings)
         {
-            string text = ReadFile(table);
+            string text = LocalizeEtoClass.ReadFile(table);
             if (text == null)
                 return;
             foreach (string[] fields in Lines(text))
@@ -68,19 +67,6 @@ namespace jaltaVel
         internal static string FormName(Form form)
         {
             return form.Name != "" ? form.Name : form.GetType().Name;
-        }
-
-        /// <summary>
-        /// The text of "&lt;name&gt;.txt" in the language folder; null when there is no folder or
-        /// no file.
-        /// </summary>
-        internal static string ReadFile(string name)
-        {
-            string folder = LocalizeEtoClass.GetLanguageFolder();
-            if (folder == null)
-                return null;
-            string path = Path.Combine(folder, name + ".txt");
-            return File.Exists(path) ? File.ReadAllText(path) : null;
         }
 
         /// <summary>

@@ -56,7 +56,7 @@ namespace jaltaVel
             Form form = SelectedForm;
             if (form != null)
             {
-                SetText(LocalizeClass.ReadFile(LocalizeClass.FormName(form)) ?? LocalizeClass.GetAllStrings(form));
+                SetText(LocalizeEtoClass.ReadFile(LocalizeClass.FormName(form)) ?? LocalizeClass.GetAllStrings(form));
             }
             else if (DialogList.SelectedIndex >= 0)
             {

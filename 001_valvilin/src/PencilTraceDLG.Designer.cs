@@ -6,9 +6,9 @@ namespace valvilin;
 public partial class PencilTraceDLG
 {
     private IContainer components;
-    private GroupBox Stock;
-    private Label label1;
-    private TextBox Stock_To_Leave;
+    protected GroupBox Stock;
+    protected Label label1;
+    protected TextBox Stock_To_Leave;
     private GroupBox Traverse;
     private Label label2;
     private TextBox Safe_Clearance;

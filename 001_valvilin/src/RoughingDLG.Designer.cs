@@ -21,13 +21,13 @@ public partial class RoughingDLG
     private GroupBox Traverse;
     private Label label6;
     private TextBox Safe_Clearance;
-    private GroupBox Approach;
+    protected GroupBox Approach;
     private Label label7;
     private TextBox Ramp_depth;
     private Label label8;
     private TextBox Ramp_angle;
-    private Button OKButton;
-    private Button Cancel;
+    protected Button OKButton;
+    protected Button Cancel;
 
     protected override void Dispose(bool disposing)
     {

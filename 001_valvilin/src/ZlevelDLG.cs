@@ -36,9 +36,14 @@ public partial class ZlevelDLG : Form
     /// </summary>
     public void CheckSelectedTab()
     {
-        foreach (TabPage page in Approach_Type.TabPages)
+        CheckSelectedTab(Approach_Type);
+    }
+
+    internal static void CheckSelectedTab(TabControl tabs)
+    {
+        foreach (TabPage page in tabs.TabPages)
             foreach (Control c in page.Controls)
-                c.Enabled = page == Approach_Type.SelectedTab;
+                c.Enabled = page == tabs.SelectedTab;
     }
 
     private void Tab_SelectedIndexChanged(object sender, EventArgs e)

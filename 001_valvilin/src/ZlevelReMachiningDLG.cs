@@ -34,15 +34,11 @@ public partial class ZlevelReMachiningDLG : Form
     }
 
     /// <summary>
-    /// Only the selected tab's group stays enabled, so only its values go into the toolpath string
-    /// (McDialogs leaves disabled groups out). McDialogs calls it after OK; a change of tab in the shown
-    /// dialog calls it too, so the group in front can be edited.
+    /// As ZlevelDLG's: only the selected tab's group stays enabled.
     /// </summary>
     public void CheckSelectedTab()
     {
-        foreach (TabPage page in Approach_Type.TabPages)
-            foreach (Control c in page.Controls)
-                c.Enabled = page == Approach_Type.SelectedTab;
+        ZlevelDLG.CheckSelectedTab(Approach_Type);
     }
 
     private void Tab_SelectedIndexChanged(object sender, EventArgs e)
