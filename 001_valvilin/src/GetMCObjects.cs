@@ -22,12 +22,12 @@ namespace valvilin
         public const string ToolpathLayer = "Toolpath_";
 
         /// <summary>
-        /// One piece of a toolpath with its flags: an approach, a ramp down, a retract.
+        /// One piece of a toolpath, and whether it is an approach.
         /// </summary>
         public class ToolpathCurve
         {
             public Curve curve;
-            public bool isaproach, isrampdown, isretract;
+            public bool isaproach;
 
             public ToolpathCurve(Curve crv, bool isApproach)
             {
@@ -62,7 +62,7 @@ namespace valvilin
 
             public ToolpathCurve Duplicate()
             {
-                return new ToolpathCurve(curve.DuplicateCurve(), isaproach) { isrampdown = isrampdown, isretract = isretract };
+                return new ToolpathCurve(curve.DuplicateCurve(), isaproach);
             }
         }
 
@@ -99,10 +99,7 @@ namespace valvilin
 
             public void SetLast(bool approach, bool rampdown, bool retract)
             {
-                ToolpathCurve last = toolpathCurves[toolpathCurves.Count - 1];
-                last.isaproach = approach;
-                last.isrampdown = rampdown;
-                last.isretract = retract;
+                toolpathCurves[toolpathCurves.Count - 1].isaproach = approach;
             }
 
             public void Transform(Transform xf)

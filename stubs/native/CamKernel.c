@@ -6,13 +6,11 @@
 typedef struct { float p[3], vn[3], v[3]; int set; } Vertex;
 typedef struct { int n, climb, oncurve; Vertex *vx; } SentCurve;
 typedef struct { int n; float *xyz; } Polyline;
-typedef struct { int ci, li; float p1[3], p2[3]; } OrthoLine;
 
 /* machine, model transform and settings: stored, given back by the getters */
 static char *machinedll, *cutterfolder;
 static int machinemode;
 static float machp0[3], machr1[3], machr2[3], machv1[3], machv2[3], machmin1, machmax1, machmin2, machmax2;
-static float machorigin[3], machbox1[3], machbox2[3];
 static int amin0, amax0, bmin0, bmax0;
 static float maxretract, axisdirection, axisprisma;
 static int reversea, reverseb, angleprisma;
@@ -33,11 +31,9 @@ static float pendingcutter[8], cutter[8];
 static int hasbox;
 static float boxmin[3], boxmax[3];
 
-/* offset-curve buffer (also the sent curves), ortho-line curves and boundary ortho lines */
-static SentCurve *curves, *orthocurves;
-static int ncurves, northocurves;
-static OrthoLine *lines;
-static int nlines;
+/* offset-curve buffer (also the sent curves) */
+static SentCurve *curves;
+static int ncurves;
 
 /* last toolpath method string and the toolpath computed from it */
 static char *methodstring;
@@ -256,11 +252,6 @@ void SetMachine(const char *machinedllpath, const char *cuttersfolder, int mode,
     machmax2 = max2;
 }
 
-void SetMachineOrigin(float *p0)
-{
-    copy3(machorigin, p0);
-}
-
 int SetAxisAngleLimits(int amin, int amax, int bmin, int bmax)
 {
     amin0 = amin;
@@ -311,13 +302,6 @@ int SetHeadOffset(float *p1, float *v1, float *p2, float *v2, float *p3, float *
     return 1;
 }
 
-int SetMachineModelBox(float *p1, float *p2)
-{
-    copy3(machbox1, p1);
-    copy3(machbox2, p2);
-    return 1;
-}
-
 int SetRotaryAndSpindleAxis(int inside, float *p0, float *v1, float *v2)
 {
     rotaryinside = inside;
@@ -347,41 +331,14 @@ void ResetDriveSurface(void)
     ndrivesurfaceframes = 0;
 }
 
+/* The boundary ortho lines are not kept, so there is nothing to free. */
 void FromBoundaryOrthoLinesFree(void)
 {
-    free(lines);
-    lines = NULL;
-    nlines = 0;
-}
-
-void AddFromBoundaryOrthoLine(int crvindex, int lineindex, float *p1, float *p2)
-{
-    lines = realloc(lines, (nlines + 1) * sizeof(OrthoLine));
-    lines[nlines].ci = crvindex;
-    lines[nlines].li = lineindex;
-    copy3(lines[nlines].p1, p1);
-    copy3(lines[nlines].p2, p2);
-    nlines++;
 }
 
 void SetRadiusCompensationFlag(int flag)
 {
     radiuscomp = flag;
-}
-
-void NewOrthoLineCurve(int vertexcount, int oncurve)
-{
-    opencurve(&orthocurves, &northocurves, vertexcount, 0, oncurve);
-}
-
-void OrthoCurveVertex(int index, float *pr, float *v)
-{
-    Vertex *vx = lastcurvevertex(orthocurves, northocurves, index);
-    if (vx == NULL)
-        return;
-    copy3(vx->p, pr);
-    copy3(vx->v, v);
-    vx->set = 1;
 }
 
 void DisposeOffsetCurves(void)
@@ -410,35 +367,6 @@ float GetHeightAtPoint(float *pr)
     if (pr[0] >= boxmin[0] && pr[0] <= boxmax[0] && pr[1] >= boxmin[1] && pr[1] <= boxmax[1])
         return boxmax[2];
     return boxmin[2];
-}
-
-/* Highest stock height under the vertices of the sent curves (stock bottom when none). */
-float GetMaxHeightAtOffsetCurves(void)
-{
-    float h, max = boxmin[2];
-    int i, j;
-    for (i = 0; i < ncurves; i++)
-        for (j = 0; j < curves[i].n; j++)
-            if (curves[i].vx[j].set && (h = GetHeightAtPoint(curves[i].vx[j].p)) > max)
-                max = h;
-    return max;
-}
-
-float GetMaxHeightAtCurves(void)
-{
-    return GetMaxHeightAtOffsetCurves();
-}
-
-/* Parameters of the last toolpath method string (0 when absent). */
-void GetProfilingParameters(double *top, double *bottom, double *dz, double *skin, double *through,
-    double *clearance, double *leadr, double *ramplength)
-{
-    *top = *bottom = *dz = *skin = *through = *clearance = *leadr = *ramplength = 0;
-    findvalue(methodstring, "Top", top);
-    findvalue(methodstring, "Bottom", bottom);
-    findvalue(methodstring, "dz", dz);
-    findvalue(methodstring, "Stock_To_Leave", skin);
-    findvalue(methodstring, "Safe_Clearance", clearance);
 }
 
 void StrToThreedPoint(const char *str, float *x, float *y, float *z)

@@ -313,8 +313,6 @@ static int troch_count(const Path *p) { return p ? (int)floor(length_of(p) / ste
 
 int GroupTrochCount(int gi, int ci) { return troch_count(path_at(gi, ci)); }
 
-int TrochCount(int ci) { return ci >= 0 && ci < npaths ? troch_count(&paths[order[ci]]) : 0; }   /* ci over all groups */
-
 static int arc_at_index(const Path *p, int index, double *xc, double *yc, double *zc,
                         double *x1, double *y1, double *x2, double *y2, double *r)
 {
@@ -327,13 +325,6 @@ int ArcAtIndex(int gi, int ci, int index, double *xc, double *yc, double *zc,
                double *x1, double *y1, double *x2, double *y2, double *r)
 {
     return arc_at_index(path_at(gi, ci), index, xc, yc, zc, x1, y1, x2, y2, r);
-}
-
-double TrochoidRadiusAt(int gi, int ci, int index)
-{
-    double xc, yc, zc, x1, y1, x2, y2, r;
-    arc_at_index(path_at(gi, ci), index, &xc, &yc, &zc, &x1, &y1, &x2, &y2, &r);
-    return r;
 }
 
 /* How far the next trochoid may go along the path: two arcs of equal radius a distance s apart leave a crescent

@@ -227,20 +227,6 @@ int GetLine(int ci, int li, double *x1, double *y1, double *z1, double *x2, doub
     return 1;
 }
 
-int GetTrimLine(int ci, int li, double *x1, double *y1, double *z1, double *x2, double *y2)
-{
-    return GetLine(ci, li, x1, y1, z1, x2, y2);
-}
-
-int GetTrimVector(int ci, int li, double *x, double *y, double *z)
-{
-    *x = *y = *z = 0.0;
-    if (ci < 0 || ci >= nbnd || li < 0 || li >= bnd[ci].n) return 0;
-    *x = bnd[ci].l[li].u[0];
-    *y = bnd[ci].l[li].u[1];
-    return 1;
-}
-
 int GetNCncCurves(void) { return nloops; }
 
 int GetNCncPoints(int ci) { return ci >= 0 && ci < nloops ? loops[ci].n : 0; }
