@@ -4,7 +4,7 @@ namespace Rhino.Commands
 {
     public enum Result
     {
-        Success = 0, Cancel = 1, Nothing = 2, Failure = 3, UnknownCommand = 4, CancelModelessDialog = 5, ExitRhino = 0x0FFFFFFF
+        Success = 0, Cancel = 1, Nothing = 2, Failure = 3
     }
 
     public enum RunMode

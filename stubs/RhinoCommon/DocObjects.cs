@@ -12,12 +12,12 @@ namespace Rhino.DocObjects
     public enum ObjectType : uint
     {
         None = 0, Point = 1, Curve = 4, Surface = 8, Brep = 16, Mesh = 32, TextDot = 8192,
-        PolysrfFilter = 2097152, EdgeFilter = 4194304, Extrusion = 1073741824, AnyObject = 4294967295
+        PolysrfFilter = 2097152, EdgeFilter = 4194304, Extrusion = 1073741824
     }
 
     public enum ObjectColorSource
     {
-        ColorFromLayer = 0, ColorFromObject = 1, ColorFromMaterial = 2, ColorFromParent = 3
+        ColorFromLayer = 0, ColorFromObject = 1
     }
 
     public class Layer : Runtime.CommonObject
@@ -45,7 +45,7 @@ namespace Rhino.DocObjects
             if (!groups.Contains(groupIndex)) groups.Add(groupIndex);
         }
 
-        public int[] GetGroupList() => groups.Count > 0 ? groups.ToArray() : null;
+        internal int[] GetGroupList() => groups.Count > 0 ? groups.ToArray() : null;
 
         public string GetUserString(string key) => userStrings.TryGetValue(key, out var v) ? v : null;
 
@@ -57,7 +57,7 @@ namespace Rhino.DocObjects
             return true;
         }
 
-        public ObjectAttributes Duplicate()
+        internal ObjectAttributes Duplicate()
         {
             var a = (ObjectAttributes)MemberwiseClone();
             a.groups = new List<int>(groups);
@@ -104,7 +104,7 @@ namespace Rhino.DocObjects
         }
 
         /// <summary>The object's type as the selection filters see it.</summary>
-        public ObjectType ObjectType =>
+        internal ObjectType ObjectType =>
             Geometry is Point ? ObjectType.Point :
             Geometry is Curve ? ObjectType.Curve :
             Geometry is Brep ? ObjectType.Brep :
@@ -132,13 +132,6 @@ namespace Rhino.DocObjects
         public Guid ObjectId => obj.Id;
 
         public RhinoObject Object() => obj;
-
-        public GeometryBase Geometry()
-        {
-            if (Edge() is BrepEdge e) return e;
-            if (faceIndex >= 0) return Face();
-            return obj.Geometry;
-        }
 
         public Brep Brep() => obj.Geometry as Brep;
 
@@ -220,7 +213,7 @@ namespace Rhino.DocObjects.Tables
         internal LayerTable(RhinoDoc doc) { this.doc = doc; }
 
         public int Count => layers.Count;
-        public int CurrentLayerIndex { get; set; }
+        internal int CurrentLayerIndex { get; set; }
         public Layer this[int index] => layers[index];
 
         /// <summary>
@@ -272,7 +265,7 @@ namespace Rhino.DocObjects.Tables
     {
         internal GroupTable() { }
 
-        public int Count { get; private set; }
+        internal int Count { get; private set; }
 
         /// <summary>Adds an unnamed group and returns its index.</summary>
         public int Add() => Count++;

@@ -11,7 +11,7 @@ namespace Rhino.Input
 {
     public enum GetResult : uint
     {
-        NoResult = 0, Cancel = 1, Nothing = 2, Option = 3, Number = 4, Point = 8, Object = 12, String = 13
+        NoResult = 0, Cancel = 1, Nothing = 2, Option = 3, Point = 8, Object = 12, String = 13
     }
 
     public static class RhinoGet
@@ -64,7 +64,7 @@ namespace Rhino.Input.Custom
         internal CommandLineOption(int index, string englishName) { Index = index; EnglishName = englishName; }
 
         public int Index { get; }
-        public string EnglishName { get; }
+        internal string EnglishName { get; }
         internal string Value;
         internal OptionToggle Toggle;
         internal OptionInteger Integer;
@@ -122,7 +122,7 @@ namespace Rhino.Input.Custom
 
         public void SetCommandPrompt(string prompt) => this.prompt = prompt;
         public void SetDefaultString(string defaultValue) => defaultString = defaultValue;
-        public void AcceptNothing(bool enable) => acceptNothing = enable;
+        internal void AcceptNothing(bool enable) => acceptNothing = enable;
 
         public int AddOption(string englishOption) => Add(new CommandLineOption(options.Count + 1, englishOption));
         public int AddOption(string englishOption, string englishOptionValue) => Add(new CommandLineOption(options.Count + 1, englishOption) { Value = englishOptionValue });
@@ -138,7 +138,6 @@ namespace Rhino.Input.Custom
         public CommandLineOption Option() => option;
         public int OptionIndex() => option?.Index ?? -1;
         public string StringResult() => stringResult;
-        public GetResult Result() => result;
 
         public Result CommandResult() =>
             result == GetResult.Cancel ? Commands.Result.Cancel :
@@ -260,7 +259,6 @@ namespace Rhino.Input.Custom
 
         public bool ConstrainToConstructionPlane(bool throughBasePoint) => true;
         public void ConstrainToTargetPlane() { }
-        public Point3d Point() => point;
 
         public GetResult Get()
         {
@@ -312,7 +310,7 @@ namespace Rhino.Input.Custom
         public ObjRef Object(int index) => picked[index];
         public ObjRef[] Objects() => picked.ToArray();
 
-        public GetResult Get() => GetMultiple(1, 1);
+        internal GetResult Get() => GetMultiple(1, 1);
 
         /// <summary>A maximumNumber of 0 means no upper limit.</summary>
         public GetResult GetMultiple(int minimumNumber, int maximumNumber)

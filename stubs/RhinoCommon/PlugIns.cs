@@ -4,7 +4,7 @@ namespace Rhino.PlugIns
 {
     public enum LoadReturnCode
     {
-        Success = 0, ErrorShowDialog = 1, ErrorNoDialog = 2
+        Success = 0
     }
 
     public abstract class PlugIn

@@ -10,7 +10,7 @@ namespace Rhino.Collections
     public class RhinoList<T> : List<T>
     {
         public RhinoList() { }
-        public RhinoList(IEnumerable<T> collection) : base(collection) { }
+        internal RhinoList(IEnumerable<T> collection) : base(collection) { }
         public T First { get => this[0]; set => this[0] = value; }
         public T Last { get => this[Count - 1]; set => this[Count - 1] = value; }
     }
@@ -18,7 +18,7 @@ namespace Rhino.Collections
     public class Point3dList : RhinoList<Point3d>
     {
         public Point3dList() { }
-        public Point3dList(IEnumerable<Point3d> collection) : base(collection) { }
+        internal Point3dList(IEnumerable<Point3d> collection) : base(collection) { }
         public void Add(double x, double y, double z) { Add(new Point3d(x, y, z)); }
     }
 
@@ -43,7 +43,7 @@ namespace Rhino.Geometry
     public class Polyline : Rhino.Collections.Point3dList
     {
         public Polyline() { }
-        public Polyline(IEnumerable<Point3d> collection) : base(collection) { }
+        internal Polyline(IEnumerable<Point3d> collection) : base(collection) { }
         public bool IsValid
         {
             get
@@ -150,7 +150,7 @@ namespace Rhino.Geometry.Collections
     {
         internal readonly List<BrepTrim> items = new List<BrepTrim>();
         internal BrepTrimList() { }
-        public int Count => items.Count;
+        internal int Count => items.Count;
         public BrepTrim this[int index] => items[index];
         public IEnumerator<BrepTrim> GetEnumerator() => items.GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();

@@ -747,7 +747,7 @@ namespace Rhino.Geometry
     {
         internal LineCurve() { }
         public LineCurve(Point3d from, Point3d to) { SetPoints(new[] { from, to }); }
-        public LineCurve(Line line) : this(line.From, line.To) { }
+        internal LineCurve(Line line) : this(line.From, line.To) { }
         internal override Curve Blank() => new LineCurve();
         internal Line Line => new Line(PointAtStart, PointAtEnd);
     }
@@ -755,7 +755,7 @@ namespace Rhino.Geometry
     public class ArcCurve : Curve
     {
         internal ArcCurve() { }
-        public ArcCurve(Arc arc) { SetArc(arc); }
+        internal ArcCurve(Arc arc) { SetArc(arc); }
         public ArcCurve(Circle circle) { SetArc(new Arc(circle)); }
         internal override Curve Blank() => new ArcCurve();
         internal Arc Arc => A;

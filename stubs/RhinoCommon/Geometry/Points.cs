@@ -158,12 +158,12 @@ namespace Rhino.Geometry
         public double Weight { get; set; }
     }
 
-    public enum BlendContinuity { Position = 0, Tangency = 1, Curvature = 2 }
-    public enum Continuity { None = 0, C0_continuous = 1, C1_continuous = 2, C2_continuous = 3, G1_continuous = 4, G2_continuous = 5, C0_locus_continuous = 6, C1_locus_continuous = 7, C2_locus_continuous = 8, G1_locus_continuous = 9, G2_locus_continuous = 10 }
-    public enum CurveKnotStyle { Uniform = 0, Chord = 1, ChordSquareRoot = 2, UniformPeriodic = 3, ChordPeriodic = 4, ChordSquareRootPeriodic = 5 }
-    public enum CurveOffsetCornerStyle { None = 0, Sharp = 1, Round = 2, Smooth = 3, Chamfer = 4 }
+    public enum BlendContinuity { Position = 0, Tangency = 1 }
+    public enum Continuity { C0_locus_continuous = 6, C1_locus_continuous = 7 }
+    public enum CurveKnotStyle { Chord = 1 }
+    public enum CurveOffsetCornerStyle { None = 0 }
     public enum CurveOrientation { Undefined = 0, Clockwise = -1, CounterClockwise = 1 }
-    [Flags] public enum CurveSimplifyOptions { None = 0, SplitAtFullyMultipleKnots = 1, RebuildLines = 2, RebuildArcs = 4, RebuildRationals = 8, AdjustG1 = 16, Merge = 32, All = 63 }
+    [Flags] public enum CurveSimplifyOptions { All = 63 }
     public enum PointContainment { Unset = 0, Inside = 1, Outside = 2, Coincident = 3 }
 
     /// <summary>Small shared helpers of the stand-in.</summary>

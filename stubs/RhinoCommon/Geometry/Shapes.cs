@@ -138,9 +138,8 @@ namespace Rhino.Geometry
         public Circle(Plane plane, double radius) { Plane = plane; Radius = radius; }
         public Circle(Plane plane, Point3d center, double radius) { plane.Origin = center; Plane = plane; Radius = radius; }
         public Circle(Point3d center, double radius) { var p = Plane.WorldXY; p.Origin = center; Plane = p; Radius = radius; }
-        public Plane Plane { get; set; }
-        public double Radius { get; set; }
-        public Point3d Center => Plane.Origin;
+        internal Plane Plane { get; set; }
+        internal double Radius { get; set; }
         public bool IsValid => Radius > 0 && Geo.Ok(Radius) && Plane.IsValid;
         public NurbsCurve ToNurbsCurve() => IsValid ? new NurbsCurve(new Arc(this)) : null;
     }

@@ -101,17 +101,5 @@ namespace Rhino.Geometry
             new Vector3d(t[0, 0] * v.X + t[0, 1] * v.Y + t[0, 2] * v.Z,
                          t[1, 0] * v.X + t[1, 1] * v.Y + t[1, 2] * v.Z,
                          t[2, 0] * v.X + t[2, 1] * v.Y + t[2, 2] * v.Z);
-        public static Transform operator *(Transform a, Transform b)
-        {
-            var t = Identity;
-            for (int r = 0; r < 4; r++)
-                for (int c = 0; c < 4; c++)
-                {
-                    double s = 0;
-                    for (int k = 0; k < 4; k++) s += a[r, k] * b[k, c];
-                    t[r, c] = s;
-                }
-            return t;
-        }
     }
 }
