@@ -94,6 +94,16 @@ namespace Tests
         }
 
         [Fact]
+        public void SetRotaryModelEndsAtItsCheckAndTheNextToolpathRunsAroundTheStock()
+        {
+            string output = HostRun.Run("-MC_SetRotaryModel\nsquare island\n-MC_Roughing\n" + Defaults);
+            Assert.Contains("MC_SetRotaryModel result: Failure", output);
+            var paths = HostRun.AddedPolylines(output, "Toolpath_Roughing");
+            Assert.NotEmpty(paths);
+            Assert.All(paths, p => AssertPath(StockOutline, p));
+        }
+
+        [Fact]
         public void ZlevelFinishingTakesTheLevelsTyped()
         {
             var paths = Toolpath("-MC_ZlevelFinishing\n\nTop\n-1\nBottom\n-4\ndz\n1.5\n" + Defaults, "Zlevels");

@@ -35,15 +35,14 @@ namespace valvilin {
 		}
 
 		protected override Result RunCommand(RhinoDoc doc, RunMode mode) {
+			if (!Mc.Command("Check_Fouraxis"))
+				return Result.Failure;
 			SetMCObjects.DisposeNurbsCurves();
 			// The model is reset before selecting, so cancelling the pick leaves the model reset.
 			Mc.ResetModel();
 			// 2 is passed as the selection argument here, with a prompt for the rotary axis and
 			// the spindle axis.
 			if (RegionTools.Curves.Select(mode, mcprompt.Select_rotary_axis_and_spindle_axis, 2, 0) == false) return Result.Cancel;
-			// The result of "Check_Fouraxis" is ignored, and the command reports Success whatever
-			// it returns.
-			Mc.Command("Check_Fouraxis");
 			
 			return Result.Success;
 		}
