@@ -39,5 +39,14 @@ namespace Tests
             Assert.Contains("MC_PlanarReMachining result: Nothing", output);
             Assert.DoesNotMatch(new Regex("^Added ", RegexOptions.Multiline), output);
         }
+
+        [Fact]
+        public void ScriptedFromBoundaryCurvesSendsNoVCarvingBelowItsLicenceLevel()
+        {
+            InProcess.NewDocument();
+            string output = InProcess.Run(new FromBoundaryCurvesCommand(), RunMode.Scripted, "square", "", "V_carving", "", "", "");
+            Assert.Contains("result: Success", output);
+            Assert.DoesNotContain("V_carving=1", McDialogs.paramstring);
+        }
     }
 }

@@ -61,7 +61,7 @@ namespace valvilin
         this.Safe_Clearance.Text = Util.DoubleToStr(0.5 * d);
     }
 
-    private void FromBoundaryCurvesDLG_Load(object sender, EventArgs e)
+    public void FromBoundaryCurvesDLG_Load(object sender, EventArgs e)
     {
       // V-carving cannot be picked below license level 1.5.
       if (Mc.GetLicenseLevel() < 1.5)

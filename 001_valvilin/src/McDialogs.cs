@@ -96,13 +96,14 @@ namespace valvilin
         }
 
         /// <summary>
-        /// Appends "Name=value:" for each text box, radio button and check box under P, depth first
+        /// Appends "Name=value:" for each enabled text box, radio button and check box under P, depth first
         /// in Controls order. A checked control writes 1 and an unchecked one 0.
         /// </summary>
         static void GetDialogSettings(Control P)
         {
             foreach (Control c in P.Controls)
             {
+                if (!c.Enabled) continue;
                 if (c is GroupBox)
                 {
                     // Only an enabled group box is written, as "Name(...):" around its children. A
@@ -295,6 +296,9 @@ namespace valvilin
                 if (D == null)
                     return false;
                 
+                // The forms' licence gating, which their Load also runs when shown.
+                (D as PlanarDLG)?.PlanarDLG_Load(D, EventArgs.Empty);
+                (D as FromBoundaryCurvesDLG)?.FromBoundaryCurvesDLG_Load(D, EventArgs.Empty);
                 // Registry values for this cutter are loaded first, so scripted input and the
                 // user's edits start from them.
                 McDialogs.Settings.Read(MC_Dlgs[dlgindex].dlg);               
@@ -620,7 +624,8 @@ namespace valvilin
             {
                 List<Control> clist = new List<Control>();
                 foreach(Control ctrl in P.Controls)
-                    clist.Add(ctrl);
+                    if (ctrl.Enabled)
+                        clist.Add(ctrl);
                 // Sorting by TabIndex gives a prompt order that matches the visual tab order
                 // rather than the order in which the controls were added.
                 clist.Sort(delegate(Control c1, Control c2) { return c1.TabIndex.CompareTo(c2.TabIndex); });
@@ -726,6 +731,7 @@ namespace valvilin
             {
                 foreach (Control c in P.Controls)
                 {
+                    if (!c.Enabled) continue;
                     if (c is GroupBox)
                     {
                         if((c as GroupBox).Enabled)

@@ -59,7 +59,7 @@ public partial class PlanarDLG : Form
         X.Checked = true;
     }
 
-    private void PlanarDLG_Load(object sender, EventArgs e)
+    public void PlanarDLG_Load(object sender, EventArgs e)
     {
         // Below level 1.5, contouring and model depth options stay disabled.
         if (Mc.GetLicenseLevel() < 1.5)
