@@ -5,6 +5,7 @@ using Rhino.Collections;
 using Rhino.Geometry;
 using valvilin;
 using Xunit;
+using TrochoidalCurves = TrochoidalLib.Geometry.TrochoidalCurves;
 
 namespace Tests
 {
@@ -91,6 +92,29 @@ namespace Tests
             var trochoids = arcs.GroupBy(a => a.Center.ToString()).Where(g => g.Count() > 1).Select(g => g.First().Center).ToList();
             Assert.True(trochoids.Count > 10);
             Assert.All(trochoids, c => Assert.InRange(trochoids.Where(o => o != c).Min(o => c.DistanceTo(o)), 0.3, 0.6 + 1e-6));
+            SelectCurvesClass.Clear();
+        }
+
+        /// <summary>
+        /// Behind MC_TrochoidalRoughing's licence check: a path's last arc is at its end, whatever its length.
+        /// </summary>
+        [Fact]
+        public void TrochoidalPathEndsWithAnArcAtItsEnd()
+        {
+            InProcess.NewDocument();
+            garviNia.madCAMProc.Cutter.d = 6;
+            garviNia.madCAMProc.Cutter.offs = 0;
+            garviNia.madCAMProc.Cutter.r = 0;
+            garviNia.madCAMProc.Cutter.tol = 0.01f;
+            InProcess.Type("square");
+            Assert.True(SelectCurvesClass.Select("Select closed region curves", 0));
+            Assert.True(TrochoidalClass.OrthoLines.SetPocketingCurves());
+            // The path from the square's middle to a corner, trimmed as CreatePocket trims it: about 30 long.
+            TrochoidalCurves.Trim(3);
+            double[] end = TrochoidalCurves.TrochAtLength(0, 1, TrochoidalCurves.Length(0, 1)).CC();
+            TrochoidalClass.OrthoLines.CreatePocket(0, 0, 1, 4, 5, 0.6);
+            Assert.Contains(TrochoidalClass.OrthoLines.output.toolpathCurves, item => item.curve is PolyCurve pc && pc.SegmentCount == 1
+                && pc.SegmentCurve(0).TryGetArc(out Arc arc) && arc.Center.DistanceTo(new Point3d(end[0], end[1], end[2])) < 1e-6);
             SelectCurvesClass.Clear();
         }
     }

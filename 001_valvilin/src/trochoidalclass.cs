@@ -525,10 +525,9 @@ namespace valvilin
 
                 if (l > 0.0)
                 {
-                    while (par <= l)
+                    while (par < l + diff)
                     {
-                        // This check can never be true inside the loop, so the final arc is placed
-                        // at the last par not above l, not at l itself.
+                        // The step that passes l is cut back, so the final arc is placed at l.
                         if(par > l)
                         {
                             par = l;
