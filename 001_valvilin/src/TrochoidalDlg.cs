@@ -191,13 +191,13 @@ namespace valvilin
                 DialogControls.DialogSettingsFromString(layouts, defaultsettings);
             }
 
-            // Scripted runs show no dialog and run only the command string. Settings are not saved
-            // and no pocket is generated.
+            // Scripted runs show no dialog, and their settings are not saved.
             if (runmode == RunMode.Scripted)
             {
                 DialogControls.Scripted.SetDialogOptions(layouts);
-                if (!Mc.Command(DialogControls.DialogSettingsToString(layouts, DlgName))) { return false; }
-                return true;
+                string strcommand = DialogControls.DialogSettingsToString(layouts, DlgName);
+                if (!Mc.Command(strcommand)) { return false; }
+                return new Settings(strcommand).MakeTrochoidals();
             }
 
             if (runmode == RunMode.Interactive)
