@@ -468,8 +468,7 @@ namespace valvilin
         }
 
         /// <summary>
-        /// Cancel records false, but closing the window another way leaves dialogresult at whatever
-        /// the previous dialog set, so callers should reset it before showing.
+        /// Cancel records false, as does closing the window another way: callers reset it before showing.
         /// </summary>
         private static void OnCloseButtonClick(object sender, EventArgs e)
         {

@@ -338,6 +338,7 @@ namespace valvilin
             {
                 PlanarFinishingDLG dialog = new PlanarFinishingDLG();
                 dialog.WindowState = WindowState.Normal;
+                dialogresult = false;
                 dialog.ShowModal(mainwindow);
                 // dialogresult is read after ShowModal returns, so only a confirmed dialog sends
                 // the command.

@@ -203,6 +203,7 @@ namespace valvilin
             if (runmode == RunMode.Interactive)
             {
                 f.WindowState = WindowState.Normal;
+                CommonPanels.dialogresult = false;
                 f.ShowModal(CommonPanels.mainwindow);
 
                 if (CommonPanels.dialogresult)
