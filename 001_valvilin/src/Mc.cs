@@ -203,9 +203,9 @@ namespace garviNia
         }
 
         /// <summary>
-        /// The offset radius at the top of a cut from top to bottom: a tapered cutter (tang &gt;
-        /// 0, tip diameter td) is wider there by the cut depth times the taper. That radius already
-        /// holds the cut's height, so the curves need no z shift: ztop is 0.
+        /// The offset radius at the top of a cut from top to bottom. A tapered cutter (tang &gt;
+        /// 0, tip diameter td) is wider there by the cut depth times the taper; ztop is the height
+        /// of that radius above the bottom, 0 for a straight cutter.
         /// </summary>
         public double GetTaperCutterRadius(float top, float bottom, out float ztop)
         {
@@ -213,7 +213,9 @@ namespace garviNia
             if (tang <= 0 || td >= d)
                 return 0.5 * d + offs;
             double depth = Math.Max(0.0, top - bottom);
-            return Math.Min(0.5 * d, 0.5 * td + depth * Math.Tan(tang * Math.PI / 180.0)) + offs;
+            double rad = Math.Min(0.5 * d, 0.5 * td + depth * Math.Tan(tang * Math.PI / 180.0));
+            ztop = (float)depth;
+            return rad + offs;
         }
     }
 }

@@ -90,9 +90,6 @@ namespace valvilin
             float bottomvalue = (float)McOffsetTools.settings.bottom;
             float ztop;
             offset = Mc.Cutter.GetTaperCutterRadius(topvalue, bottomvalue, out ztop);                        
-            // Adds the taper's z shift to the radius, so the offset distance depends on the cut
-            // height.
-            offset += ztop;
             List<Curve> newcrvs = new List<Curve>();
             // Offset is passed by ref and may be changed by the call.
             McOffsetTools.OffsetAndTrim(iplane, profilecrvs, ref offset, Mc.Cutter.tol,
