@@ -252,9 +252,8 @@ namespace valvilin
                 ref tangents);
 
             bool useIndexedPlane = true;
-            // The vertex count is given before any vertices. The oncurve argument is always false
-            // here, even when id.OnCurve is set.
-            ProfilingTools.NewOffsetCurve(points.Count, id.climb, false);
+            // The vertex count is given before any vertices.
+            ProfilingTools.NewOffsetCurve(points.Count, id.climb, id.OnCurve);
 
             // The point and tangent lists are reversed together, so index i still pairs each point
             // with its own tangent.
@@ -407,7 +406,7 @@ namespace valvilin
                 McAxismode.AxisParams.indexed != 1 &&
                 mode == Rhino.Commands.RunMode.Scripted)
             {
-                if (GetBoolean("OnCurve", OnCurve, "No", "Yes"))
+                if (OnCurve = GetBoolean("OnCurve", OnCurve, "No", "Yes"))
                 {
                     direction = "CutDirection(Conventional=0:Climb=0:OnCurve=1:):";
                 }
