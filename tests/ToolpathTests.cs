@@ -1,7 +1,9 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
+using Rhino;
 using Rhino.Commands;
+using Rhino.Geometry;
 using valvilin;
 using Xunit;
 
@@ -167,6 +169,31 @@ namespace Tests
             var paths = HostRun.AddedPolylines(output, "Toolpath_Profiling");
             Assert.Equal(DefaultLevels, Levels(paths));
             Assert.All(paths.SelectMany(p => p), p => Assert.True(OutsideSquare(p) < 0.01 && (p[0] < 0.01 || p[0] > 39.99 || p[1] < 0.01 || p[1] > 19.99)));
+        }
+
+        /// <summary>
+        /// A tapered cutter profiles at its radius at the top of the cut, lifted by the cut's depth;
+        /// in four-axis mode the on-curve answer goes to the kernel with the curve and the direction.
+        /// </summary>
+        [Fact]
+        public void ProfilingTakesTheTaperRadiusAndTheOnCurveAnswer()
+        {
+            RhinoDoc doc = InProcess.NewDocument();
+            var cutter = garviNia.madCAMProc.Cutter;
+            (cutter.d, cutter.offs, cutter.tang, cutter.td) = (10, 0, 10, 4);
+            InProcess.Run(new ProfilingCommand(), RunMode.Scripted, "square", "Top", "0", "Bottom", "-10", "dz", "5", "", "", "", "", "");
+            var points = doc.Objects.Where(o => o.Name == null).SelectMany(o => ((Curve)o.Geometry).ToNurbsCurve().Points).Select(p => p.Location).ToList();
+            // Four-axis and not indexed: the curve goes to the kernel.
+            McAxismode.Set(2);
+            McAxismode.AxisParams.indexed = 0;
+            InProcess.Run(new ProfilingCommand(), RunMode.Scripted, "square", "OnCurve", "", "", "", "", "");
+            McAxismode.Set(1);
+            cutter.tang = 0;
+            // The radius is 2 + 10 tan 10°; the levels -5 and -10 are lifted by the depth, 10.
+            Assert.All(points, p => Assert.InRange(OutsideSquare(new[] { p.X, p.Y }), 3.76, 3.77));
+            Assert.Equal(new double[] { 5, 0 }, points.Select(p => p.Z).Distinct());
+            Assert.True(InProcess.GetOffsetCurveOnCurve(0));
+            Assert.EndsWith("CutDirection(Conventional=0:Climb=0:OnCurve=1:):", McDialogs.paramstring);
         }
 
         /// <summary>

@@ -253,7 +253,8 @@ namespace valvilin
         /// <summary>
         /// Finds the dialog by index, or by method (when name is empty), or by form name. It fills
         /// the dialog from the registry and then from the command line or an interactive dialog. It
-        /// then builds "method:settings" and runs it through Mc.Command. Any exception gives false.
+        /// then builds "method:settings" + direction and runs it through Mc.Command. Any exception
+        /// gives false.
         /// </summary>
         public static bool ShowDialog(RunMode runmode, int index, string name, string method, string direction, bool stockmodel)
         {
@@ -364,7 +365,7 @@ namespace valvilin
 
                     // paramstring_add is used once and cleared, so extra text set by a caller
                     // applies to this run only.
-                    paramstring = method + ":" + paramstring + paramstring_add;
+                    paramstring = method + ":" + paramstring + direction + paramstring_add;
                     paramstring_add = "";
                     RegionTools.ClippingPlanes.SetVisualPlanes();
                     if (!Mc.Command(paramstring))

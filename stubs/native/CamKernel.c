@@ -405,6 +405,12 @@ void OffsetCurveVertex(int index, float *pr, float *vn, float *v)
     vx->set = 1;
 }
 
+/* Getter: whether the sent curve at index was opened on the curve (no offset side). */
+int GetOffsetCurveOnCurve(int index)
+{
+    return index >= 0 && index < ncurves && curves[index].oncurve;
+}
+
 float GetHeightAtPoint(float *pr)
 {
     if (pr[0] >= boxmin[0] && pr[0] <= boxmax[0] && pr[1] >= boxmin[1] && pr[1] <= boxmax[1])
