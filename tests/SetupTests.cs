@@ -87,6 +87,26 @@ namespace Tests
             McAxismode.Indexed.plane = plane;
         }
 
+        /// <summary>
+        /// Behind MC_FiveAxis's licence check: OK on the Indexed tab keeps the origin and the two
+        /// directions typed.
+        /// </summary>
+        [Fact]
+        public void FiveAxisDialogKeepsTheAxesTyped()
+        {
+            InProcess.NewDocument();
+            var axes = (McAxismode.p0, McAxismode.vx, McAxismode.vz);
+            var dlg = new FiveAxisFunctionsDlg();
+            Find<TabControl>(dlg, "FiveAxisMode").SelectedIndex = 1;
+            Find<TextBox>(dlg, "RotaryAxisOrigin").Text = "1,2,3";
+            Find<TextBox>(dlg, "RotaryAxisDirection").Text = "0,1,0";
+            Find<TextBox>(dlg, "SpindleAxisDirection").Text = "0,0,1";
+            dlg.OKButton_Click(dlg, System.EventArgs.Empty);
+            var typed = new[] { McAxismode.p0, McAxismode.vx, McAxismode.vz };
+            (McAxismode.p0, McAxismode.vx, McAxismode.vz) = axes;
+            Assert.Equal(new[] { new float[] { 1, 2, 3 }, new float[] { 0, 1, 0 }, new float[] { 0, 0, 1 } }, typed);
+        }
+
         [Fact]
         public void HeadOffsetDialogSavesTheOffsets()
         {

@@ -76,9 +76,11 @@ public class FiveAxisFunctionsDlg : Form
         Util.StrToThreedPoint(this.RotaryAxisOrigin.Text, out pnt[0], out pnt[1], out pnt[2]);
         McAxismode.p0 = pnt;
 
+        pnt = new float[3];
         Util.StrToThreedPoint(this.RotaryAxisDirection.Text, out pnt[0], out pnt[1], out pnt[2]);
         McAxismode.vx = pnt;
 
+        pnt = new float[3];
         Util.StrToThreedPoint(this.SpindleAxisDirection.Text, out pnt[0], out pnt[1], out pnt[2]);
         McAxismode.vz = pnt;
 
