@@ -21,10 +21,12 @@ namespace Tests
         }
 
         [Fact]
-        public void AxisModeSetsTheModeTyped()
+        public void AxisModeSetsTheModeTypedAndEscapeKeepsIt()
         {
             InProcess.NewDocument();
             InProcess.Run(new AxisModeCommand(), RunMode.Interactive, "AxisMode", "2", "");
+            Assert.Equal(2, McAxismode.CurrentAxisMode);
+            Assert.Contains("result: Cancel", InProcess.Run(new AxisModeCommand(), RunMode.Scripted, "Escape"));
             Assert.Equal(2, McAxismode.CurrentAxisMode);
             InProcess.Run(new AxisModeCommand(), RunMode.Interactive, "AxisMode", "1", "");
             Assert.Equal(1, McAxismode.CurrentAxisMode);

@@ -45,8 +45,8 @@ namespace valvilin
                 getRes = go.Get();
             } while ((go.CommandResult() == Result.Success) && (getRes == GetResult.Option));
 
-            // Applied even when the prompt was cancelled, in which case the last chosen value (or
-            // 1) is used and Success is still returned.
+            if (getRes == GetResult.Cancel)
+                return Result.Cancel;
             McAxismode.Set(o_axismode.CurrentValue);
             return Result.Success;
         }
