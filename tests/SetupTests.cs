@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -105,6 +106,25 @@ namespace Tests
             var typed = new[] { McAxismode.p0, McAxismode.vx, McAxismode.vz };
             (McAxismode.p0, McAxismode.vx, McAxismode.vz) = axes;
             Assert.Equal(new[] { new float[] { 1, 2, 3 }, new float[] { 0, 1, 0 }, new float[] { 0, 0, 1 } }, typed);
+        }
+
+        /// <summary>
+        /// The retract distance the angle limits' OK keeps for the machine comes back the same at
+        /// the next start in a culture with a decimal comma.
+        /// </summary>
+        [Fact]
+        public void RetractDistanceComesBackInACommaCulture()
+        {
+            InProcess.NewDocument();
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            Machine.CustomMachineDLLPath = "axes.dll";
+            Machine.CustomDLL.max_retract_dist = 2.5f;
+            InProcess.Run(new AngleLimitsCommand(), RunMode.Interactive);
+            Machine.CustomDLL.max_retract_dist = 0;
+            Machine.Options_to_CAM();
+            (CultureInfo.CurrentCulture, Machine.CustomMachineDLLPath) = (culture, "");
+            Assert.Equal(2.5f, Machine.CustomDLL.max_retract_dist);
         }
 
         [Fact]

@@ -480,9 +480,8 @@ namespace valvilin
 
                         idx = 4;
                         // The index moves past the retract slot only when it parses and the engine
-                        // accepts it. A rejected retract value therefore makes the next field be
-                        // read as the direction angle.
-                        if (arr.Length > idx && float.TryParse(arr[idx], out max_retract_dist) && SetMaxRetractDist(max_retract_dist))
+                        // accepts it; it is written invariant, so it is read invariant.
+                        if (arr.Length > idx && float.TryParse(arr[idx], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out max_retract_dist) && SetMaxRetractDist(max_retract_dist))
                             idx = 5;
 					}
 					if (all_settings)
