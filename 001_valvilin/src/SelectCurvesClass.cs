@@ -258,8 +258,7 @@ namespace valvilin
 		}
 		/// <summary>
 		/// Each curve must be planar, and its plane normal must be parallel to the working-plane Z
-		/// axis. The test compares the dot product of unit normals to 1 exactly, so even a slight
-		/// tilt fails. An empty list passes.
+		/// axis within the document's tolerance. An empty list passes.
 		/// </summary>
 		static bool InPlane()
 		{
@@ -269,7 +268,7 @@ namespace valvilin
 				Plane plane;
 				if (!crv.TryGetPlane(out plane))
 					return false;
-				if (Math.Abs(xyPlane.ZAxis * plane.ZAxis) < 1)
+				if (xyPlane.ZAxis.IsParallelTo(plane.ZAxis, RhinoDoc.ActiveDoc.ModelAbsoluteTolerance) == 0)
 					return false;
 			}
 			return true;
