@@ -373,9 +373,9 @@ namespace valvilin
 				System.String LocMachinePath = System.IO.Directory.GetParent(Machine.MachinePath).Parent.FullName;
 				System.String LocUnitSys = RhinoDoc.ActiveDoc.ModelUnitSystem.ToString();
 				System.String LocCutterPath = "Cutters_mm";
-				// Only the string "inches" selects Cutters_Inch, and every other unit name uses
+				// Inches, in any case, selects Cutters_Inch, and every other unit name uses
 				// Cutters_mm.
-				if (LocUnitSys == "inches") LocCutterPath = "Cutters_Inch";
+				if (LocUnitSys.ToLower() == "inches") LocCutterPath = "Cutters_Inch";
 				Mc.Cutter.CuttersPath = LocMachinePath + @"\Cutters\" + LocCutterPath ;
 
 			}
