@@ -47,6 +47,7 @@ namespace valvilin
             // overwritten by scripted values, then applied as if OK were pressed.
             if (mode == RunMode.Scripted)
             {
+                PerpLinesForm.gocrv = PerpLinesForm.gosrf = null;
                 McDialogs.PerpLines.SetDefault(McDialogs.PerpLines);
 
                 McDialogs.Scripted.SetDialogOptions(McDialogs.PerpLines);
