@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -85,6 +86,45 @@ namespace Tests
             var spindle = new Rhino.Geometry.Vector3d(McAxismode.vz[0], McAxismode.vz[1], McAxismode.vz[2]);
             Assert.Equal(System.Math.PI / 2, Rhino.Geometry.Vector3d.VectorAngle(spindle, McAxismode.Indexed.plane.ZAxis), 5);
             McAxismode.Indexed.plane = plane;
+        }
+
+        /// <summary>
+        /// Behind MC_FiveAxis's licence check: OK on the Indexed tab keeps the origin and the two
+        /// directions typed.
+        /// </summary>
+        [Fact]
+        public void FiveAxisDialogKeepsTheAxesTyped()
+        {
+            InProcess.NewDocument();
+            var axes = (McAxismode.p0, McAxismode.vx, McAxismode.vz);
+            var dlg = new FiveAxisFunctionsDlg();
+            Find<TabControl>(dlg, "FiveAxisMode").SelectedIndex = 1;
+            Find<TextBox>(dlg, "RotaryAxisOrigin").Text = "1,2,3";
+            Find<TextBox>(dlg, "RotaryAxisDirection").Text = "0,1,0";
+            Find<TextBox>(dlg, "SpindleAxisDirection").Text = "0,0,1";
+            dlg.OKButton_Click(dlg, System.EventArgs.Empty);
+            var typed = new[] { McAxismode.p0, McAxismode.vx, McAxismode.vz };
+            (McAxismode.p0, McAxismode.vx, McAxismode.vz) = axes;
+            Assert.Equal(new[] { new float[] { 1, 2, 3 }, new float[] { 0, 1, 0 }, new float[] { 0, 0, 1 } }, typed);
+        }
+
+        /// <summary>
+        /// The retract distance the angle limits' OK keeps for the machine comes back the same at
+        /// the next start in a culture with a decimal comma.
+        /// </summary>
+        [Fact]
+        public void RetractDistanceComesBackInACommaCulture()
+        {
+            InProcess.NewDocument();
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            Machine.CustomMachineDLLPath = "axes.dll";
+            Machine.CustomDLL.max_retract_dist = 2.5f;
+            InProcess.Run(new AngleLimitsCommand(), RunMode.Interactive);
+            Machine.CustomDLL.max_retract_dist = 0;
+            Machine.Options_to_CAM();
+            (CultureInfo.CurrentCulture, Machine.CustomMachineDLLPath) = (culture, "");
+            Assert.Equal(2.5f, Machine.CustomDLL.max_retract_dist);
         }
 
         [Fact]
