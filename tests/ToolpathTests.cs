@@ -1,7 +1,10 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
+using Rhino;
 using Rhino.Commands;
+using Rhino.DocObjects;
+using Rhino.Geometry;
 using valvilin;
 using Xunit;
 
@@ -186,6 +189,26 @@ namespace Tests
                 Assert.Contains(expected, McDialogs.paramstring);
                 Assert.Contains(":Traverse(Safe_Clearance=", McDialogs.paramstring);
             }
+        }
+
+        /// <summary>
+        /// Behind MC_ReRoughing's licence check: the rest stock is cut by the toolpaths of every
+        /// toolpath layer, so the re-roughing runs along both pocketings.
+        /// </summary>
+        [Fact]
+        public void ReRoughingTakesTheToolpathsOfEveryLayer()
+        {
+            RhinoDoc doc = InProcess.NewDocument();
+            doc.Objects.Add(new PolylineCurve(new[] { new Point3d(50, 0, 0), new Point3d(60, 0, 0), new Point3d(55, 10, 0), new Point3d(50, 0, 0) }), new ObjectAttributes { Name = "tri" });
+            InProcess.Run(new PocketingCommand(), RunMode.Scripted, "square", "", "", "", "");
+            doc.Objects.UnselectAll();
+            InProcess.Run(new PocketingCommand(), RunMode.Scripted, "tri", "", "", "", "");
+            InProcess.Type("", "", "", "");
+            Assert.True(McDialogs.ShowDialog(RunMode.Scripted, (int)DialogsEnum.RE_Roughing, "", "ReRoughing", "", true));
+            GetMCObjects.Toolpath();
+            var xmax = doc.Objects.Where(o => o.Attributes.LayerIndex == doc.Layers.Count - 1).Select(o => o.Geometry.GetBoundingBox(true).Max.X).ToList();
+            Assert.Contains(40, xmax);
+            Assert.Contains(60, xmax);
         }
     }
 }

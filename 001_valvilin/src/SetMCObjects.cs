@@ -61,11 +61,11 @@ namespace valvilin
 
         /// <summary>
         /// Each curve goes as its polyline (closed ones end on their first point), each point as
-        /// a curve of one vertex.
+        /// a curve of one vertex; keep adds them to the curves sent before.
         /// </summary>
-        public static void SendCurves()
+        public static void SendCurves(bool keep = false)
         {
-            DisposeOffsetCurves();
+            if (!keep) DisposeOffsetCurves();
             float[] zero = { 0, 0, 1 };
             foreach (Curve crv in NurbsCurves)
             {
@@ -126,7 +126,7 @@ namespace valvilin
         /// </summary>
         public static void CalculateStockModel()
         {
-            SendCurves();
+            SendCurves(true);
         }
 
         public static void RefineStockModel()
