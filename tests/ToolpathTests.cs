@@ -140,9 +140,9 @@ namespace Tests
         }
 
         [Fact]
-        public void BetweenCurvesTakesTwoCurves()
+        public void BetweenCurvesAsksForTwoCurves()
         {
-            Assert.Equal(2, Toolpath("-MC_BetweenCurves\nsquare island\n" + Defaults, "Between_Curves").Count);
+            Assert.Equal(2, Toolpath("-MC_BetweenCurves\nsquare\nsquare island\n" + Defaults, "Between_Curves").Count);
         }
 
         [Fact]

@@ -20,13 +20,13 @@ namespace valvilin
         public static class Curves
         {
             /// <summary>
-            /// nCurves is the most curves that can be picked (0: any number); curveType 1 takes
-            /// closed curves only. The picked curves are sent to the kernel.
+            /// nCurves is the number of curves to pick (0: any number); curveType 1 takes closed
+            /// curves only. The picked curves are sent to the kernel.
             /// </summary>
             public static bool Select(RunMode mode, string prompt, int nCurves, int curveType)
             {
                 ObjRef[] objs;
-                if (!Util.GetObjects(prompt, ObjectType.Curve, 1, nCurves, curveType, out objs))
+                if (!Util.GetObjects(prompt, ObjectType.Curve, Math.Max(nCurves, 1), nCurves, curveType, out objs))
                     return false;
                 foreach (ObjRef obj in objs)
                 {
