@@ -55,7 +55,7 @@ namespace valvilin
             go.GetMultiple(1, count);
             if (go.CommandResult() != Result.Success || go.ObjectCount < 1)
                 return false;
-            selected = go.Object(0).Brep();
+            selected = go.Object(0).Face()?.DuplicateFace(false) ?? go.Object(0).Brep();
             selectedid = go.Object(0).ObjectId;
             if (selected == null)
                 return false;

@@ -131,6 +131,7 @@ namespace Rhino.Geometry
         internal BrepFace(Brep brep, Plane frame) { Brep = brep; Frame = frame; }
         public BrepLoopList Loops => loops;
         public override Brep ToBrep() => (Brep)Brep.Duplicate();
+        public Brep DuplicateFace(bool duplicateMeshes) => base.ToBrep();
     }
 
     public class BrepEdge : Curve
