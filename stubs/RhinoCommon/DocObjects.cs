@@ -142,7 +142,7 @@ namespace Rhino.DocObjects
 
         public Brep Brep() => obj.Geometry as Brep;
 
-        public Curve Curve() => Edge() ?? obj.Geometry as Curve;
+        public Curve Curve() => Edge() ?? (obj.Geometry as Curve)?.DuplicateCurve();
 
         public BrepEdge Edge() => edgeIndex >= 0 && Brep() is Brep b ? b.Edges[edgeIndex] : null;
 
