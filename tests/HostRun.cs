@@ -16,15 +16,17 @@ namespace Tests
         static readonly string bin = Path.GetDirectoryName(typeof(HostRun).Assembly.Location);
         public static readonly string ExampleModel = Path.Combine(bin, "..", "stubs", "Host", "example.model");
 
-        public static string Run(string input, string model = null)
+        public static string NewHome() => Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
+
+        public static string Run(string input, string model = null, string home = null)
         {
             var psi = new ProcessStartInfo("mono", $"\"{Path.Combine(bin, "Host.exe")}\" \"{Path.Combine(bin, "valvilin.dll")}\" \"{model ?? ExampleModel}\"")
             {
                 UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true,
                 WorkingDirectory = bin,
             };
-            // A new user each run: no dialog values or settings saved in the registry by an earlier run.
-            psi.EnvironmentVariables["HOME"] = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
+            // A new user each run unless a home is given: no dialog values or settings saved in the registry by an earlier run.
+            psi.EnvironmentVariables["HOME"] = home ?? NewHome();
             using (var p = Process.Start(psi))
             {
                 var err = p.StandardError.ReadToEndAsync();

@@ -11,6 +11,7 @@ namespace Tests
     {
         static readonly string bin = Path.GetDirectoryName(typeof(SetupTests).Assembly.Location);
         static readonly string cutters = Path.Combine(bin, "Cutters", "Cutters_mm");
+        static readonly string[] Flat6 = { "DIAMETER", "6", "CORNER RADIUS", "0", "LENGTH", "30", "TAPER ANGLE", "0", "TIP DIAMETER", "6", "OFFSET", "0" };
 
         static T Find<T>(Control form, string name) where T : Control => (T)form.Controls.Find(name, true).Single();
 
@@ -18,11 +19,22 @@ namespace Tests
         public void CutterLoadsASavedCutterAndTheNextToolpathUsesItsDiameter()
         {
             Directory.CreateDirectory(cutters);
-            File.WriteAllLines(Path.Combine(cutters, "Flat6.ctr"), new[] { "DIAMETER", "6", "CORNER RADIUS", "0", "LENGTH", "30", "TAPER ANGLE", "0", "TIP DIAMETER", "6", "OFFSET", "0" });
+            File.WriteAllLines(Path.Combine(cutters, "Flat6.ctr"), Flat6);
             string output = HostRun.Run("-MC_Cutter\nFlat6\n-MC_Profiling\nsquare\n\n\n\n\n\n\n");
             Assert.Contains("MC_Cutter result: Success", output);
             // The profile runs half the diameter outside the square: its first point is below the first side.
             Assert.Equal(-3, HostRun.AddedPolylines(output, "Toolpath_Profiling")[0][0][1], 6);
+        }
+
+        [Fact]
+        public void ANewSessionTakesTheLastCutterWithItsDialogValues()
+        {
+            Directory.CreateDirectory(cutters);
+            File.WriteAllLines(Path.Combine(cutters, "Flat6.ctr"), Flat6);
+            string home = HostRun.NewHome();
+            HostRun.Run("-MC_Cutter\nFlat6\n-MC_Pocketing\nsquare\n\nTop\n-2\n\n\n\n", home: home);
+            string output = HostRun.Run("-MC_Pocketing\nsquare\n\n\n\n\n", home: home);
+            Assert.Equal(-2, HostRun.AddedPolylines(output, "Toolpath_Pocketing")[0][0][2]);
         }
 
         [Fact]

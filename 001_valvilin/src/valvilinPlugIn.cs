@@ -17,7 +17,8 @@ namespace valvilin
 
         /// <summary>
         /// Sets up the machine (the one last chosen in the options, else the plain 3-axis machine
-        /// next to the plug-in), creates the dialogs and fills them for the active cutter.
+        /// next to the plug-in), creates the dialogs and fills them for the active cutter: the one
+        /// last set, when it is still in the cutter library.
         /// </summary>
         protected override LoadReturnCode OnLoad(ref string errorMessage)
         {
@@ -31,6 +32,10 @@ namespace valvilin
             Machine.CustomDLL.RegReadHeadOffset();
             McDialogs.InitToolPathDialogs();
             McDialogs.SetDefaultSettings(Mc.Cutter.d, 0.01 * Mc.Cutter.d, Mc.Cutter.offs);
+            Mc.Cutter.LastCutterName = Mc.RegistryRead("LastCutterName");
+            bool flat = false;
+            if (File.Exists(Path.Combine(Mc.Cutter.CuttersPath, Mc.Cutter.LastCutterName + ".ctr")))
+                McDialogs.Cutter.LoadSilent(Mc.Cutter.CuttersPath, Mc.Cutter.LastCutterName, ref flat);
             return LoadReturnCode.Success;
         }
     }
