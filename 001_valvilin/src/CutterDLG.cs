@@ -120,10 +120,10 @@ public class CutterDLG : Form
         cutter.tplinestyle = ToolpathLineStyle.SelectedIndex;
         cutter.rplinestyle = RapidLineStyle.SelectedIndex;
 
-        // The kernel takes the sent cutter as its active one on NewCutter.
-        cutter.SetDrill();
+        // NewCutter first, then the cutter, as MC_Cutter and the drill library send them.
         if (!Mc.Command("NewCutter"))
             return false;
+        cutter.SetDrill();
 
         cutter.LastCutterName = cutter.CutterName;
         cutter.PrevCutter.Name = cutter.CutterName;

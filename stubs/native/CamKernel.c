@@ -26,8 +26,8 @@ static int nstartpoints;
 static float (*drivesurfaceframes)[4][3];
 static int ndrivesurfaceframes;
 
-/* cutters: the pending one (SetCutter) and the active one ("NewCutter") */
-static float pendingcutter[8], cutter[8];
+/* the active cutter, set by SetCutter after "NewCutter" */
+static float cutter[8];
 
 /* stock box */
 static int hasbox;
@@ -499,14 +499,14 @@ double GetLicenseLevel(void)
 
 void SetCutter(float d, float r, float l, float offs, float tang, float td, float fl, float tol)
 {
-    pendingcutter[0] = d;
-    pendingcutter[1] = r;
-    pendingcutter[2] = l;
-    pendingcutter[3] = offs;
-    pendingcutter[4] = tang;
-    pendingcutter[5] = td;
-    pendingcutter[6] = fl;
-    pendingcutter[7] = tol;
+    cutter[0] = d;
+    cutter[1] = r;
+    cutter[2] = l;
+    cutter[3] = offs;
+    cutter[4] = tang;
+    cutter[5] = td;
+    cutter[6] = fl;
+    cutter[7] = tol;
 }
 
 void SetStockBox(float *p1, float *p2)
@@ -563,11 +563,7 @@ int Command(const char *cmd)
     if (colon == NULL) {
         if (strcmp(cmd, "Check_Model") == 0)
             return hasbox;
-        if (strcmp(cmd, "NewCutter") == 0) {
-            memcpy(cutter, pendingcutter, sizeof(cutter));
-            return 1;
-        }
-        if (strcmp(cmd, "SaveCaptions") == 0)
+        if (strcmp(cmd, "NewCutter") == 0 || strcmp(cmd, "SaveCaptions") == 0)
             return 1;
         return 0;
     }
