@@ -59,8 +59,8 @@ static char *copystr(const char *s)
     return d;
 }
 
-/* Reads a number with '.' as the decimal point, whatever the C locale is; returns 0 when there is none. */
-static int parsenumber(const char **ps, double *value)
+/* Reads a number with '.' (or ',' when comma is set) as the decimal point, whatever the C locale is; returns 0 when there is none. */
+static int parsenumber(const char **ps, double *value, int comma)
 {
     const char *s = *ps;
     double v = 0, scale = 1;
@@ -73,7 +73,7 @@ static int parsenumber(const char **ps, double *value)
         v = 10 * v + (*s++ - '0');
         digits++;
     }
-    if (*s == '.') {
+    if (*s == '.' || (comma && *s == ',')) {
         s++;
         while (*s >= '0' && *s <= '9') {
             scale /= 10;
@@ -106,7 +106,7 @@ static int findvalue(const char *str, const char *name, double *value)
     for (s = strstr(str, name); s != NULL; s = strstr(s + 1, name)) {
         if (s > str && (s[-1] == ':' || s[-1] == '(') && s[len] == '=') {
             const char *v = s + len + 1;
-            return parsenumber(&v, value);
+            return parsenumber(&v, value, 1);
         }
     }
     return 0;
@@ -447,7 +447,7 @@ void StrToThreedPoint(const char *str, float *x, float *y, float *z)
     const char *s = str;
     int i;
     for (i = 0; s != NULL && i < 3; i++) {
-        if (!parsenumber(&s, &v[i]))
+        if (!parsenumber(&s, &v[i], 0))
             break;
         while (*s == ' ')
             s++;
