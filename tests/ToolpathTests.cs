@@ -210,5 +210,15 @@ namespace Tests
             Assert.Contains(40, xmax);
             Assert.Contains(60, xmax);
         }
+
+        [Fact]
+        public void ToolpathLayersAreTheChildrenOfThePlugInLayerThatLayerOrderSorts()
+        {
+            RhinoDoc doc = InProcess.NewDocument();
+            InProcess.Run(new PocketingCommand(), RunMode.Scripted, "square", "", "", "", "");
+            InProcess.Run(new _obdevioCommand(), RunMode.Scripted, "LAYERORDER");
+            Layer plugin = doc.Layers.FindName(garviNia.madCAMProc.appstr, 0);
+            Assert.Equal(new[] { "Toolpath_Pocketing" }, doc.Layers.Where(l => l.ParentLayerId == plugin.Id).Select(l => l.Name));
+        }
     }
 }

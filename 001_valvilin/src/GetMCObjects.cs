@@ -117,7 +117,8 @@ namespace valvilin
         }
 
         /// <summary>
-        /// The layer index, or -1 for a new empty toolpath layer named after the toolpath method.
+        /// The layer index, or -1 for a new empty toolpath layer named after the toolpath method, a
+        /// child of the plug-in's layer (created when missing).
         /// </summary>
         static ObjectAttributes ToolpathAttributes(int layerindex)
         {
@@ -126,6 +127,8 @@ namespace valvilin
             {
                 Layer layer = new Layer();
                 layer.Name = Util.GetEmptyToolpathLayerName(ToolpathLayer + McDialogs.methodstring);
+                int parent = Util.FindLayer(Mc.appstr);
+                layer.ParentLayerId = doc.Layers[parent >= 0 ? parent : doc.Layers.Add(new Layer { Name = Mc.appstr })].Id;
                 layerindex = doc.Layers.Add(layer);
             }
             ObjectAttributes atts = doc.CreateDefaultAttributes();
