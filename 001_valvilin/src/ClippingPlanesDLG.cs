@@ -19,6 +19,7 @@ public class ClippingPlanesDLG : Form
     {
         InitializeComponent();
         DarkModeHelper.ApplyRhinoTheme(this);
+        jaltaVel.LocalizeClass.ReadControlTextFromFile(this);
     }
 
     /// <summary>

@@ -27,6 +27,7 @@ public class DriveSurfaceOptionsDlg : Form
     {
         InitializeComponent();
         DarkModeHelper.ApplyRhinoTheme(this);
+        jaltaVel.LocalizeClass.ReadControlTextFromFile(this);
         ShowSettings();
     }
 

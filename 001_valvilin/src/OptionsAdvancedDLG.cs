@@ -36,6 +36,7 @@ public class OptionsAdvancedDLG : Form
     {
         InitializeComponent();
         DarkModeHelper.ApplyRhinoTheme(this);
+        jaltaVel.LocalizeClass.ReadControlTextFromFile(this);
     }
 
     private void OptionsAdvancedDLG_Load(object sender, EventArgs e)

@@ -49,6 +49,7 @@ public class OptionsDLG : Form
     {
         InitializeComponent();
         DarkModeHelper.ApplyRhinoTheme(this);
+        jaltaVel.LocalizeClass.ReadControlTextFromFile(this);
     }
 
     private void ShowMachine()
