@@ -128,6 +128,7 @@ namespace jaltaVel
             // 
             // TextArea
             // 
+            this.TextArea.AcceptsReturn = true;
             this.TextArea.Location = new System.Drawing.Point(12, 42);
             this.TextArea.Multiline = true;
             this.TextArea.Name = "TextArea";
