@@ -120,6 +120,17 @@ public class OptionsDLG : Form
 
     private void OKButton_Click(object sender, EventArgs e)
     {
+        // Nothing is applied when the machine file can't be written.
+        try
+        {
+            if (Machine_file.Text != "")
+                File.AppendAllText(Machine_file.Text, "");
+        }
+        catch (Exception ex)
+        {
+            MessageBox.Show(this, ex.Message, mcmsg.Error, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+            return;
+        }
         Mc.Options.General.tolerance = Util.DVal(Tolerance.Text);
         Mc.Options.Milling.Depth = Depth_mode.Checked ? 1 : 0;
         Mc.Options.Milling.DisableZoffset = Disable_Z_offset.Checked;
