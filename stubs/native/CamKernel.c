@@ -24,8 +24,8 @@ static int nstartpoints;
 static float (*drivesurfaceframes)[4][3];
 static int ndrivesurfaceframes;
 
-/* cutters: the pending one (SetCutter) and the active one ("NewCutter") */
-static float pendingcutter[8], cutter[8];
+/* the active cutter, set by SetCutter after "NewCutter" */
+static float cutter[8];
 
 /* stock box */
 static int hasbox;
@@ -55,8 +55,8 @@ static char *copystr(const char *s)
     return d;
 }
 
-/* Reads a number with '.' as the decimal point, whatever the C locale is; returns 0 when there is none. */
-static int parsenumber(const char **ps, double *value)
+/* Reads a number with '.' (or ',' when comma is set) as the decimal point, whatever the C locale is; returns 0 when there is none. */
+static int parsenumber(const char **ps, double *value, int comma)
 {
     const char *s = *ps;
     double v = 0, scale = 1;
@@ -69,7 +69,7 @@ static int parsenumber(const char **ps, double *value)
         v = 10 * v + (*s++ - '0');
         digits++;
     }
-    if (*s == '.') {
+    if (*s == '.' || (comma && *s == ',')) {
         s++;
         while (*s >= '0' && *s <= '9') {
             scale /= 10;
@@ -102,7 +102,7 @@ static int findvalue(const char *str, const char *name, double *value)
     for (s = strstr(str, name); s != NULL; s = strstr(s + 1, name)) {
         if (s > str && (s[-1] == ':' || s[-1] == '(') && s[len] == '=') {
             const char *v = s + len + 1;
-            return parsenumber(&v, value);
+            return parsenumber(&v, value, 1);
         }
     }
     return 0;
@@ -381,7 +381,7 @@ void StrToThreedPoint(const char *str, float *x, float *y, float *z)
     const char *s = str;
     int i;
     for (i = 0; s != NULL && i < 3; i++) {
-        if (!parsenumber(&s, &v[i]))
+        if (!parsenumber(&s, &v[i], 0))
             break;
         while (*s == ' ')
             s++;
@@ -433,14 +433,14 @@ double GetLicenseLevel(void)
 
 void SetCutter(float d, float r, float l, float offs, float tang, float td, float fl, float tol)
 {
-    pendingcutter[0] = d;
-    pendingcutter[1] = r;
-    pendingcutter[2] = l;
-    pendingcutter[3] = offs;
-    pendingcutter[4] = tang;
-    pendingcutter[5] = td;
-    pendingcutter[6] = fl;
-    pendingcutter[7] = tol;
+    cutter[0] = d;
+    cutter[1] = r;
+    cutter[2] = l;
+    cutter[3] = offs;
+    cutter[4] = tang;
+    cutter[5] = td;
+    cutter[6] = fl;
+    cutter[7] = tol;
 }
 
 void SetStockBox(float *p1, float *p2)
@@ -497,11 +497,7 @@ int Command(const char *cmd)
     if (colon == NULL) {
         if (strcmp(cmd, "Check_Model") == 0)
             return hasbox;
-        if (strcmp(cmd, "NewCutter") == 0) {
-            memcpy(cutter, pendingcutter, sizeof(cutter));
-            return 1;
-        }
-        if (strcmp(cmd, "SaveCaptions") == 0)
+        if (strcmp(cmd, "NewCutter") == 0 || strcmp(cmd, "SaveCaptions") == 0)
             return 1;
         return 0;
     }
