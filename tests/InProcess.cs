@@ -22,7 +22,6 @@ namespace Tests
     {
         [DllImport("CamKernel")] public static extern bool GetStartPoint(int index, float[] p);
         [DllImport("CamKernel")] public static extern bool GetDriveSurfaceFrame(int index, float[] p, float[] vz);
-        [DllImport("CamKernel")] public static extern int GetNCncCurves();
         [DllImport("CamKernel")] public static extern bool GetOffsetCurveOnCurve(int index);
 
         class TypedLines : TextReader
