@@ -128,7 +128,7 @@ public class OptionsDLG : Form
         }
         catch (Exception ex)
         {
-            MessageBox.Show(this, ex.Message, mcmsg.Error, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+            BoxDLG.ShowError(this, ex.Message);
             return;
         }
         Mc.Options.General.tolerance = Util.DVal(Tolerance.Text);
