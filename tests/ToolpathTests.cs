@@ -200,9 +200,9 @@ namespace Tests
             InProcess.Run(new ProfilingCommand(), RunMode.Scripted, "square", "OnCurve", "", "", "", "", "");
             McAxismode.Set(1);
             cutter.tang = 0;
-            // The radius is 2 + 10 tan 10°; the levels -5 and -10 are lifted by the depth, 10.
+            // The radius is 2 + 10 tan 10°; the taper, 17 high, covers the cut, so the levels stay.
             Assert.All(points, p => Assert.InRange(OutsideSquare(new[] { p.X, p.Y }), 3.76, 3.77));
-            Assert.Equal(new double[] { 5, 0 }, points.Select(p => p.Z).Distinct());
+            Assert.Equal(new double[] { -5, -10 }, points.Select(p => p.Z).Distinct());
             Assert.True(InProcess.GetOffsetCurveOnCurve(0));
             Assert.EndsWith("CutDirection(Conventional=0:Climb=0:OnCurve=1:):", McDialogs.paramstring);
         }

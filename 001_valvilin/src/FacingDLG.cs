@@ -10,8 +10,9 @@ public class FacingDLG : RoughingDLG
     public FacingDLG()
     {
         Controls.Remove(Approach);
-        OKButton.Top = Cancel.Top = 260;
-        ClientSize = new Size(300, 293);
+        int lift = OKButton.Top - Approach.Top;
+        OKButton.Top = Cancel.Top = Approach.Top;
+        ClientSize = new Size(ClientSize.Width, ClientSize.Height - lift);
         Name = "FacingDLG";
         Text = "Facing";
     }

@@ -204,8 +204,9 @@ namespace garviNia
 
         /// <summary>
         /// The offset radius at the top of a cut from top to bottom. A tapered cutter (tang &gt;
-        /// 0, tip diameter td) is wider there by the cut depth times the taper; ztop is the height
-        /// of that radius above the bottom, 0 for a straight cutter.
+        /// 0, tip diameter td) is wider there by the cut depth times the taper, up to d / 2. ztop
+        /// is how far the depth exceeds the taper's height, so that the cut is lifted to keep the
+        /// taper's full diameter at its top; 0 while the taper covers the cut and for a straight cutter.
         /// </summary>
         public double GetTaperCutterRadius(float top, float bottom, out float ztop)
         {
@@ -213,8 +214,9 @@ namespace garviNia
             if (tang <= 0 || td >= d)
                 return 0.5 * d + offs;
             double depth = Math.Max(0.0, top - bottom);
-            double rad = Math.Min(0.5 * d, 0.5 * td + depth * Math.Tan(tang * Math.PI / 180.0));
-            ztop = (float)depth;
+            double tan = Math.Tan(tang * Math.PI / 180.0);
+            double rad = Math.Min(0.5 * d, 0.5 * td + depth * tan);
+            ztop = (float)Math.Max(0.0, depth - 0.5 * (d - td) / tan);
             return rad + offs;
         }
     }
