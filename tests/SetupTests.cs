@@ -121,6 +121,27 @@ namespace Tests
         }
 
         /// <summary>
+        /// Behind the same check, the dialogs' picks: the axes are the start point and start
+        /// direction of a curve whose domain does not begin at 0.
+        /// </summary>
+        [Fact]
+        public void AxisPicksTakeTheCurvesStart()
+        {
+            var doc = InProcess.NewDocument();
+            var curve = new Rhino.Geometry.PolylineCurve(new[] { new Rhino.Geometry.Point3d(0, 0, 5), new Rhino.Geometry.Point3d(10, 0, 5), new Rhino.Geometry.Point3d(10, 10, 5) })
+                { Domain = new Rhino.Geometry.Interval(-1.5, 0.5) };
+            doc.Objects.Add(curve, new Rhino.DocObjects.ObjectAttributes { Name = "axis" });
+            var axes = (McAxismode.p0, McAxismode.vx, McAxismode.vz);
+            (McAxismode.p0, McAxismode.vx, McAxismode.vz) = (new float[3], new float[3], new float[3]);
+            InProcess.Type("axis", "axis");
+            McAxisOfRevolution.PickRotaryAxis("");
+            McAxisOfRevolution.PickSpindleAxis("");
+            var picked = new[] { McAxismode.p0, McAxismode.vx, McAxismode.vz };
+            (McAxismode.p0, McAxismode.vx, McAxismode.vz) = axes;
+            Assert.Equal(new[] { new float[] { 0, 0, 5 }, new float[] { 1, 0, 0 }, new float[] { 1, 0, 0 } }, picked);
+        }
+
+        /// <summary>
         /// The retract distance the angle limits' OK keeps for the machine comes back the same at
         /// the next start in a culture with a decimal comma.
         /// </summary>

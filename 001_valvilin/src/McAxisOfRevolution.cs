@@ -30,13 +30,13 @@ namespace valvilin
 				Rhino.Geometry.Curve curve = o.Curve();
 				if (curve != null)
 				{
-					McAxismode.p0[0] = (float)curve.PointAt(0).X;
-					McAxismode.p0[1] = (float)curve.PointAt(0).Y;
-					McAxismode.p0[2] = (float)curve.PointAt(0).Z;
+					McAxismode.p0[0] = (float)curve.PointAtStart.X;
+					McAxismode.p0[1] = (float)curve.PointAtStart.Y;
+					McAxismode.p0[2] = (float)curve.PointAtStart.Z;
 
-					McAxismode.vx[0] = (float)curve.TangentAt(0).X;
-					McAxismode.vx[1] = (float)curve.TangentAt(0).Y;
-					McAxismode.vx[2] = (float)curve.TangentAt(0).Z;
+					McAxismode.vx[0] = (float)curve.TangentAtStart.X;
+					McAxismode.vx[1] = (float)curve.TangentAtStart.Y;
+					McAxismode.vx[2] = (float)curve.TangentAtStart.Z;
 				}
 			}
 		}
@@ -52,9 +52,9 @@ namespace valvilin
 				{
 					// Only the spindle direction is taken from the curve; its position is not
 					// stored.
-					McAxismode.vz[0] = (float)curve.TangentAt(0).X;
-					McAxismode.vz[1] = (float)curve.TangentAt(0).Y;
-					McAxismode.vz[2] = (float)curve.TangentAt(0).Z;
+					McAxismode.vz[0] = (float)curve.TangentAtStart.X;
+					McAxismode.vz[1] = (float)curve.TangentAtStart.Y;
+					McAxismode.vz[2] = (float)curve.TangentAtStart.Z;
 				}
 			}
 		}

@@ -38,8 +38,8 @@ namespace valvilin
 			// Only modes 2 and 3 write parameters; other modes save an empty string.
 			if (CurrentAxisMode > 1 && CurrentAxisMode < 4) {
 				// Field order: indexed; origin; rotary direction; spindle; direction; plane;
-				// inside. SetModeFromParamString reads direction at 4, plane at 5 and inside at 6,
-				// so changes must be made on both sides.
+				// inside. SetModeFromParamString reads the axes at 1 to 3, direction at 4, plane at
+				// 5 and inside at 6, so changes must be made on both sides.
 				text = text + AxisParams.indexed.ToString() + ";";
 				text = text + Util.ThreedPointToStr(
 					p0[0], p0[1], p0[2]) + ";";
@@ -93,14 +93,18 @@ namespace valvilin
 			}
 
 			string[] text = str.Split(';');
-			if (text.Length>8)		// Parameters except mcapi.ini
+			if (text.Length<7 || text.Length>8)		// Parameters except mcapi.ini
 				return false;
 
 			// A failed parse leaves indexed at 0 and inside at false.
 			Int32.TryParse(text[0], out AxisParams.indexed);
+			p0 = Util.StrToFloatPoint(text[1]);
+			vx = Util.StrToFloatPoint(text[2]);
+			vz = Util.StrToFloatPoint(text[3]);
 			AxisParams.direction = text[4];
 
 			string[] str_vec = text[5].Split(':');
+			Indexed.plane = new Plane(Indexed.plane.Origin, Util.StrToVector3d(str_vec[0]), Util.StrToVector3d(str_vec[1]));
 			bool.TryParse(text[6], out AxisParams.inside);
 
 			if (CurrentAxisMode == 2)
@@ -108,8 +112,7 @@ namespace valvilin
 				if (AxisParams.indexed == 0)
 				{
 					AxisModeName = "4-axis_";
-					// Uses the axes already held in p0, vx and vz; the axis values in the text are
-					// not read back here.
+					// Uses the axes just read from the text into p0, vx and vz.
 					McAxisOfRevolution.SetRotaryAndSpindleAxis(false, p0, vx, vz);
 					Mc.StockBox.UpdateBox();
 				}

@@ -67,10 +67,10 @@ namespace valvilin
 			// curve's start and end tangents is compared.
 			v = Vector3d.CrossProduct(c.TangentAtStart, c.TangentAtEnd);
 
-			// Both Z parts are floored at a scale of one millionth, so they count as equal when
-			// they agree to about six decimals, e.g. 0.7071065 and 0.7071069 both become 707106.
-			int dir = (int)Math.Floor(v[2] * 1000000);
-			int z = (int)Math.Floor(McAxismode.Indexed.plane.ZAxis[2] * 1000000);
+			// Both Z parts are rounded at a scale of one millionth, so they count as equal when
+			// they agree to about six decimals, e.g. 0.99999999 and 1 both become 1000000.
+			int dir = (int)Math.Round(v[2] * 1000000);
+			int z = (int)Math.Round(McAxismode.Indexed.plane.ZAxis[2] * 1000000);
 			if (dir == z)
 				result = false;
 				  
