@@ -514,7 +514,7 @@ namespace valvilin
                 currentColor = normalColor;
 
                 // Hover state only changes the fill colour; the paint handler draws the text in
-                // that same colour.
+                // white over it.
                 this.MouseEnter += (object sender, Eto.Forms.MouseEventArgs e) =>
                 {
                     RhinoApp.WriteLine("Hoover");
@@ -534,8 +534,8 @@ namespace valvilin
                 {
                     RhinoApp.WriteLine(this.Bounds.Width.ToString());
                     e.Graphics.FillRectangle(currentColor,
-                                                new Eto.Drawing.RectangleF(Bounds));
-                    e.Graphics.DrawText(Eto.Drawing.SystemFonts.Default(), currentColor, 10, 5, "Click Me");
+                                                new Eto.Drawing.RectangleF(Size));
+                    e.Graphics.DrawText(Eto.Drawing.SystemFonts.Default(), Eto.Drawing.Colors.White, 10, 5, "Click Me");
                 };
             }
         }

@@ -390,8 +390,8 @@ namespace valvilin
             Color borderColor = Color.FromArgb(80, 80, 80);
             // handle the form background Color and ForeColor
             Form form = control as Form;
-            form.BackColor = backgroundColor;
-            form.ForeColor = textColor;
+            control.BackColor = backgroundColor;
+            control.ForeColor = textColor;
             // handle rest of the controls
             foreach (Control childControl in control.Controls)
             {

@@ -62,13 +62,12 @@ namespace valvilin
                 System.Windows.Forms.DialogResult result = McDialogs.DrillTool.ShowDialog();
                 if (result == System.Windows.Forms.DialogResult.OK)
                 {
-                    if (McDialogs.DrillTool.SetDrillTool())
-                    {
-                    }
+                    if (!McDialogs.DrillTool.SetDrillTool())
+                        return Rhino.Commands.Result.Failure;
                 }
                 else
                 {
-                    // Only Cancel-type results end here. OK returns Success.
+                    // Only Cancel-type results end here. OK returns Success once the drill is set.
                     return Rhino.Commands.Result.Cancel;
                 }
             }

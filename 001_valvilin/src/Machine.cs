@@ -109,9 +109,9 @@ namespace valvilin
                 CutterDirectory = path + "\\Cutters\\" + folder;
             }
 
-            // Paths that are not existing directories are taken as relative to the machine file's
-            // folder.
-            if (nc_dll_path != "" && !Directory.Exists(nc_dll_path))
+            // Relative paths that are not existing directories are taken as relative to the
+            // machine file's folder.
+            if (nc_dll_path != "" && !Directory.Exists(nc_dll_path) && !Path.IsPathRooted(nc_dll_path))
             {
                 string folder = System.IO.Directory.GetParent(MachinePath).FullName;
                 nc_dll_path = folder + "\\" + nc_dll_path;

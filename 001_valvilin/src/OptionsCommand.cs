@@ -44,7 +44,7 @@ namespace valvilin {
 				// When an upgrade was requested, Rhino exits right after OK, before the dialog is
 				// disposed.
 				if (OptionsDLG.upgrade_now) RhinoApp.Exit(true);
-			} else return Result.Cancel;
+			} else { McDialogs.Options.Dispose(); return Result.Cancel; }
 			McDialogs.Options.Dispose();
 
 			return Result.Success;

@@ -208,9 +208,9 @@ namespace valvilin
 			GetOrthoLine(crv, r, 0, tolerance, out ol2);
 			AddLine(crvindex, lineindex, ol2.ToPointArr(), ol2.ToVectorArr());
 			// The count comes from parameter domain length, not arc length. Length 10 and ds 3
-			// give samples at t = 1/3, 2/3 and 1. A domain shorter than ds gives nt = 0, and only
-			// the start line is added.
-			nt = (int)Math.Truncate(Math.Abs(crv.Domain.Length) / ds);
+			// give samples at t = 1/3, 2/3 and 1. A domain shorter than ds gives one sample, at
+			// t = 1, and the fill-in lines between.
+			nt = Math.Max(1, (int)Math.Truncate(Math.Abs(crv.Domain.Length) / ds));
 			for (int i = 1; i <= nt; i++)
 			{
 				double t = (1.0 * i) / nt;
@@ -269,8 +269,9 @@ namespace valvilin
 			// Returns before the native reset, so earlier native lines stay.
 			if (crvs.Count < 1) return false;
 			BoundingBox bb = crvs[0].GetBoundingBox(true);
-			// Taken from the first curve only. For a flat box 0..40 × 0..30, r = 0.75 × 25 =
-			// 18.75.
+			foreach (Curve crv in crvs)
+				bb.Union(crv.GetBoundingBox(true));
+			// Taken from all the curves. For a flat box 0..40 × 0..30, r = 0.75 × 25 = 18.75.
 			double r = 0.75 * bb.Center.DistanceTo(bb.Max);
 			// Must precede the first AddLine.
 			ClearAll(bb.Min.X, bb.Min.Y, bb.Max.X, bb.Max.Y, r);

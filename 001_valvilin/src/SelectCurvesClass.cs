@@ -90,9 +90,9 @@ namespace valvilin
 			}
 			/// <summary>
 			/// Rebuilds the curve from the active document. An extrusion is converted to a brep
-			/// first. For a brep, only the edge given by edgeindex is returned. A plain curve
-			/// object is returned as is. Returns null if the object is gone or the brep has no edge
-			/// index.
+			/// first. For a brep face, the loop whose first trim lies on the edge given by edgeindex
+			/// is returned; else that edge. A plain curve object is returned as is. Returns null if
+			/// the object is gone or the brep has no edge index.
 			/// </summary>
 			public Curve RegionCurve()
 			{
@@ -115,6 +115,9 @@ namespace valvilin
 						if (faceindex > -1)
 						{
 							BrepFace face = brep.Faces[faceindex];
+							foreach (BrepLoop loop in face.Loops)
+								if (loop.Trims[0].Edge.ComponentIndex().Index == edgeindex)
+									return loop.To3dCurve();
 						}
 						if (edgeindex > -1)
 						{
@@ -207,8 +210,8 @@ namespace valvilin
 
 		/// <summary>
 		/// Picking a single face takes every boundary loop of that face: the outer loop and its
-		/// holes. Each loop is stored by the edge of its first trim, so only that one edge is
-		/// rebuilt later, not the whole loop.
+		/// holes. Each loop is stored by the face and the edge of its first trim, from which the
+		/// whole loop is rebuilt later.
 		/// </summary>
 		private static void GetCurves(ObjRef[] objrefs)
 		{

@@ -239,7 +239,8 @@ namespace valvilin
                 // conventional milling flips it to the other side.
                 offs = Vector3d.CrossProduct(vec, nrm);
 
-                if (offs.IsValid)
+                // A sample with no tilt vector yet gives a zero offset and is skipped.
+                if (offs.IsValid && !offs.IsZero)
                 {
                     offs.Unitize();
                     if (id.climb == false) offs.Reverse();

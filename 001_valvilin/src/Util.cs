@@ -357,9 +357,8 @@ namespace valvilin {
                 vr.X = v1.Y * v2.Z - v1.Z * v2.Y;
                 vr.Y = v1.Z * v2.X - v1.X * v2.Z;
                 vr.Z = v1.X * v2.Y - v1.Y * v2.X;
-                // The sum of the components, not the length, is tested, so a result such as
-                // (1,-1,0) also returns false.
-                if (vr.X+vr.Y+vr.Z == 0) return false;
+                // Parallel vectors give the zero vector, and false.
+                if (vr.IsZero) return false;
                 return true;
             }
             catch
@@ -395,7 +394,8 @@ namespace valvilin {
         public static List<Point3d> CommonDivideCurveEquidistant(Curve crv, double ds)
         {
             List<Point3d> points = new List<Point3d>();
-            foreach (double t in crv.DivideByLength(ds,true))
+            // A curve shorter than ds gives its start point only.
+            foreach (double t in crv.DivideByLength(ds,true) ?? new[] { crv.Domain.Min })
             {
                 points.Add(crv.PointAt(t));
             }
@@ -688,8 +688,10 @@ namespace valvilin {
                 if (crv1.IsValid) L.Add(crv1);
                 p1 = p3;
             }
-            // When no piece was cut off, the whole NURBS curve is added as one segment.
+            // When no piece was cut off, the whole NURBS curve is added as one segment; else the
+            // piece after the last break, which a closed curve does not report at its end.
             if (L.Count == n) L.Add(nc);
+            else if (p2 - p1 >= 1e-10) L.Add(nc.DuplicateCurve().Trim(new Interval(p1, p2)));
             return true;
         }
 
@@ -767,6 +769,7 @@ namespace valvilin {
                 p1 = p3;
             }
             if (L.Count == n) L.Add(nc);
+            else if (p2 - p1 >= 1e-10) L.Add(nc.DuplicateCurve().Trim(new Interval(p1, p2)));
             return true;
         }
         #endregion

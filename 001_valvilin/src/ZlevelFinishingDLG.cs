@@ -17,7 +17,7 @@ namespace valvilin
          
           // Create widgets which appear on all pages
          string icon = "valvilin.EtoForms.Pictures.Zlevels.";
-         // Every group table carries a "Name" property ("Step_Size", "Direction", "Clearence" and
+         // Every group table carries a "Name" property ("Step_Size", "Direction", "Traverse" and
          // so on), and each group name appears in defaultsettings. Keep each name and its key in
          // defaultsettings identical when renaming.
          TableLayout step_size = new TableLayout { Padding = 5, Spacing = new Size(5, 5) };
@@ -57,7 +57,7 @@ namespace valvilin
          Toolpath_Corners.Rows.Add(EtoDialogTools.RadioButtons(toolpath_corners, Spacing_left));
          
          TableLayout traverse = new TableLayout { Padding = 5, Spacing = new Size(5, 5) };
-         traverse.Properties.Add("Name", "Clearence");
+         traverse.Properties.Add("Name", "Traverse");
          traverse.Rows.Add(EtoDialogTools.NumericSetting(icon + @"SafeClearence.bmp", "Safe Clearance:", "Safe_Clearance"));
          
          TableLayout Model_Depth = new TableLayout { Padding = 5, Spacing = new Size(5, 5) };

@@ -43,6 +43,7 @@ namespace Rhino.Geometry
         internal static Vector3d XAxis => new Vector3d(1, 0, 0);
         internal static Vector3d YAxis => new Vector3d(0, 1, 0);
         public bool IsValid => Geo.Ok(x) && Geo.Ok(y) && Geo.Ok(z);
+        public bool IsZero => x == 0 && y == 0 && z == 0;
         public double Length => Math.Sqrt(x * x + y * y + z * z);
         public double X { get => x; set => x = value; }
         public double Y { get => y; set => y = value; }
