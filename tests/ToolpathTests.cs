@@ -109,8 +109,10 @@ namespace Tests
         [Fact]
         public void ZlevelFinishingTakesTheLevelsTyped()
         {
-            var paths = Toolpath("-MC_ZlevelFinishing\n\nTop\n-1\nBottom\n-4\ndz\n1.5\n" + Defaults, "Zlevels");
-            Assert.Equal(new double[] { -1, -2.5, -4 }, Levels(paths));
+            string output = HostRun.Run("-MC_ZlevelFinishing\n\nTop\n-1\nBottom\n-4\ndz\n1.5\n" + Defaults);
+            Assert.Equal(new double[] { -1, -2.5, -4 }, Levels(HostRun.AddedPolylines(output, "Toolpath_Zlevels")));
+            // The Ramp tab's prompt lists its own controls, not again those of its Approach group.
+            Assert.Contains("Ramp: \n", output);
         }
 
         [Fact]
@@ -119,6 +121,25 @@ namespace Tests
             string output = HostRun.Run("-MC_Roughing\n\nTop\n-2\n\n\n\n-MC_Roughing\n" + Defaults);
             var paths = HostRun.AddedPolylines(output, "Toolpath_Roughing0");
             Assert.Equal(-2, paths[0][0][2]);
+        }
+
+        /// <summary>
+        /// A value that the saved ones lack (a control added since), or whose prompt is cancelled,
+        /// keeps the dialog's.
+        /// </summary>
+        [Fact]
+        public void ScriptedValuesNotGivenKeepTheDialogs()
+        {
+            InProcess.NewDocument();
+            var cutter = garviNia.madCAMProc.Cutter;
+            (string name, cutter.CutterName) = (cutter.CutterName, "Values");
+            InProcess.Run(new RhoughingCommand(), RunMode.Scripted, "", "Top", "-2", "", "", "");
+            string key = garviNia.madCAMProc.PluginSubKey + @"Dialog Settings\Values\" + McDialogs.MC_Dlgs[(int)McDlg.Roughing].dlg.Name;
+            using (var settings = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(key, true))
+                settings.DeleteValue("Top");
+            string output = InProcess.Run(new RhoughingCommand(), RunMode.Scripted, "", "Top", "Escape", "", "", "");
+            cutter.CutterName = name;
+            Assert.Equal(2, Regex.Matches(output, @"Step Size \( Top=-2 ").Count);
         }
 
         [Fact]

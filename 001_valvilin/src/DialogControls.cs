@@ -67,7 +67,7 @@ namespace valvilin
 			if (str != null)
 			{
 				str = str.Replace(',', '.');
-				if (Double.TryParse(str, NumberStyles.Number, CultureInfo.InvariantCulture, out val))
+				if (Double.TryParse(str, NumberStyles.Number | NumberStyles.AllowExponent, CultureInfo.InvariantCulture, out val))
 					return val;
 			}
 			return 0;
@@ -142,14 +142,16 @@ namespace valvilin
 			return paramstring;
 		}
 		/// <summary>
-		/// Finds the first "name=" in the buffer and returns the text up to the next ':'. In
-		/// "M:D=2.5:" the name "D" gives "2.5". A missing name, or a value with no closing ':',
-		/// gives "".
+		/// Finds the first field "name=" (after ':' or '(', not the end of a longer name) in the
+		/// buffer and returns the text up to the next ':'. In "M:D=2.5:" the name "D" gives "2.5".
+		/// A missing name, or a value with no closing ':', gives "".
 		/// </summary>
 		static string GetSetting(string name)
 		{
 			string str = "";
 			int i = paramstring.IndexOf(name + "=");
+			while (i > 0 && paramstring[i - 1] != ':' && paramstring[i - 1] != '(')
+				i = paramstring.IndexOf(name + "=", i + 1);
 			if (i > -1)
 			{
 				i = i + name.Length + 1;
@@ -370,7 +372,7 @@ namespace valvilin
 				if(str != null)
 				{
 					str = str.Replace(',', '.');
-					if (Double.TryParse(str, NumberStyles.Number, CultureInfo.InvariantCulture, out val))
+					if (Double.TryParse(str, NumberStyles.Number | NumberStyles.AllowExponent, CultureInfo.InvariantCulture, out val))
 						return val;
 				}
 				return 0;
@@ -548,22 +550,22 @@ namespace valvilin
 					}
 					else if (control is TextBox)
 					{
-						// The control is cleared before the read. After a failed read it stays
-						// empty, and the rest of this level is skipped.
+						// A value missing from the key keeps the control's text. After a failed
+						// read the rest of this level is skipped.
 						string str = "";
-						(control as TextBox).Text = str;
 						if (!RegistryRead(GetName(control as TextBox), out str))
 							break;
-						(control as TextBox).Text = str;
+						if (str != "")
+							(control as TextBox).Text = str;
 					}
 					else if (control is NumericStepper)
 					{
-						// Same pattern: the value is set to 0 first and stays 0 if the read fails.
+						// Same pattern: a missing value keeps the control's value.
 						string str = "0.0";
-						(control as NumericStepper).Value = DVal(str);
 						if (!RegistryRead(GetName(control as NumericStepper), out str))
 							break;
-						(control as NumericStepper).Value = DVal(str);
+						if (str != "")
+							(control as NumericStepper).Value = DVal(str);
 					}
 					else if (control is RadioButton)
 					{
@@ -672,10 +674,10 @@ namespace valvilin
 			static List<Control> controls = new List<Control>();
 
 			/// <summary>
-			/// Prompts again on empty input. Returns "" when the prompt ends with anything other
-			/// than a string.
+			/// Prompts again on empty input. Returns initial when the prompt ends with anything
+			/// other than a string.
 			/// </summary>
-			private static string GetText(string message)
+			private static string GetText(string message, string initial)
 			{
 				GetString gs = new GetString();
 				gs.SetCommandPrompt(message);
@@ -689,13 +691,13 @@ namespace valvilin
 					else
 						break;
 				}
-				return "";
+				return initial;
 			}
 
 			/// <summary>
-			/// Returns 0 when the prompt ends with anything other than a string.
+			/// Returns initial when the prompt ends with anything other than a string.
 			/// </summary>
-			private static double GetNumeric(string message)
+			private static double GetNumeric(string message, double initial)
 			{
 				GetString gs = new GetString();
 				gs.SetCommandPrompt(message);
@@ -709,7 +711,7 @@ namespace valvilin
 					else
 						break;
 				}
-				return 0;
+				return initial;
 			}
 
 			/// <summary>
@@ -763,9 +765,9 @@ namespace valvilin
 			private static void SetOptionValue(Control ctrl)
 			{
 				if (ctrl is TextBox)
-					(ctrl as TextBox).Text = GetText(GetName(ctrl as TextBox));
+					(ctrl as TextBox).Text = GetText(GetName(ctrl as TextBox), (ctrl as TextBox).Text);
 				else if (ctrl is NumericStepper)
-					(ctrl as NumericStepper).Value = GetNumeric(GetName(ctrl as NumericStepper));
+					(ctrl as NumericStepper).Value = GetNumeric(GetName(ctrl as NumericStepper), (ctrl as NumericStepper).Value);
 				else if (ctrl is RadioButton)
 					(ctrl as RadioButton).Checked = true;
 				else if (ctrl is CheckBox)

@@ -519,16 +519,16 @@ namespace valvilin
             static List<Control> controls = new List<Control>();
 
             /// <summary>
-            /// Empty input asks again. Cancel or any result that is not a string gives "".
+            /// Empty input asks again. Cancel or any result that is not a string gives initial.
             /// </summary>
-            static string GetText(string message)
+            static string GetText(string message, string initial)
             {
                 GetString gs = new GetString();
                 gs.SetCommandPrompt(message);
                 while (gs.Get() == GetResult.String)
                     if (gs.StringResult() != "")
                         return gs.StringResult();
-                return "";
+                return initial;
             }
 
             static bool GetBoolean(string message, bool initial)
@@ -564,7 +564,7 @@ namespace valvilin
             static void SetOptionValue(Control ctrl)
             {
                 if(ctrl is TextBox)
-                    (ctrl as TextBox).Text = GetText((ctrl as TextBox).Name);
+                    (ctrl as TextBox).Text = GetText((ctrl as TextBox).Name, (ctrl as TextBox).Text);
                 else if(ctrl is RadioButton)
                     (ctrl as RadioButton).Checked = true;
                 else if(ctrl is CheckBox)
@@ -635,9 +635,9 @@ namespace valvilin
                     if (c is TabControl)
                     {
                         SetTabOptions(c as TabControl);
-                        // 'controls' is shared and static. It is cleared before each tab page or
-                        // group box is gathered, so each prompt lists only that container's
-                        // controls.
+                        // 'controls' is shared and static. It is cleared before each tab page is
+                        // gathered, and a group box gathers into a list of its own, so each prompt
+                        // lists only that container's controls.
                         controls.Clear();
                         SetDialogOptions((c as TabControl).SelectedTab);
                         SetGroupOptions((c as TabControl).SelectedTab.Text);
@@ -646,9 +646,11 @@ namespace valvilin
                     {
                         if((c as GroupBox).Enabled)
                         {
-                            controls.Clear();
+                            List<Control> outer = controls;
+                            controls = new List<Control>();
                             SetDialogOptions(c);
                             SetGroupOptions((c as GroupBox).Text);
+                            controls = outer;
                         }
                     }
                     else if (c is TextBox)
@@ -682,7 +684,8 @@ namespace valvilin
             {
                 try
                 {
-                    Registry.CurrentUser.CreateSubKey(RegistrySubKey).SetValue(KeyName, Value);
+                    using RegistryKey rk = Registry.CurrentUser.CreateSubKey(RegistrySubKey);
+                    rk.SetValue(KeyName, Value);
                     return true;
                 }
                 catch { return false; }
@@ -692,7 +695,7 @@ namespace valvilin
             {
                 try
                 {
-                    RegistryKey rk = Registry.CurrentUser.OpenSubKey(RegistrySubKey);
+                    using RegistryKey rk = Registry.CurrentUser.OpenSubKey(RegistrySubKey);
                     Value = rk.GetValue(KeyName, "").ToString();
                     return true;
                 }                
@@ -740,11 +743,12 @@ namespace valvilin
                     }
                     else if (c is TextBox)
                     {
+                        // A value missing from the key keeps the control's text.
                         string value="";
-                        (c as TextBox).Text = value;
                         if (!RegistryRead((c as TextBox).Name, out value))
                             return;
-                        (c as TextBox).Text = value;
+                        if (value != "")
+                            (c as TextBox).Text = value;
                     }                    
                     else if (c is RadioButton)
                     {
@@ -786,8 +790,9 @@ namespace valvilin
                     RegistrySubKey = Mc.PluginSubKey + @"Dialog Settings\" + Mc.Cutter.CutterName + @"\" + dlg.Name;
                     // ReadSettings runs only when this cutter and dialog already have a key, so a
                     // first use keeps the dialog's defaults.
-                    if (Registry.CurrentUser.OpenSubKey(RegistrySubKey) != null)                                                
-                        ReadSettings(dlg);
+                    using (RegistryKey rk = Registry.CurrentUser.OpenSubKey(RegistrySubKey))
+                        if (rk != null)
+                            ReadSettings(dlg);
                 }                                                    
             }
 
