@@ -23,6 +23,7 @@ namespace Tests
         [DllImport("CamKernel")] public static extern bool GetStartPoint(int index, float[] p);
         [DllImport("CamKernel")] public static extern bool GetDriveSurfaceFrame(int index, float[] p, float[] vz);
         [DllImport("CamKernel")] public static extern bool GetOffsetCurveOnCurve(int index);
+        [DllImport("CamKernel")] public static extern int GetOffsetCurveClimb(int index);
 
         class TypedLines : TextReader
         {

@@ -242,6 +242,23 @@ namespace Tests
         }
 
         /// <summary>
+        /// Behind the licence checks of the surface-edge profilings: an edge of the stock box, a
+        /// polysurface, is profiled along the first face it bounds, and each of two separate edges
+        /// keeps the cut direction picked on it.
+        /// </summary>
+        [Fact]
+        public void SurfaceEdgeProfilingsTakeTheEdgesFaceAndEachEdgesDirection()
+        {
+            InProcess.NewDocument();
+            InProcess.Type("stock:edge0", "-10,10,-10");
+            Assert.True(ProfilingPerpSurfaceTools.SelectPerpProfilingEdgeCurves("", 0, 0));
+            ProfilingTools.DisposeOffsetCurves();
+            InProcess.Type("stock:edge0 stock:edge2", "-10,10,-10", "50,10,-10");
+            Assert.True(ProfilingSwarfSurfaceTools.SelectSwarfProfilingEdgeCurves("", 0, 0));
+            Assert.Equal(new[] { 0, 1, -1 }, Enumerable.Range(0, 3).Select(InProcess.GetOffsetCurveClimb));
+        }
+
+        /// <summary>
         /// Behind MC_ReRoughing's licence check: the rest stock is cut by the toolpaths of every
         /// toolpath layer, so the re-roughing runs along both pocketings.
         /// </summary>

@@ -150,6 +150,8 @@ namespace valvilin
             {
                 BrepEdge edge = objrefs[i].Edge();
                 BrepFace face = objrefs[i].Face();
+                // An edge of a polysurface refers to no face: the first face it bounds is taken.
+                if (face == null) face = objrefs[i].Brep().Faces[edge.AdjacentFaces()[0]];
 
                 var gp = new GetPerpProfilingDirection();
                 gp.SetCommandPrompt(mcprompt.Curve_side_and_direction);
@@ -213,6 +215,7 @@ namespace valvilin
             foreach (var curid in ProfilingTools.CrvIDArr)
             {
                 rhobj = RhinoDoc.ActiveDoc.Objects.Find(curid.objid);
+                face = null; crv = null;
                 // If an object is gone, every stored pick is dropped, not only this one, before
                 // offering a new selection.
                 if (rhobj == null)

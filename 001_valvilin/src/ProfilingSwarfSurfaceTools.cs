@@ -314,7 +314,7 @@ namespace valvilin
                     tv.Rotate(dt, tu);
                 }
 
-                edgevectors.Add(p, n, tv);
+                edgevectors.Add(p, n, tv, id.climb);
             }
         }
 
@@ -323,7 +323,8 @@ namespace valvilin
             ProfilingTools.ProfilingEdgeVector vec, vec2;
 
             // Takes vectors out of the shared set. Each chain grows while a next vector lies
-            // within ds, so separate edges or gaps start new chains.
+            // within ds, so separate edges or gaps start new chains. Each chain takes the climb
+            // setting of its first vector's edge.
             while (edgevectors.GetFirst(out vec))
             {
                 ProfilingTools.ProfilingEdgeVectors
@@ -337,7 +338,7 @@ namespace valvilin
                 // A chain with a single point gives no offset curve and is dropped.
                 if(llx.Count() > 1)
                 {
-                    ProfilingTools.NewOffsetCurve(llx.Count(), id.climb,false);
+                    ProfilingTools.NewOffsetCurve(llx.Count(), llx.First().climb,false);
                     for (int i = 0; i < llx.Count(); i++)
                     {
                         vec = llx.VectorAt(i);
@@ -386,6 +387,8 @@ namespace valvilin
             {
                 BrepEdge edge = getObj.Object(i).Edge();
                 BrepFace face = getObj.Object(i).Face();
+                // An edge of a polysurface refers to no face: the first face it bounds is taken.
+                if (face == null) face = getObj.Object(i).Brep().Faces[edge.AdjacentFaces()[0]];
                 GetSwarfProfilingDirection gp = new GetSwarfProfilingDirection();
 
                 gp.SetCommandPrompt(mcprompt.Curve_side_and_direction);
@@ -428,8 +431,8 @@ namespace valvilin
                     SetSwarfProfilingEdgeVectors(crvid, face, crv, ds);
                 }
             }
-            // All edges are chained together but written with the climb setting of the last edge
-            // only.
+            // All edges are chained together; each chain is written with the climb setting of
+            // the edge it starts on.
             SetSwarfProfilingEdges(ds, crvid);
             // 3 marks swarf profiling for the rest of ProfilingTools.
             ProfilingTools.ProfilingType = 3;
@@ -456,6 +459,7 @@ namespace valvilin
             foreach (ProfilingTools.CrvID id in ProfilingTools.CrvIDArr)
             {
                 rhobj = RhinoDoc.ActiveDoc.Objects.Find(id.objid);
+                face = null; crv = null;
                 if (rhobj == null)
                 {
                     // A missing object makes the whole stored selection void. It is cleared before

@@ -785,6 +785,7 @@ namespace valvilin
             public Rhino.Geometry.Point3d point;
             public Rhino.Geometry.Vector3d norm;
             public Rhino.Geometry.Vector3d swarf;
+            public bool climb;
         }
 
         /// <summary>
@@ -814,12 +815,13 @@ namespace valvilin
                 this.edge.Add(pv);
             }
 
-            public void Add(Point3d pnt, Vector3d norm, Vector3d swarf)
+            public void Add(Point3d pnt, Vector3d norm, Vector3d swarf, bool climb)
             {
                 ProfilingEdgeVector pv =new ProfilingEdgeVector();
                 pv.point = pnt;
                 pv.norm = norm;
                 pv.swarf = swarf;
+                pv.climb = climb;
                 this.edge.Add(pv);
             }
 

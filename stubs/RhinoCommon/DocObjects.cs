@@ -139,18 +139,12 @@ namespace Rhino.DocObjects
 
         public BrepEdge Edge() => edgeIndex >= 0 && Brep() is Brep b ? b.Edges[edgeIndex] : null;
 
-        /// <summary>The referenced face; for an edge, the first face that it bounds; or the only face of a one-face brep.</summary>
+        /// <summary>The referenced face, or the only face of a one-face brep; an edge alone of a polysurface refers to none.</summary>
         public BrepFace Face()
         {
             if (!(Brep() is Brep b)) return null;
             if (faceIndex >= 0) return b.Faces[faceIndex];
-            if (edgeIndex < 0) return b.Faces.Count == 1 ? b.Faces[0] : null;
-            var edge = b.Edges[edgeIndex];
-            foreach (var face in b.Faces)
-                foreach (var loop in face.Loops)
-                    foreach (var trim in loop.Trims)
-                        if (trim.Edge == edge) return face;
-            return null;
+            return b.Faces.Count == 1 ? b.Faces[0] : null;
         }
 
         public Point Point() => obj.Geometry as Point;

@@ -368,6 +368,12 @@ int GetOffsetCurveOnCurve(int index)
     return index >= 0 && index < ncurves && curves[index].oncurve;
 }
 
+/* Getter: the climb flag of the sent curve at index (-1 past the last). */
+int GetOffsetCurveClimb(int index)
+{
+    return index >= 0 && index < ncurves ? curves[index].climb : -1;
+}
+
 float GetHeightAtPoint(float *pr)
 {
     if (pr[0] >= boxmin[0] && pr[0] <= boxmax[0] && pr[1] >= boxmin[1] && pr[1] <= boxmax[1])

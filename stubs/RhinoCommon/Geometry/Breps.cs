@@ -106,7 +106,7 @@ namespace Rhino.Geometry
                     long key = (long)Math.Min(i0, i1) * 100000 + Math.Max(i0, i1);
                     if (!byPair.TryGetValue(key, out var e))
                     {
-                        e = new BrepEdge(Corners[i0], Corners[i1]) { componentIndex = edges.Count };
+                        e = new BrepEdge(Corners[i0], Corners[i1]) { componentIndex = edges.Count, Brep = this };
                         byPair[key] = e; edges.items.Add(e);
                     }
                     loop.trims.items.Add(new BrepTrim(e, Corners[i0], Corners[i1]) { componentIndex = i });
@@ -136,7 +136,10 @@ namespace Rhino.Geometry
 
     public class BrepEdge : Curve
     {
+        internal Brep Brep;
         internal BrepEdge(Point3d from, Point3d to) { SetPoints(new[] { from, to }); }
+        /// <summary>The indices of the faces whose loops use this edge.</summary>
+        public int[] AdjacentFaces() => Brep.Faces.Where(f => f.Loops.Any(l => l.Trims.Any(t => t.Edge == this))).Select(f => f.ComponentIndex().Index).ToArray();
         internal override Curve Blank() => new LineCurve();
         public override Curve DuplicateCurve() => CopyTo(new LineCurve());
     }
