@@ -93,6 +93,26 @@ namespace Tests
         }
 
         /// <summary>
+        /// Behind MC_TrochoidalRoughing's licence check: a pocket narrower than the cutter gives no toolpath.
+        /// </summary>
+        [Fact]
+        public void TrochoidalPocketNarrowerThanTheCutterGivesNoToolpath()
+        {
+            InProcess.NewDocument().Objects.Add(new PolylineCurve(new[] { new Point3d(0, 0, 0), new Point3d(4, 0, 0), new Point3d(4, 4, 0), new Point3d(0, 4, 0), new Point3d(0, 0, 0) }),
+                new Rhino.DocObjects.ObjectAttributes { Name = "small" });
+            garviNia.madCAMProc.Cutter.d = 6;
+            garviNia.madCAMProc.Cutter.offs = 0;
+            garviNia.madCAMProc.Cutter.r = 0;
+            garviNia.madCAMProc.Cutter.tol = 0.01f;
+            InProcess.Type("small");
+            Assert.True(SelectCurvesClass.Select("Select closed region curves", 0));
+            Assert.True(TrochoidalClass.OrthoLines.SetPocketingCurves());
+            TrochoidalClass.OrthoLines.CreatePocket(0, 0, 1, 0.6, 5, 0.6);
+            Assert.Empty(TrochoidalClass.OrthoLines.output.toolpathCurves);
+            SelectCurvesClass.Clear();
+        }
+
+        /// <summary>
         /// Behind MC_TrochoidalRoughing's licence check: a path's last arc is at its end, whatever its length.
         /// </summary>
         [Fact]

@@ -556,7 +556,7 @@ namespace valvilin
         }
         public void ToRhino(double pitch, double stepdown)
         {
-          for (int n = 0; n < trcurves.Count; n++)
+          for (int n = 0; trcurves != null && n < trcurves.Count; n++)
           {
             // A curve whose first arc center is not inside an earlier curve's arcs starts in uncut
             // material and gets a spiral ramp-in.
@@ -590,7 +590,7 @@ namespace valvilin
         public GetMCObjects.ToolpathCurveList ToCurveList(double pitch, double top, double bottom, double stepdown)
         {
           GetMCObjects.ToolpathCurveList outlist = new GetMCObjects.ToolpathCurveList();
-          for (int n = 0; n < trcurves.Count; n++)
+          for (int n = 0; trcurves != null && n < trcurves.Count; n++)
           {
             bool rampdown = !Contains(n, 0);
             PolyCurve pc = ConnectPath(n, stepdown);

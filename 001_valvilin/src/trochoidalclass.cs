@@ -1633,8 +1633,8 @@ namespace valvilin
 
                 public int Add(TrochoidalCurve tr)
                 {
-                    // The default struct has no list, so it is created on first Add. Other members
-                    // assume at least one Add has happened.
+                    // The default struct has no list, so it is created on first Add. ToRhino and
+                    // ToCurveList take a list with no Add as empty.
                     if (trcurves == null)
                     {
                         trcurves = new List<TrochoidalCurve>();
@@ -1837,7 +1837,7 @@ namespace valvilin
 
                 public void ToRhino(double pitch, double stepdown)
                 {
-                    for (int i = 0; i < trcurves.Count; i++)
+                    for (int i = 0; trcurves != null && i < trcurves.Count; i++)
                     {
                         // The result is discarded; only ConnectPath and the display run for each
                         // curve.
@@ -1882,7 +1882,7 @@ namespace valvilin
                 {
                     GetMCObjects.ToolpathCurveList tplist = new GetMCObjects.ToolpathCurveList();
 
-                    for (int i = 0; i < trcurves.Count; i++)
+                    for (int i = 0; trcurves != null && i < trcurves.Count; i++)
                     {
                         // Curves whose first centre is not yet cut get a ramp entry on their first
                         // arc.
