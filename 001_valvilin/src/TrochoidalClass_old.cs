@@ -471,6 +471,7 @@ namespace valvilin
         }
         private bool Contains(int n, double tolerance)
         {
+          if (trcurves[n].troch.Count < 1) return false;
           Point3d pr = trcurves[n].troch[0].arc.Center;
           return Contains(n, pr, tolerance);
         }

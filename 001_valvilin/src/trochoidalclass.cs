@@ -1651,7 +1651,7 @@ namespace valvilin
                     }
                     //check if point is inside any of the arcs of the previous trochoidal 
                     //if n is greater than 0, because n = 0 is the first group of the list
-                    if (n > 0 && n < trcurves.Count)
+                    if (n > 0 && n < trcurves.Count && trcurves[n - 1].Count() > 0)
                     {
                         Trochoidal t1 = trcurves[n - 1].EndTroch();
                         Trochoidal t2 = trcurves[n].StartTroch();
@@ -1686,12 +1686,13 @@ namespace valvilin
 
                 /// <summary>
                 /// Tests whether the first arc centre of curve n is already cut by earlier curves.
-                /// ToCurveList asks for a ramp entry when it is not.
+                /// ToCurveList asks for a ramp entry when it is not. A curve with no arcs gives false.
                 /// </summary>
                 private bool Contains(int n)
                 {
                     Point3d p;
                     TrochoidalCurve trp = trcurves[n];
+                    if (trp.Count() < 1) return false;
                     Trochoidal tr = trp.TrochAt(0);
                     p = tr.arc.Center;
 
