@@ -1729,6 +1729,11 @@ namespace valvilin
 
                 private bool Contains(int n, PolyCurve pcrv)
                 {
+                    // A blend that could not be built counts as not contained.
+                    if (pcrv == null)
+                    {
+                        return false;
+                    }
                     for (int i = 0; i < pcrv.SegmentCount; i++)
                     {
                         Curve crv = pcrv.SegmentCurve(i);
