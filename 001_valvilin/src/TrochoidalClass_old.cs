@@ -597,7 +597,7 @@ namespace valvilin
             PolyCurve pc = ConnectPath(n, stepdown);
             outlist.AddRange(trcurves[n].ToCurveList(pc, rampdown, pitch, stepdown));
           }
-          return outlist;
+          return MultiLevels(top, bottom, stepdown, outlist);
         }
       }
 
