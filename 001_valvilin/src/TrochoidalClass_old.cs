@@ -837,13 +837,14 @@ namespace valvilin
       private static TrochoidalCurve MakeTrochoidalToolpath(int n, double stepover)
       {
         double pathlength = PathLength(n);
-        double d = 0f, ts;
+        double d = 0f, ts = 0f;
         TrochoidalCurve trochcrv = new TrochoidalCurve(n);
         if (pathlength > 0)
         {
           // Steps by the library's max stepover for each arc's radius. If AtLength fails, the
-          // radius of the unset arc still feeds the step.
-          while (d <= pathlength)
+          // radius of the unset arc still feeds the step. The step that passes the path's end is
+          // cut back, so the last arc is placed at the end.
+          while (d < pathlength + ts)
           {
             if (d > pathlength) d = pathlength;
             Trochoidal trochpt;

@@ -384,10 +384,12 @@ namespace valvilin
                     // Nominal step-over of 10 % of the diameter, e.g. 0.6 for d = 6. The native
                     // call adapts it to the current slot radius r.
                     double dstep = 0.1 * diamax;
-                    double rlen = 0.0;
+                    double rlen = 0.0, rstep = 0.0;
                     if (len > 0.0)
                     {
-                        for (; rlen <= len; rlen += OrthoLines.TrochoidMaxStepOver(r, rmax, dstep))
+                        // The step that passes the path's end is cut back, so the last arc is
+                        // placed at the end.
+                        for (; rlen < len + rstep; rlen += (rstep = OrthoLines.TrochoidMaxStepOver(r, rmax, dstep)))
                         {
                             if (rlen > len) rlen = len;
 
