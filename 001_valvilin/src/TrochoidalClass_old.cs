@@ -418,7 +418,11 @@ namespace valvilin
               if (arcend != Arc.Unset)
                 doc.Objects.AddCurve(t.ArcBlend(arcend, t.arc), attr2);
               else if (rampdown)
-                doc.Objects.AddCurve(t.SpiralLead(t.arc, pitch, stepdown), attr1);
+              {
+                // An arc too small for the spiral gets no lead-in.
+                PolyCurve lead = t.SpiralLead(t.arc, pitch, stepdown);
+                if (lead != null) doc.Objects.AddCurve(lead, attr1);
+              }
               doc.Objects.AddArc(t.arc, attr1);
               arcend = t.arc;
             }
