@@ -685,8 +685,8 @@ namespace valvilin
 
             /// <summary>
             /// Joins consecutive toolpath curves. Where an end and the next start are further apart
-            /// than tol, an arc blend built from the last arc of each is inserted. If no valid
-            /// blend exists the gap is kept.
+            /// than tol, an arc blend from the last arc of the one to the first arc of the next is
+            /// inserted. If no valid blend exists the gap is kept.
             /// </summary>
             private static void ToolpathJoin(ref GetMCObjects.ToolpathCurveList tcrvs)
             {
@@ -711,11 +711,9 @@ namespace valvilin
                         pcurve.SegmentCurve(n).TryGetArc(out a1);
                         
                         pcurve = tcrvs.PolyCurveAt(i, out isPolyCurve);
-                        n = pcurve.SegmentCount - 1;
                         Arc a2;
-                        // The last segment of the next curve is used, not its first, even though
-                        // the blend ends at its start.
-                        pcurve.SegmentCurve(n).TryGetArc(out a2);
+                        // The first segment of the next curve, where the blend ends.
+                        pcurve.SegmentCurve(0).TryGetArc(out a2);
                         
                         pcurve = bl.ArcBlend(a1, a2);
                         if (pcurve != null)
