@@ -1520,8 +1520,7 @@ namespace valvilin
 
                 /// <summary>
                 /// Builds start-point polylines and reversed end-point polylines, split at unset
-                /// arcs. The second pass starts from the leftover pl of the first, so its points
-                /// follow on when no unset arc ends it.
+                /// arcs. The second pass starts a new polyline.
                 /// </summary>
                 public List<Polyline> ToPolyline()
                 {
@@ -1547,6 +1546,7 @@ namespace valvilin
                     {
                         arr.Add(pl);
                     }
+                    pl = new Polyline();
                     foreach (Trochoidal tp in troch)
                     {
                         if (tp.arc != Arc.Unset)
