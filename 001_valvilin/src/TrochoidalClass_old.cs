@@ -532,10 +532,11 @@ namespace valvilin
           else
           {
             Polyline pl = trcurves[n - 1].ReturnPath();
-            Point3d p = trcurves[n - 1].StartPoint();
-            double dist = p.DistanceTo(trcurves[n].EndPoint());
-            // The retrace is used only when it is shorter than the direct distance plus two
-            // stepdowns, a proxy for lifting and re-entering.
+            Point3d p = trcurves[n - 1].EndPoint();
+            double dist = p.DistanceTo(trcurves[n].StartPoint());
+            // The retrace is used only when it is shorter than the direct distance from the end
+            // of the previous curve to the start of the new one plus two stepdowns, a proxy for
+            // lifting and re-entering.
             dist += 2 * stepdown;
             if (pl != null && pl.Length < dist)
             {
