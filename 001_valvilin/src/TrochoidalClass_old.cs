@@ -418,7 +418,11 @@ namespace valvilin
               if (arcend != Arc.Unset)
                 doc.Objects.AddCurve(t.ArcBlend(arcend, t.arc), attr2);
               else if (rampdown)
-                doc.Objects.AddCurve(t.SpiralLead(t.arc, pitch, stepdown), attr1);
+              {
+                // An arc too small for the spiral gets no lead-in.
+                PolyCurve lead = t.SpiralLead(t.arc, pitch, stepdown);
+                if (lead != null) doc.Objects.AddCurve(lead, attr1);
+              }
               doc.Objects.AddArc(t.arc, attr1);
               arcend = t.arc;
             }
@@ -471,6 +475,7 @@ namespace valvilin
         }
         private bool Contains(int n, double tolerance)
         {
+          if (trcurves[n].troch.Count < 1) return false;
           Point3d pr = trcurves[n].troch[0].arc.Center;
           return Contains(n, pr, tolerance);
         }
@@ -527,10 +532,11 @@ namespace valvilin
           else
           {
             Polyline pl = trcurves[n - 1].ReturnPath();
-            Point3d p = trcurves[n - 1].StartPoint();
-            double dist = p.DistanceTo(trcurves[n].EndPoint());
-            // The retrace is used only when it is shorter than the direct distance plus two
-            // stepdowns, a proxy for lifting and re-entering.
+            Point3d p = trcurves[n - 1].EndPoint();
+            double dist = p.DistanceTo(trcurves[n].StartPoint());
+            // The retrace is used only when it is shorter than the direct distance from the end
+            // of the previous curve to the start of the new one plus two stepdowns, a proxy for
+            // lifting and re-entering.
             dist += 2 * stepdown;
             if (pl != null && pl.Length < dist)
             {
@@ -556,7 +562,7 @@ namespace valvilin
         }
         public void ToRhino(double pitch, double stepdown)
         {
-          for (int n = 0; n < trcurves.Count; n++)
+          for (int n = 0; trcurves != null && n < trcurves.Count; n++)
           {
             // A curve whose first arc center is not inside an earlier curve's arcs starts in uncut
             // material and gets a spiral ramp-in.
@@ -590,13 +596,13 @@ namespace valvilin
         public GetMCObjects.ToolpathCurveList ToCurveList(double pitch, double top, double bottom, double stepdown)
         {
           GetMCObjects.ToolpathCurveList outlist = new GetMCObjects.ToolpathCurveList();
-          for (int n = 0; n < trcurves.Count; n++)
+          for (int n = 0; trcurves != null && n < trcurves.Count; n++)
           {
             bool rampdown = !Contains(n, 0);
             PolyCurve pc = ConnectPath(n, stepdown);
             outlist.AddRange(trcurves[n].ToCurveList(pc, rampdown, pitch, stepdown));
           }
-          return outlist;
+          return MultiLevels(top, bottom, stepdown, outlist);
         }
       }
 
@@ -836,13 +842,14 @@ namespace valvilin
       private static TrochoidalCurve MakeTrochoidalToolpath(int n, double stepover)
       {
         double pathlength = PathLength(n);
-        double d = 0f, ts;
+        double d = 0f, ts = 0f;
         TrochoidalCurve trochcrv = new TrochoidalCurve(n);
         if (pathlength > 0)
         {
           // Steps by the library's max stepover for each arc's radius. If AtLength fails, the
-          // radius of the unset arc still feeds the step.
-          while (d <= pathlength)
+          // radius of the unset arc still feeds the step. The step that passes the path's end is
+          // cut back, so the last arc is placed at the end.
+          while (d < pathlength + ts)
           {
             if (d > pathlength) d = pathlength;
             Trochoidal trochpt;

@@ -685,8 +685,8 @@ namespace valvilin
 
             /// <summary>
             /// Joins consecutive toolpath curves. Where an end and the next start are further apart
-            /// than tol, an arc blend built from the last arc of each is inserted. If no valid
-            /// blend exists the gap is kept.
+            /// than tol, an arc blend from the last arc of the one to the first arc of the next is
+            /// inserted. If no valid blend exists the gap is kept.
             /// </summary>
             private static void ToolpathJoin(ref GetMCObjects.ToolpathCurveList tcrvs)
             {
@@ -711,11 +711,9 @@ namespace valvilin
                         pcurve.SegmentCurve(n).TryGetArc(out a1);
                         
                         pcurve = tcrvs.PolyCurveAt(i, out isPolyCurve);
-                        n = pcurve.SegmentCount - 1;
                         Arc a2;
-                        // The last segment of the next curve is used, not its first, even though
-                        // the blend ends at its start.
-                        pcurve.SegmentCurve(n).TryGetArc(out a2);
+                        // The first segment of the next curve, where the blend ends.
+                        pcurve.SegmentCurve(0).TryGetArc(out a2);
                         
                         pcurve = bl.ArcBlend(a1, a2);
                         if (pcurve != null)
@@ -1522,8 +1520,7 @@ namespace valvilin
 
                 /// <summary>
                 /// Builds start-point polylines and reversed end-point polylines, split at unset
-                /// arcs. The second pass starts from the leftover pl of the first, so its points
-                /// follow on when no unset arc ends it.
+                /// arcs. The second pass starts a new polyline.
                 /// </summary>
                 public List<Polyline> ToPolyline()
                 {
@@ -1549,6 +1546,7 @@ namespace valvilin
                     {
                         arr.Add(pl);
                     }
+                    pl = new Polyline();
                     foreach (Trochoidal tp in troch)
                     {
                         if (tp.arc != Arc.Unset)
@@ -1633,8 +1631,8 @@ namespace valvilin
 
                 public int Add(TrochoidalCurve tr)
                 {
-                    // The default struct has no list, so it is created on first Add. Other members
-                    // assume at least one Add has happened.
+                    // The default struct has no list, so it is created on first Add. ToRhino and
+                    // ToCurveList take a list with no Add as empty.
                     if (trcurves == null)
                     {
                         trcurves = new List<TrochoidalCurve>();
@@ -1651,7 +1649,7 @@ namespace valvilin
                     }
                     //check if point is inside any of the arcs of the previous trochoidal 
                     //if n is greater than 0, because n = 0 is the first group of the list
-                    if (n > 0 && n < trcurves.Count)
+                    if (n > 0 && n < trcurves.Count && trcurves[n - 1].Count() > 0)
                     {
                         Trochoidal t1 = trcurves[n - 1].EndTroch();
                         Trochoidal t2 = trcurves[n].StartTroch();
@@ -1686,12 +1684,13 @@ namespace valvilin
 
                 /// <summary>
                 /// Tests whether the first arc centre of curve n is already cut by earlier curves.
-                /// ToCurveList asks for a ramp entry when it is not.
+                /// ToCurveList asks for a ramp entry when it is not. A curve with no arcs gives false.
                 /// </summary>
                 private bool Contains(int n)
                 {
                     Point3d p;
                     TrochoidalCurve trp = trcurves[n];
+                    if (trp.Count() < 1) return false;
                     Trochoidal tr = trp.TrochAt(0);
                     p = tr.arc.Center;
 
@@ -1728,6 +1727,11 @@ namespace valvilin
 
                 private bool Contains(int n, PolyCurve pcrv)
                 {
+                    // A blend that could not be built counts as not contained.
+                    if (pcrv == null)
+                    {
+                        return false;
+                    }
                     for (int i = 0; i < pcrv.SegmentCount; i++)
                     {
                         Curve crv = pcrv.SegmentCurve(i);
@@ -1837,7 +1841,7 @@ namespace valvilin
 
                 public void ToRhino(double pitch, double stepdown)
                 {
-                    for (int i = 0; i < trcurves.Count; i++)
+                    for (int i = 0; trcurves != null && i < trcurves.Count; i++)
                     {
                         // The result is discarded; only ConnectPath and the display run for each
                         // curve.
@@ -1882,7 +1886,7 @@ namespace valvilin
                 {
                     GetMCObjects.ToolpathCurveList tplist = new GetMCObjects.ToolpathCurveList();
 
-                    for (int i = 0; i < trcurves.Count; i++)
+                    for (int i = 0; trcurves != null && i < trcurves.Count; i++)
                     {
                         // Curves whose first centre is not yet cut get a ramp entry on their first
                         // arc.
