@@ -62,6 +62,19 @@ namespace Tests
             Assert.Empty(output);
         }
 
+        [Fact]
+        public void OffsetAndTrimKeepsEveryLevelOfTheProfile()
+        {
+            InProcess.NewDocument();
+            // Levels 6 apart, farther than the offset of 5: a closed level is not joined to the one above it.
+            McOffsetTools.settings = new SettingParameters { bottom = -20, stepdown = 6, direction = 1, leadradius = 2, clearance = 5, iplane = Plane.WorldXY };
+            double offset = 5;
+            var output = new List<Curve>();
+            Assert.True(McOffsetTools.OffsetAndTrim(Plane.WorldXY, new CurveList { new PolylineCurve(Rectangle) }, ref offset, 0.01, 0.01, ref output));
+            foreach (var corner in new[] { -6, -12, -18, -20 }.Select(z => new Point3d(35, 15, z)))
+                Assert.Contains(output, c => c.ClosestPoint(corner, out double t) && c.PointAt(t).DistanceTo(corner) < 1e-6);
+        }
+
         /// <summary>
         /// Behind MC_TrochoidalRoughing's licence check: the pocket of trochoidal arcs.
         /// </summary>

@@ -68,7 +68,7 @@ namespace garviNia
 				// The blend starts at the end of crv1 and ends at the start of crv2, so the join
 				// only makes sense when crv2 begins where crv1 stops. Both bulge factors are 0.63.
 				Curve c = Curve.CreateBlendCurve(crv1, crv2, blend, 0.63, 0.63);
-				if (c.IsValid)
+				if (c != null && c.IsValid)
 				{
 
 					// A blend that would cut into a profile curve rejects the whole merge, so the
@@ -84,9 +84,11 @@ namespace garviNia
 				}
 			}
 			profile.Add(crv2.ToNurbsCurve());
-			// Only the first joined curve is kept. If the pieces do not join into one, the rest
-			// are dropped.
-			if (profile.Count > 1) result = Curve.JoinCurves(profile, tolerance, true)[0];
+			// Pieces that do not join into one curve, for want of a blend or because crv2 stayed
+			// closed, are not merged: null keeps the two passes separate paths.
+			Curve[] joined = Curve.JoinCurves(profile, tolerance, true);
+			if (joined.Length > 1) return null;
+			if (profile.Count > 1) result = joined[0];
 			if (null != crv1_x)
 			{
 				profile.Clear();
