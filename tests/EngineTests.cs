@@ -52,6 +52,20 @@ namespace Tests
         }
 
         [Fact]
+        public void OffsetAndTrimStaysInARaisedPlane()
+        {
+            InProcess.NewDocument();
+            var plane = new Plane(new Point3d(0, 0, 5), Vector3d.ZAxis);
+            McOffsetTools.settings = new SettingParameters { stepover = 1, direction = 1, curveside = 1, clearance = 5, iplane = plane };
+            double offset = 2;
+            var output = new List<Curve>();
+            Assert.True(McOffsetTools.OffsetAndTrim(plane, new CurveList { new PolylineCurve(Rectangle.Select(p => p + new Vector3d(0, 0, 5))) }, ref offset, 0.01, 0.01, ref output));
+            BoundingBox box = Assert.Single(output).GetBoundingBox(true);
+            Assert.Equal(new Point3d(-2, -2, 5), box.Min);
+            Assert.Equal(new Point3d(42, 22, 5), box.Max);
+        }
+
+        [Fact]
         public void OffsetAndTrimGivesNothingPastTheMiddle()
         {
             InProcess.NewDocument();

@@ -404,7 +404,7 @@ namespace garviNia
 				pline1 = pntcrvs[i - 1];
 				pline2 = pntcrvs[i];
 
-				JoinPointCurves(ref pline1, ref pline2, pl, tolerance, out z);
+				JoinPointCurves(ref pline1, ref pline2, Plane.WorldXY, tolerance, out z);
 				CurveList xcrvs = ArcLineFilterCurve(pline1, tolerance);
 				if (xcrvs != null)
 					crvs.AddRange(xcrvs);
