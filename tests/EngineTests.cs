@@ -89,6 +89,17 @@ namespace Tests
                 Assert.Contains(output, c => c.ClosestPoint(corner, out double t) && c.PointAt(t).DistanceTo(corner) < 1e-6);
         }
 
+        [Fact]
+        public void RhOffsetToolpathGivesNothingInsideACircleSmallerThanTheOffset()
+        {
+            InProcess.NewDocument();
+            McOffsetTools.settings = new SettingParameters { iplane = Plane.WorldXY };
+            var profile = new CurveList { new ArcCurve(new Circle(new Point3d(8, 14, 0), 3)) };
+            Curve[] crvs = profile.ToArray();
+            Assert.False(McOffsetTools.RhOffsetToolpath(-5, profile, ref crvs));
+            Assert.Null(crvs);
+        }
+
         /// <summary>
         /// Behind MC_TrochoidalRoughing's licence check: the pocket of trochoidal arcs.
         /// </summary>

@@ -206,7 +206,7 @@ namespace garviNia
 				}
 				// A closed input also gets an arc from the last piece back to the first, so the
 				// offset can close again.
-				if(close && AddArcCurve(temp.Last, temp.First, out arccurve))
+				if(close && temp.Count > 0 && AddArcCurve(temp.Last, temp.First, out arccurve))
 				{
 					temp.Add(arccurve);
 				}
