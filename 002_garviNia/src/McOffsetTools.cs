@@ -235,14 +235,15 @@ namespace garviNia
 				if (crvs[i].IsClosed)
 				{
 					double t = crvs[i].Domain.Min;
+					mindist = 10 * arctol;
 					double tp;
 					foreach (Point3d p in endpoints)
 					{
 						if (crvs[i].ClosestPoint(p, out tp, arctol))
 						{
 							dist = p.DistanceTo(crvs[i].PointAt(tp));
-							// mindist is not reset per curve, so a seam is only moved when a point
-							// lies closer than any match found on an earlier curve.
+							// mindist starts again for each curve, so each seam goes to its own
+							// nearest end point.
 							if (dist < mindist)
 							{
 								mindist = dist;
