@@ -208,10 +208,11 @@ namespace garviNia
 				double t = 0;
 				double dt = 0;
 				double spanlength = GetSpanLength(spancrv, srgdomain);
-				if (tolerance > 0)
+				if (tolerance > 0 && spanlength >= tolerance)
 				{
 					// dt is a tiny parameter step: 1000 times the span length divided by tolerance
-					// parts of the span domain. With tolerance zero dt stays 0.
+					// parts of the span domain. With tolerance zero, or a span shorter than it, dt
+					// stays 0.
 					np = (int)(spanlength / tolerance) * 1000;
 					dt = (srgdomain.Max - srgdomain.Min) / np;
 				}
