@@ -351,16 +351,16 @@ namespace garviNia
 			
 		}
 		/// <summary>
-		/// Returns null when the interpolated curve is shorter than tolerance, so tiny pieces are
-		/// dropped; otherwise one line, one arc, a fitted cubic, or the polyline itself if fitting
-		/// fails.
+		/// Returns null when no curve can be interpolated, the polyline being down to one point, or
+		/// the interpolated curve is shorter than tolerance, so tiny pieces are dropped; otherwise
+		/// one line, one arc, a fitted cubic, or the polyline itself if fitting fails.
 		/// </summary>
 		private static CurveList ArcLineFilterCurve(Polyline pline, double tolerance)
 		{
 			CurveList crvs = new CurveList();	
 			pline.DeleteShortSegments(tolerance);
 			Curve baseCrv = Curve.CreateInterpolatedCurve(pline, 3, CurveKnotStyle.Chord);
-			if (baseCrv.GetLength() < tolerance)
+			if (baseCrv == null || baseCrv.GetLength() < tolerance)
 				return null;
 			if (baseCrv.IsLinear(0.1 * tolerance))
 			{
