@@ -171,9 +171,9 @@ namespace garviNia
             {
                 i2 = indexindex[i];
 
-                // Only runs spanning at least two segments become lines; a run made of a single
-                // segment adds nothing to the result.
-                if (i2 - i1 > 1)
+                // Every run becomes one line, a run of a single segment included, so the lines
+                // cover the whole polyline.
+                if (i2 > i1)
                 {
                     Line line = new Line(pline[i1], pline[i2]);
                     CrvBit.Add(line);
