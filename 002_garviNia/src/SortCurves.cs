@@ -86,6 +86,8 @@ namespace garviNia
 			{
 				while (GetNext(ref curves)) ;
 			}
+			// Curves left by a failed step follow, unsorted, instead of being dropped.
+			sortedcurves.AddRange(curves);
 			curves = new CurveList(sortedcurves);
 		}
 	}	
