@@ -167,11 +167,12 @@ namespace selmeLin
           this.Location = new Eto.Drawing.Point(Owner.Location.X - this.Width, Owner.Location.Y);
 
           // Loads the saved translation for this dialog, if there is one, and applies it at once.
-          // When no file exists txtRes is null, SetAllStrings does nothing, and the text area is
-          // cleared.
+          // When no file exists txtRes is null, SetAllStrings does nothing, and the text area keeps
+          // the strings that Show generated.
           string txtRes = LocalizeEtoClass.ReadFile(DialogName);
           LocalizeEtoClass.SetAllStrings(Owner, txtRes);
-          textArea.Text = txtRes;
+          if (txtRes != null)
+              textArea.Text = txtRes;
       }
 
       void LocalizeDLG_Closed(object sender, System.EventArgs e)
