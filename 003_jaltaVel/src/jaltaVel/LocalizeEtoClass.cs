@@ -192,10 +192,9 @@ namespace jaltaVel
                             propInfo = control.GetType().GetProperty("Text");
                             if (propInfo != null)
                             {
-                                // Contains, not equality: a key such as "Button_ok" also matches
-                                // "Button_okay", so every control whose key includes the name gets
-                                // the text.
-                                if ((control.ToString().Trim("Eto.Forms.".ToCharArray()) + "_" + (string)name2).Contains(name))
+                                // The key must equal the name, as GetControlText wrote it, so
+                                // "Button_ok" does not also set "Button_okay".
+                                if ((control.ToString().Trim("Eto.Forms.".ToCharArray()) + "_" + (string)name2) == name)
                                 {
                                     propInfo.SetValue(control, local);
                                 }
