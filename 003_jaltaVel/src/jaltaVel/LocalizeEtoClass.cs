@@ -37,12 +37,13 @@ namespace jaltaVel
             {
                 object foldValue = null;
 
-                if (current.OpenSubKey(AppSubKey) != null)
+                using (RegistryKey key = current.OpenSubKey(AppSubKey))
+                if (key != null)
                 {
                     // The folder path is taken from the "LanguageFiles" value under the current
                     // user's key; if the key or value is missing, or any error occurs, null is
                     // returned.
-                    foldValue = current.OpenSubKey(AppSubKey).GetValue("LanguageFiles");
+                    foldValue = key.GetValue("LanguageFiles");
                     if (foldValue != null)
                     {
                         return ((string)foldValue);
