@@ -54,7 +54,7 @@ namespace PockettingLib
             internal static double diameter = 3.0;
             internal static double tolernace = 0.01;
             internal static double offset = 0.0;
-            internal static double ds = 1.0;
+            internal static double ds = 2.0 * Math.Sqrt(diameter * tolernace - tolernace * tolernace);
 
             /// <summary>
             /// ds is the chord of a circle of diameter d whose sagitta equals tol,
