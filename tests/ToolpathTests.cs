@@ -172,6 +172,18 @@ namespace Tests
         }
 
         [Fact]
+        public void ProfilingOffsetsACurveWithARepeatedPoint()
+        {
+            string model = System.IO.Path.Combine(HostRun.NewHome(), "repeated.model");
+            System.IO.File.WriteAllText(model, "polyline square 0,0,0 40,0,0 40,0,0 40,20,0 0,20,0 0,0,0\n");
+            string output = HostRun.Run("-MC_Profiling\nsquare\n" + Defaults, model);
+            Assert.Contains("MC_Profiling result: Success", output);
+            var paths = HostRun.AddedPolylines(output, "Toolpath_Profiling");
+            Assert.NotEmpty(paths);
+            Assert.All(paths.SelectMany(p => p), p => Assert.InRange(OutsideSquare(p), 4.99, 5.01));
+        }
+
+        [Fact]
         public void ProfilingGoesToTheKernelInFourAxisMode()
         {
             string output = HostRun.Run("MC_AxisMode\nAxisMode\n2\n\n-MC_Profiling\nsquare\n" + Defaults);

@@ -169,6 +169,9 @@ namespace garviNia
 		{
 			spancrv = crv;
 			Line spanline = new Line(crv.PointAt(interval.Min), crv.PointAt(interval.Max));
+			// A span of zero length, at a repeated point, has no chord to stand for it.
+			if (!spanline.IsValid)
+				return;
 			for (int i = 1; i < 4; i++)
 			{
 				double prmratio = (double)i / 4;
