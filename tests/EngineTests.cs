@@ -52,6 +52,20 @@ namespace Tests
         }
 
         [Fact]
+        public void OffsetAndTrimStaysInARaisedPlane()
+        {
+            InProcess.NewDocument();
+            var plane = new Plane(new Point3d(0, 0, 5), Vector3d.ZAxis);
+            McOffsetTools.settings = new SettingParameters { stepover = 1, direction = 1, curveside = 1, clearance = 5, iplane = plane };
+            double offset = 2;
+            var output = new List<Curve>();
+            Assert.True(McOffsetTools.OffsetAndTrim(plane, new CurveList { new PolylineCurve(Rectangle.Select(p => p + new Vector3d(0, 0, 5))) }, ref offset, 0.01, 0.01, ref output));
+            BoundingBox box = Assert.Single(output).GetBoundingBox(true);
+            Assert.Equal(new Point3d(-2, -2, 5), box.Min);
+            Assert.Equal(new Point3d(42, 22, 5), box.Max);
+        }
+
+        [Fact]
         public void OffsetAndTrimGivesNothingPastTheMiddle()
         {
             InProcess.NewDocument();
@@ -60,6 +74,30 @@ namespace Tests
             var output = new List<Curve>();
             Assert.True(McOffsetTools.OffsetAndTrim(Plane.WorldXY, new CurveList { new PolylineCurve(Rectangle) }, ref offset, 0.01, 0.01, ref output));
             Assert.Empty(output);
+        }
+
+        [Fact]
+        public void OffsetAndTrimKeepsEveryLevelOfTheProfile()
+        {
+            InProcess.NewDocument();
+            // Levels 6 apart, farther than the offset of 5: a closed level is not joined to the one above it.
+            McOffsetTools.settings = new SettingParameters { bottom = -20, stepdown = 6, direction = 1, leadradius = 2, clearance = 5, iplane = Plane.WorldXY };
+            double offset = 5;
+            var output = new List<Curve>();
+            Assert.True(McOffsetTools.OffsetAndTrim(Plane.WorldXY, new CurveList { new PolylineCurve(Rectangle) }, ref offset, 0.01, 0.01, ref output));
+            foreach (var corner in new[] { -6, -12, -18, -20 }.Select(z => new Point3d(35, 15, z)))
+                Assert.Contains(output, c => c.ClosestPoint(corner, out double t) && c.PointAt(t).DistanceTo(corner) < 1e-6);
+        }
+
+        [Fact]
+        public void RhOffsetToolpathGivesNothingInsideACircleSmallerThanTheOffset()
+        {
+            InProcess.NewDocument();
+            McOffsetTools.settings = new SettingParameters { iplane = Plane.WorldXY };
+            var profile = new CurveList { new ArcCurve(new Circle(new Point3d(8, 14, 0), 3)) };
+            Curve[] crvs = profile.ToArray();
+            Assert.False(McOffsetTools.RhOffsetToolpath(-5, profile, ref crvs));
+            Assert.Null(crvs);
         }
 
         /// <summary>

@@ -68,7 +68,7 @@ namespace garviNia
 				// The blend starts at the end of crv1 and ends at the start of crv2, so the join
 				// only makes sense when crv2 begins where crv1 stops. Both bulge factors are 0.63.
 				Curve c = Curve.CreateBlendCurve(crv1, crv2, blend, 0.63, 0.63);
-				if (c.IsValid)
+				if (c != null && c.IsValid)
 				{
 
 					// A blend that would cut into a profile curve rejects the whole merge, so the
@@ -84,9 +84,11 @@ namespace garviNia
 				}
 			}
 			profile.Add(crv2.ToNurbsCurve());
-			// Only the first joined curve is kept. If the pieces do not join into one, the rest
-			// are dropped.
-			if (profile.Count > 1) result = Curve.JoinCurves(profile, tolerance, true)[0];
+			// Pieces that do not join into one curve, for want of a blend or because crv2 stayed
+			// closed, are not merged: null keeps the two passes separate paths.
+			Curve[] joined = Curve.JoinCurves(profile, tolerance, true);
+			if (joined.Length > 1) return null;
+			if (profile.Count > 1) result = joined[0];
 			if (null != crv1_x)
 			{
 				profile.Clear();
@@ -204,7 +206,7 @@ namespace garviNia
 				}
 				// A closed input also gets an arc from the last piece back to the first, so the
 				// offset can close again.
-				if(close && AddArcCurve(temp.Last, temp.First, out arccurve))
+				if(close && temp.Count > 0 && AddArcCurve(temp.Last, temp.First, out arccurve))
 				{
 					temp.Add(arccurve);
 				}
@@ -233,14 +235,15 @@ namespace garviNia
 				if (crvs[i].IsClosed)
 				{
 					double t = crvs[i].Domain.Min;
+					mindist = 10 * arctol;
 					double tp;
 					foreach (Point3d p in endpoints)
 					{
 						if (crvs[i].ClosestPoint(p, out tp, arctol))
 						{
 							dist = p.DistanceTo(crvs[i].PointAt(tp));
-							// mindist is not reset per curve, so a seam is only moved when a point
-							// lies closer than any match found on an earlier curve.
+							// mindist starts again for each curve, so each seam goes to its own
+							// nearest end point.
 							if (dist < mindist)
 							{
 								mindist = dist;

@@ -169,6 +169,9 @@ namespace garviNia
 		{
 			spancrv = crv;
 			Line spanline = new Line(crv.PointAt(interval.Min), crv.PointAt(interval.Max));
+			// A span of zero length, at a repeated point, has no chord to stand for it.
+			if (!spanline.IsValid)
+				return;
 			for (int i = 1; i < 4; i++)
 			{
 				double prmratio = (double)i / 4;
@@ -208,10 +211,11 @@ namespace garviNia
 				double t = 0;
 				double dt = 0;
 				double spanlength = GetSpanLength(spancrv, srgdomain);
-				if (tolerance > 0)
+				if (tolerance > 0 && spanlength >= tolerance)
 				{
 					// dt is a tiny parameter step: 1000 times the span length divided by tolerance
-					// parts of the span domain. With tolerance zero dt stays 0.
+					// parts of the span domain. With tolerance zero, or a span shorter than it, dt
+					// stays 0.
 					np = (int)(spanlength / tolerance) * 1000;
 					dt = (srgdomain.Max - srgdomain.Min) / np;
 				}
@@ -350,16 +354,16 @@ namespace garviNia
 			
 		}
 		/// <summary>
-		/// Returns null when the interpolated curve is shorter than tolerance, so tiny pieces are
-		/// dropped; otherwise one line, one arc, a fitted cubic, or the polyline itself if fitting
-		/// fails.
+		/// Returns null when no curve can be interpolated, the polyline being down to one point, or
+		/// the interpolated curve is shorter than tolerance, so tiny pieces are dropped; otherwise
+		/// one line, one arc, a fitted cubic, or the polyline itself if fitting fails.
 		/// </summary>
 		private static CurveList ArcLineFilterCurve(Polyline pline, double tolerance)
 		{
 			CurveList crvs = new CurveList();	
 			pline.DeleteShortSegments(tolerance);
 			Curve baseCrv = Curve.CreateInterpolatedCurve(pline, 3, CurveKnotStyle.Chord);
-			if (baseCrv.GetLength() < tolerance)
+			if (baseCrv == null || baseCrv.GetLength() < tolerance)
 				return null;
 			if (baseCrv.IsLinear(0.1 * tolerance))
 			{
@@ -404,7 +408,7 @@ namespace garviNia
 				pline1 = pntcrvs[i - 1];
 				pline2 = pntcrvs[i];
 
-				JoinPointCurves(ref pline1, ref pline2, pl, tolerance, out z);
+				JoinPointCurves(ref pline1, ref pline2, Plane.WorldXY, tolerance, out z);
 				CurveList xcrvs = ArcLineFilterCurve(pline1, tolerance);
 				if (xcrvs != null)
 					crvs.AddRange(xcrvs);

@@ -37,12 +37,13 @@ namespace jaltaVel
             {
                 object foldValue = null;
 
-                if (current.OpenSubKey(AppSubKey) != null)
+                using (RegistryKey key = current.OpenSubKey(AppSubKey))
+                if (key != null)
                 {
                     // The folder path is taken from the "LanguageFiles" value under the current
                     // user's key; if the key or value is missing, or any error occurs, null is
                     // returned.
-                    foldValue = current.OpenSubKey(AppSubKey).GetValue("LanguageFiles");
+                    foldValue = key.GetValue("LanguageFiles");
                     if (foldValue != null)
                     {
                         return ((string)foldValue);
@@ -192,10 +193,9 @@ namespace jaltaVel
                             propInfo = control.GetType().GetProperty("Text");
                             if (propInfo != null)
                             {
-                                // Contains, not equality: a key such as "Button_ok" also matches
-                                // "Button_okay", so every control whose key includes the name gets
-                                // the text.
-                                if ((control.ToString().Trim("Eto.Forms.".ToCharArray()) + "_" + (string)name2).Contains(name))
+                                // The key must equal the name, as GetControlText wrote it, so
+                                // "Button_ok" does not also set "Button_okay".
+                                if ((control.ToString().Trim("Eto.Forms.".ToCharArray()) + "_" + (string)name2) == name)
                                 {
                                     propInfo.SetValue(control, local);
                                 }
