@@ -262,6 +262,8 @@ namespace Tests
         public void SurfaceEdgeProfilingsTakeTheEdgesFaceAndEachEdgesDirection()
         {
             InProcess.NewDocument();
+            var cutter = garviNia.madCAMProc.Cutter;
+            (cutter.d, cutter.offs, cutter.tang, cutter.td) = (10, 0, 0, 10);
             InProcess.Type("stock:edge0", "-10,10,-10");
             Assert.True(ProfilingPerpSurfaceTools.SelectPerpProfilingEdgeCurves("", 0, 0));
             ProfilingTools.DisposeOffsetCurves();
