@@ -101,19 +101,25 @@ namespace Tests
         }
 
         /// <summary>
+        /// The 6 mm cutter, and the named curve picked as MC_TrochoidalRoughing picks its pocket.
+        /// </summary>
+        static void SelectTrochoidalPocket(string name)
+        {
+            var cutter = garviNia.madCAMProc.Cutter;
+            (cutter.d, cutter.offs, cutter.r, cutter.tol) = (6, 0, 0, 0.01f);
+            InProcess.Type(name);
+            Assert.True(SelectCurvesClass.Select("Select closed region curves", 0));
+            Assert.True(TrochoidalClass.OrthoLines.SetPocketingCurves());
+        }
+
+        /// <summary>
         /// Behind MC_TrochoidalRoughing's licence check: the pocket of trochoidal arcs.
         /// </summary>
         [Fact]
         public void TrochoidalArcsStayInsideAtTheStepOverAsked()
         {
             InProcess.NewDocument();
-            garviNia.madCAMProc.Cutter.d = 6;
-            garviNia.madCAMProc.Cutter.offs = 0;
-            garviNia.madCAMProc.Cutter.r = 0;
-            garviNia.madCAMProc.Cutter.tol = 0.01f;
-            InProcess.Type("square");
-            Assert.True(SelectCurvesClass.Select("Select closed region curves", 0));
-            Assert.True(TrochoidalClass.OrthoLines.SetPocketingCurves());
+            SelectTrochoidalPocket("square");
             TrochoidalClass.OrthoLines.CreatePocket(0, 0, 1, 0.6, 5, 0.6);
             var arcs = new List<Arc>();
             foreach (var item in TrochoidalClass.OrthoLines.output.toolpathCurves)
@@ -138,13 +144,7 @@ namespace Tests
         {
             InProcess.NewDocument().Objects.Add(new PolylineCurve(new[] { new Point3d(0, 0, 0), new Point3d(4, 0, 0), new Point3d(4, 4, 0), new Point3d(0, 4, 0), new Point3d(0, 0, 0) }),
                 new Rhino.DocObjects.ObjectAttributes { Name = "small" });
-            garviNia.madCAMProc.Cutter.d = 6;
-            garviNia.madCAMProc.Cutter.offs = 0;
-            garviNia.madCAMProc.Cutter.r = 0;
-            garviNia.madCAMProc.Cutter.tol = 0.01f;
-            InProcess.Type("small");
-            Assert.True(SelectCurvesClass.Select("Select closed region curves", 0));
-            Assert.True(TrochoidalClass.OrthoLines.SetPocketingCurves());
+            SelectTrochoidalPocket("small");
             TrochoidalClass.OrthoLines.CreatePocket(0, 0, 1, 0.6, 5, 0.6);
             Assert.Empty(TrochoidalClass.OrthoLines.output.toolpathCurves);
             SelectCurvesClass.Clear();
@@ -157,13 +157,7 @@ namespace Tests
         public void TrochoidalPathEndsWithAnArcAtItsEnd()
         {
             InProcess.NewDocument();
-            garviNia.madCAMProc.Cutter.d = 6;
-            garviNia.madCAMProc.Cutter.offs = 0;
-            garviNia.madCAMProc.Cutter.r = 0;
-            garviNia.madCAMProc.Cutter.tol = 0.01f;
-            InProcess.Type("square");
-            Assert.True(SelectCurvesClass.Select("Select closed region curves", 0));
-            Assert.True(TrochoidalClass.OrthoLines.SetPocketingCurves());
+            SelectTrochoidalPocket("square");
             // The path from the square's middle to a corner, trimmed as CreatePocket trims it: about 30 long.
             TrochoidalCurves.Trim(3);
             double[] end = TrochoidalCurves.TrochAtLength(0, 1, TrochoidalCurves.Length(0, 1)).CC();

@@ -561,7 +561,7 @@ namespace valvilin
 					else if (control is NumericStepper)
 					{
 						// Same pattern: a missing value keeps the control's value.
-						string str = "0.0";
+						string str = "";
 						if (!RegistryRead(GetName(control as NumericStepper), out str))
 							break;
 						if (str != "")
