@@ -207,10 +207,10 @@ namespace valvilin
 			OrthoLine ol;
 			GetOrthoLine(crv, r, 0, tolerance, out ol2);
 			AddLine(crvindex, lineindex, ol2.ToPointArr(), ol2.ToVectorArr());
-			// The count comes from parameter domain length, not arc length. Length 10 and ds 3
-			// give samples at t = 1/3, 2/3 and 1. A domain shorter than ds gives one sample, at
-			// t = 1, and the fill-in lines between.
-			nt = Math.Max(1, (int)Math.Truncate(Math.Abs(crv.Domain.Length) / ds));
+			// The count comes from arc length, whatever the parameter domain. Length 10 and ds 3
+			// give samples at t = 1/3, 2/3 and 1. A curve shorter than 2 ds gives two samples, at
+			// t = 1/2 and 1, so a closed curve gets more than its start line again.
+			nt = Math.Max(2, (int)Math.Truncate(crv.GetLength() / ds));
 			for (int i = 1; i <= nt; i++)
 			{
 				double t = (1.0 * i) / nt;
