@@ -180,22 +180,22 @@ namespace jaltaVel
 
         static void SetControlText(string name, string local)
         {
-            object name2;
+            object controlName;
             PropertyInfo propInfo = null;
 
             if (controls != null)
                 foreach (Eto.Forms.Control control in controls)
                 {
-                    if (control.Properties.TryGetValue("Name", out name2))
+                    if (control.Properties.TryGetValue("Name", out controlName))
                     {
-                        if (name2 != null)
+                        if (controlName != null)
                         {
                             propInfo = control.GetType().GetProperty("Text");
                             if (propInfo != null)
                             {
                                 // The key must equal the name, as GetControlText wrote it, so
                                 // "Button_ok" does not also set "Button_okay".
-                                if ((control.ToString().Trim("Eto.Forms.".ToCharArray()) + "_" + (string)name2) == name)
+                                if ((control.ToString().Trim("Eto.Forms.".ToCharArray()) + "_" + (string)controlName) == name)
                                 {
                                     propInfo.SetValue(control, local);
                                 }
