@@ -90,8 +90,7 @@ namespace selmeLin
       {
           try
           {
-              var fileContent = File.ReadAllText(fileName);
-              textArea.Text = fileContent;
+              textArea.Text = File.ReadAllText(fileName);
           }
           catch (Exception ex)
           {
