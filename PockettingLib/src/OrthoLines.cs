@@ -52,9 +52,9 @@ namespace PockettingLib
         class Cutter
         {
             internal static double diameter = 3.0;
-            internal static double tolernace = 0.01;
+            internal static double tolerance = 0.01;
             internal static double offset = 0.0;
-            internal static double ds = 2.0 * Math.Sqrt(diameter * tolernace - tolernace * tolernace);
+            internal static double ds = 2.0 * Math.Sqrt(diameter * tolerance - tolerance * tolerance);
 
             /// <summary>
             /// ds is the chord of a circle of diameter d whose sagitta equals tol,
@@ -64,7 +64,7 @@ namespace PockettingLib
             internal static void SetCutter(double d, double tol, double offs)
             {
                 diameter = d;
-                tolernace = tol;
+                tolerance = tol;
                 offset = offs;
                 ds = 2.0*Math.Sqrt(diameter*tol-tol*tol);
             }
@@ -470,7 +470,7 @@ namespace PockettingLib
         public static bool CreatePocket(string message, double stepover)
         {
             ClearCurves();
-            if (SelectPocketingCurves(message, Cutter.ds, Cutter.tolernace))
+            if (SelectPocketingCurves(message, Cutter.ds, Cutter.tolerance))
             {
                 double r = 0.5 * Cutter.diameter + Cutter.offset;
                 TrimCurves(r, stepover);
