@@ -329,9 +329,9 @@ namespace PockettingLib
             if (pvarr.Count < 2)
                 return;
 
-            Int32 narr = NewCurve(ds, tolerance, rmax);
+            Int32 index = NewCurve(ds, tolerance, rmax);
             for (int k = 0; k < pvarr.Count; k++)
-                AddLine(narr, pvarr[k].p, pvarr[k].v);
+                AddLine(index, pvarr[k].p, pvarr[k].v);
         }
 
         static bool SelectPocketingCurves(string message, double ds, double tolerance)
