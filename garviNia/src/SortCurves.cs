@@ -52,24 +52,24 @@ namespace garviNia
 			{								
 					if (curves.Count < 1)
 						return false;
-					double dmax = double.MaxValue;
-					int imax = 0;
+					double dmin = double.MaxValue;
+					int imin = 0;
 					double dist;
 					for (int i = 0; i < curves.Count; i++)
 					{
 						dist = DistanceTo(sortedcurves[sortedcurves.Count - 1], curves[i]);
-						if (dist < dmax)
+						if (dist < dmin)
 						{
-							dmax = dist;
-							imax = i;
+							dmin = dist;
+							imin = i;
 						}
 					}
 				// Every curve after the first is stored as a NURBS copy; the first keeps its
 				// original type.
-				NurbsCurve nurbs = new NurbsCurve(curves[imax].ToNurbsCurve());
+				NurbsCurve nurbs = new NurbsCurve(curves[imin].ToNurbsCurve());
 				
 				sortedcurves.Add(nurbs);
-					curves.RemoveAt(imax);
+					curves.RemoveAt(imin);
 					return true;
 				
 			}
