@@ -173,20 +173,20 @@ namespace garviNia
 			NurbsCurve arccurve;
 			bool close = false;
 			Point3dList endpoints = new Point3dList();
-			bool concav = true;
+			bool inplane = true;
 			foreach (Curve crv in crvs)
 			{
 				temp.Clear();
 				close = crv.IsClosed;
 				if (close) endpoints.Add(crv.PointAtEnd);
-				concav = McCurves.IsCurveInToolpathPlane(settings.iplane, crv, tolerance);
+				inplane = McCurves.IsCurveInToolpathPlane(settings.iplane, crv, tolerance);
 				RhinoList<Curve> explode = McIntersection.Explode(crv, settings.iplane, r, tolerance);
 				if (null != explode)
 				{
 					foreach (Curve expl in explode)
 					{
 						if (!expl.IsValid) continue;
-						offsetcrvs = McCurves.OffsetCurve(expl, settings.iplane, r, tolerance, concav);
+						offsetcrvs = McCurves.OffsetCurve(expl, settings.iplane, r, tolerance, inplane);
 						if (null != offsetcrvs)
 						{
 							foreach (Curve crv1 in offsetcrvs)
@@ -228,7 +228,7 @@ namespace garviNia
 			double arctol = Math.Abs(2 * r);
 			double mindist = 10 * arctol;
 			double dist = 0;
-			crvs = McCurves.JoinOffsetCurves(output, settings.iplane, concav, 2 * tolerance);
+			crvs = McCurves.JoinOffsetCurves(output, settings.iplane, inplane, 2 * tolerance);
 			for (int i = 0; i < crvs.Length; i++)
 			{
 				crvs[i].MakeClosed(2 * tolerance);
