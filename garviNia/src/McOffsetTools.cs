@@ -873,7 +873,6 @@ namespace garviNia
 				Curve[] out1 = unraised.ToArray();
 				CurveList ramped = new CurveList();
 				BlendContinuity joinblend = BlendContinuity.Position;
-				joinblend = BlendContinuity.Position;
 				if (settings.leadradius > 0)
 					joinblend = BlendContinuity.Tangency;
 				// The merge gap allows the larger of three lead radii or five stepovers.
