@@ -911,7 +911,7 @@ namespace garviNia
 				}
 				if (Math.Abs(settings.top - settings.bottom) > 0 || settings.offset == 0)
 				{
-					bool errorcurves = true;
+					bool havecurves = true;
 					if (!settings.pitch)
 					{
 						// Outside pitch mode the pocket passes become the input for ramping and
@@ -929,10 +929,10 @@ namespace garviNia
 						if (!OffsetToolpath(offset + (offsetdir * orgoffset),
 						unraised, ref out1))
 						{
-							errorcurves = false;
+							havecurves = false;
 						}
 					}
-					if (errorcurves)
+					if (havecurves)
 					{
 						joinblend = BlendContinuity.Position;
 						if (settings.leadradius > 0)
