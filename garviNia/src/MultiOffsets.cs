@@ -44,9 +44,9 @@ namespace garviNia
             double dt = (t2 - t1) / len;
             Vector3d v1 = crv.TangentAt(t1 + dt);
             Vector3d v2 = crv.TangentAt(t2 - dt);
-            double skal = (v1 * v2);
-            RhinoApp.WriteLine("h=" + skal.ToString());
-            if (skal < 0.0) { return true; }
+            double dot = v1 * v2;
+            RhinoApp.WriteLine("h=" + dot.ToString());
+            if (dot < 0.0) { return true; }
             else { return false; }
 
         }
@@ -83,7 +83,7 @@ namespace garviNia
             if (syncrv != null)
             {
                 double length = syncrv.Points.ControlPolygonLength;
-                double slen = 0.0;
+                double tgreville = 0.0;
                 double rlen = 0.0;
                 double f = 0.0;
                 Vector3d toffset = new Vector3d();
@@ -109,9 +109,9 @@ namespace garviNia
                 ctrlpoints.Add(new Point4d(p.X * weight, p.Y * weight, p.Z * weight, weight));
                 for (int i = 1; i < syncrv.Points.Count; i++)
                 {
-                    slen = syncrv.GrevilleParameter(i);
+                    tgreville = syncrv.GrevilleParameter(i);
 
-                    toffset = Vector3d.CrossProduct(McOffsetTools.settings.iplane.ZAxis, syncrv.TangentAt(slen));
+                    toffset = Vector3d.CrossProduct(McOffsetTools.settings.iplane.ZAxis, syncrv.TangentAt(tgreville));
                     if (scale > 0) { toffset = -toffset; }
 
 
