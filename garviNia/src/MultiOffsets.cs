@@ -280,7 +280,7 @@ namespace garviNia
             double dist, d1;
             double offs = Math.Abs(offset);
             double stepo = McOffsetTools.settings.stepover;
-            double batchsize = 2.0 * offs;
+            double searchdist = 2.0 * offs;
 
             steplist = new List<StepParams>();
 
@@ -306,9 +306,9 @@ namespace garviNia
                     {
                         if (j != i) { testcrvs1.Add(profilecrvs[j]); }
                     }
-                    // The search only looks within twice the offset (batchsize); curves with no
+                    // The search only looks within twice the offset (searchdist); curves with no
                     // neighbour that close keep the default of floor(offset / stepover) steps.
-                    if (profilecrvs[i].ClosestPoints(testcrvs1, out pt1, out pt2, out sindex1,batchsize))
+                    if (profilecrvs[i].ClosestPoints(testcrvs1, out pt1, out pt2, out sindex1,searchdist))
                     {
                         // testcrvs1 leaves out curve i, so an index at or after i is shifted up by
                         // one to point back into profilecrvs.
@@ -319,7 +319,7 @@ namespace garviNia
                         {
                             if (j != sindex1) { testcrvs1.Add(profilecrvs[j]); }
                         }
-                        if (profilecrvs[sindex1].ClosestPoints(testcrvs1, out pt1, out pt2, out sindex2, batchsize))
+                        if (profilecrvs[sindex1].ClosestPoints(testcrvs1, out pt1, out pt2, out sindex2, searchdist))
                         {
                             // Half of the neighbour's own closest gap is subtracted, so the two
                             // curves share the space between them. Example: gap 10 and neighbour
@@ -450,12 +450,12 @@ namespace garviNia
                     }
 
                     double r = McOffsetTools.settings.stepover * scale;
-                    int tm = (int)Math.Floor(McOffsetTools.settings.offset / McOffsetTools.settings.stepover) + 1;
+                    int nrounds = (int)Math.Floor(McOffsetTools.settings.offset / McOffsetTools.settings.stepover) + 1;
                     CurveList mdlcrvs1 = new CurveList();
                     mdlcrvs1.AddRange(lastcurves);
                     lastcurves.Clear();
                     ncrvs = mdlcrvs1.ToArray();
-                    for (int i = 0; i < tm; i++)
+                    for (int i = 0; i < nrounds; i++)
                     {
                         if (McOffsetTools.OffsetToolpath(r, mdlcrvs1, ref ncrvs))
                         {
