@@ -107,9 +107,9 @@ namespace garviNia
             if (stepover > 0)
                 N = (int)Math.Truncate(Math.Abs(offset) / stepover);
 
-            CurveList loftCurves;
-            if (OrthoLines.GetOffsetCurves(N, r, stepover, tolerance, 2 * deltasq, pl, out loftCurves))
-                newcurvelist.AddRange(loftCurves);
+            CurveList offsetCurves;
+            if (OrthoLines.GetOffsetCurves(N, r, stepover, tolerance, 2 * deltasq, pl, out offsetCurves))
+                newcurvelist.AddRange(offsetCurves);
 
             if (newcurvelist.Count > 0)
             {
