@@ -201,7 +201,7 @@ namespace garviNia
 			int crvindex = -1;
 			for (int sp = 0; sp < crv.SpanCount; sp++)
 			{
-				crvindex = crvindex = GetNCurves();
+				crvindex = GetNCurves();
 				Clear(crvindex);			
 				Curve spancrv = crv;
 				Interval srgdomain = crv.SpanDomain(sp);
