@@ -150,7 +150,7 @@ namespace garviNia
 				for (int i = 1; i < ns; i++)
 				{
 					OrthoLine ol;
-					double ratio = (double)i / (double)ns;
+					double ratio = (double)i / ns;
 					double prm = ol1.t + ratio * (ol2.t - ol1.t);
 					li++;
 					GetOrthoLine(crv, ol1.ci, li, ol1.r, prm, 0, tolerance, out ol);
@@ -227,7 +227,7 @@ namespace garviNia
 				np = (int)Math.Truncate(spanlength / ds) + 1;
 				for (int i = 1; i < np; i++)
 				{
-					double prm = (double)i / (double)np;
+					double prm = (double)i / np;
 					t = srgdomain.Min + prm * (srgdomain.Max - srgdomain.Min);
 					if (GetOrthoLine(spancrv, crvindex, i, r, t, 0, tolerance, out ol2))
 					{
