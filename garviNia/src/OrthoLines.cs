@@ -204,22 +204,22 @@ namespace garviNia
 				crvindex = GetNCurves();
 				Clear(crvindex);			
 				Curve spancrv = crv;
-				Interval srgdomain = crv.SpanDomain(sp);
+				Interval spandomain = crv.SpanDomain(sp);
 				OrthoLine ol1, ol2;
-				SpanToLine(crv, ref srgdomain, tolerance, ref spancrv);
+				SpanToLine(crv, ref spandomain, tolerance, ref spancrv);
 				int np = 0;
 				double t = 0;
 				double dt = 0;
-				double spanlength = GetSpanLength(spancrv, srgdomain);
+				double spanlength = GetSpanLength(spancrv, spandomain);
 				if (tolerance > 0 && spanlength >= tolerance)
 				{
 					// dt is a tiny parameter step: 1000 times the span length divided by tolerance
 					// parts of the span domain. With tolerance zero, or a span shorter than it, dt
 					// stays 0.
 					np = (int)(spanlength / tolerance) * 1000;
-					dt = (srgdomain.Max - srgdomain.Min) / np;
+					dt = (spandomain.Max - spandomain.Min) / np;
 				}
-				t = srgdomain.Min;
+				t = spandomain.Min;
 				if (GetOrthoLine(spancrv, crvindex, 0, r, t, dt, tolerance, out ol1))
 					SetOrthoLine(ol1);
 				// Normals are spaced about ds along the flattened span: length 10, ds 3 gives np
@@ -228,7 +228,7 @@ namespace garviNia
 				for (int i = 1; i < np; i++)
 				{
 					double prm = (double)i / np;
-					t = srgdomain.Min + prm * (srgdomain.Max - srgdomain.Min);
+					t = spandomain.Min + prm * (spandomain.Max - spandomain.Min);
 					if (GetOrthoLine(spancrv, crvindex, i, r, t, 0, tolerance, out ol2))
 					{
 						SetOrthoLines(spancrv, ol1, ref ol2, ds, tolerance);
@@ -237,7 +237,7 @@ namespace garviNia
 						ol1 = ol2;
 					}
 				}
-				t = srgdomain.Max;
+				t = spandomain.Max;
 				if (GetOrthoLine(spancrv, crvindex, np, r, t, -dt, tolerance, out ol2))
 					SetOrthoLines(spancrv, ol1, ref ol2, ds, tolerance);
 			}
