@@ -19,7 +19,7 @@ namespace garviNia
                 NurbsCurve ncrv = crv.ToNurbsCurve();
                 ncrv.Transform(Transform.PlaneToPlane(pl, Plane.WorldXY));
                 int N0 = OrthoLines.GetNCurves();
-                int N = OrthoLines.SetSpanOrtolines(ncrv, r, ds, tolerance, angletolerance, z);
+                int N = OrthoLines.SetSpanOrthoLines(ncrv, r, ds, tolerance, angletolerance, z);
 
                 // Joins each newly added span to the one before it; N0 marks where this curve's
                 // spans start, so spans from earlier curves are not joined to it.

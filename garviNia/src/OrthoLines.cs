@@ -196,7 +196,7 @@ namespace garviNia
 		/// Each span gets its own native curve index taken from GetNCurves before Clear; returns
 		/// the last index used, or -1 when the curve has no spans.
 		/// </summary>
-		public static int SetSpanOrtolines(Curve crv, double r, double ds, double tolerance, double angletolerance, double z)
+		public static int SetSpanOrthoLines(Curve crv, double r, double ds, double tolerance, double angletolerance, double z)
 		{
 			int crvindex = -1;
 			for (int sp = 0; sp < crv.SpanCount; sp++)
