@@ -16,12 +16,12 @@ namespace garviNia
         private static bool IsDistanceClose(Curve crv, Curve bound, Plane pl, double t, double r, double tolerance)
         {
             Point3d pt0 = new Point3d();
-            Vector3d tangent = new Vector3d();
+            Vector3d normal = new Vector3d();
             // Tangent cross Z gives the opposite normal to Z cross tangent in RefitCurve, so
             // adding r here matches subtracting r there.
-            tangent = Vector3d.CrossProduct(bound.TangentAt(t), pl.ZAxis);
-            tangent.Unitize();
-            pt0 = bound.PointAt(t) + r * tangent;
+            normal = Vector3d.CrossProduct(bound.TangentAt(t), pl.ZAxis);
+            normal.Unitize();
+            pt0 = bound.PointAt(t) + r * normal;
             double tclosest;
             if (crv.ClosestPoint(pt0, out tclosest, tolerance))
                 return true;
@@ -59,7 +59,7 @@ namespace garviNia
         private static void RefitCurve(ref Curve crv, Curve bound, Plane pl, double r, double tolerance, ref double[] tarr)
         {
             RhinoList<Point3d> crvpts = new RhinoList<Point3d>();
-            Vector3d tangent = new Vector3d();
+            Vector3d normal = new Vector3d();
             Point3d ptbound;
             double t;
             
@@ -73,9 +73,9 @@ namespace garviNia
                     for (int i = 0; i < tarr.Length; ++i)
                     {
                         t = tarr[i];
-                        tangent = Vector3d.CrossProduct(pl.ZAxis, bound.TangentAt(t));
-                        tangent.Unitize();
-                        ptbound = bound.PointAt(t) - r * tangent;
+                        normal = Vector3d.CrossProduct(pl.ZAxis, bound.TangentAt(t));
+                        normal.Unitize();
+                        ptbound = bound.PointAt(t) - r * normal;
                         crvpts.Add(ptbound);
                     }
                     if (crvpts.Count > 1)
@@ -102,7 +102,7 @@ namespace garviNia
                 NurbsCurve crvoff = crv.ToNurbsCurve();
                 RhinoList<Point3d> crvpts = new RhinoList<Point3d>();
                 Point3d pt0 = new Point3d();
-                Vector3d tangent = new Vector3d();
+                Vector3d normal = new Vector3d();
                 double[] tarr = crvoff.GrevilleParameters();
                 if (tarr.Length > 1)
                 {
@@ -110,13 +110,13 @@ namespace garviNia
                     for (int i = 0; i < tarr.Length; ++i)
                     {
                         t = tarr[i];
-                        tangent = Vector3d.CrossProduct(pl.ZAxis, crv.TangentAt(t));
-                        pt0 = crv.PointAt(t) + r * tangent;
+                        normal = Vector3d.CrossProduct(pl.ZAxis, crv.TangentAt(t));
+                        pt0 = crv.PointAt(t) + r * normal;
                         // A point with no match within tolerance is left out, so the interpolated
                         // curve may contain fewer points than the Greville parameters.
                         if (ncrv.ClosestPoint(pt0, out t, tolerance))
                         {
-                            crvpts.Add(bound.PointAt(t) - r * tangent);
+                            crvpts.Add(bound.PointAt(t) - r * normal);
                         }
                     }
                     if (crvpts.Count > 1)
