@@ -111,7 +111,7 @@ namespace garviNia
 		/// attempt, so a run of close passes collapses into one curve. Lists with fewer than two
 		/// curves are left unchanged.
 		/// </summary>
-		public static void MergeToolpathtCurves(CurveList profilcurves, BlendContinuity blend, double maxdist, double trimradius, ref List<Curve> crvs)
+		public static void MergeToolpathCurves(CurveList profilcurves, BlendContinuity blend, double maxdist, double trimradius, ref List<Curve> crvs)
 		{
 			if (crvs.Count < 2) return;
 			List<Curve> newcrvs = new List<Curve>();
@@ -726,7 +726,7 @@ namespace garviNia
 			c.Translate(Vector3d.Multiply(z, settings.iplane.ZAxis));
 			crv = c;
 		}
-		public static void MakeMultippleCurves(CurveList profilecrvs, double raiseradius, 
+		public static void MakeMultipleCurves(CurveList profilecrvs, double raiseradius, 
 			ref List<Curve> crvs, ref List<Curve> break_through)
 		{
 			// In pitch mode the helix already holds the depth, so no separate step-down copies are
@@ -901,7 +901,7 @@ namespace garviNia
 							{
 								outlist.Add(crv);
 							}
-							MergeToolpathtCurves(unraised, joinblend, joindist, offset, ref outlist);
+							MergeToolpathCurves(unraised, joinblend, joindist, offset, ref outlist);
 						}
 					}
 					catch
@@ -953,8 +953,8 @@ namespace garviNia
 						}
 						if (!settings.pitch)
 						{
-							MakeMultippleCurves(unraised, settings.raiseradius, ref helixmerge, ref break_through);
-							MergeToolpathtCurves(unraised, joinblend, joindist, offset, ref helixmerge);
+							MakeMultipleCurves(unraised, settings.raiseradius, ref helixmerge, ref break_through);
+							MergeToolpathCurves(unraised, joinblend, joindist, offset, ref helixmerge);
 						}
                     }
 				}
