@@ -142,7 +142,7 @@ namespace garviNia
         {
             pline.DeleteShortSegments(tolerance);
          CurveList CrvBit = new CurveList();
-            RhinoList<int> indexindex = new RhinoList<int>();
+            RhinoList<int> runbounds = new RhinoList<int>();
 
             // Fewer than three points cannot be split, so the whole polyline becomes a single run.
             if (pline.Count > 2) // poly
@@ -150,26 +150,26 @@ namespace garviNia
                 int startindex = 0;
                 int endindex = 0;
 
-                indexindex.Add(startindex);
+                runbounds.Add(startindex);
                 for (; endindex < pline.Count; ++endindex)
                 {
                     endindex = GetLineEndIndex(pline, startindex, tolerance);
-                    indexindex.Add(endindex);
+                    runbounds.Add(endindex);
                     startindex = endindex;
                 }
             }
             else
             {
-                indexindex.Add(0);
-                indexindex.Add(pline.Count-1);
+                runbounds.Add(0);
+                runbounds.Add(pline.Count-1);
             }
 
             int i1, i2;
-            i1 = indexindex[0];
+            i1 = runbounds[0];
             i2 = i1;
-            for (int i = 1; i < indexindex.Count; ++i)
+            for (int i = 1; i < runbounds.Count; ++i)
             {
-                i2 = indexindex[i];
+                i2 = runbounds[i];
 
                 // Every run becomes one line, a run of a single segment included, so the lines
                 // cover the whole polyline.
