@@ -19,8 +19,7 @@ namespace garviNia
                 NurbsCurve ncrv = crv.ToNurbsCurve();
                 ncrv.Transform(Transform.PlaneToPlane(pl, Plane.WorldXY));
                 int N0 = OrthoLines.GetNCurves();
-                int N = N0;
-                N = OrthoLines.SetSpanOrtolines(ncrv, r, ds, tolerance, angletolerance, z);
+                int N = OrthoLines.SetSpanOrthoLines(ncrv, r, ds, tolerance, angletolerance, z);
 
                 // Joins each newly added span to the one before it; N0 marks where this curve's
                 // spans start, so spans from earlier curves are not joined to it.
@@ -108,9 +107,9 @@ namespace garviNia
             if (stepover > 0)
                 N = (int)Math.Truncate(Math.Abs(offset) / stepover);
 
-            CurveList loftCurves;
-            if (OrthoLines.GetOffsetCurves(N, r, stepover, tolerance, 2 * deltasq, pl, out loftCurves))
-                newcurvelist.AddRange(loftCurves);
+            CurveList offsetCurves;
+            if (OrthoLines.GetOffsetCurves(N, r, stepover, tolerance, 2 * deltasq, pl, out offsetCurves))
+                newcurvelist.AddRange(offsetCurves);
 
             if (newcurvelist.Count > 0)
             {

@@ -111,7 +111,7 @@ namespace garviNia
 		/// attempt, so a run of close passes collapses into one curve. Lists with fewer than two
 		/// curves are left unchanged.
 		/// </summary>
-		public static void MergeToolpathtCurves(CurveList profilcurves, BlendContinuity blend, double maxdist, double trimradius, ref List<Curve> crvs)
+		public static void MergeToolpathCurves(CurveList profilcurves, BlendContinuity blend, double maxdist, double trimradius, ref List<Curve> crvs)
 		{
 			if (crvs.Count < 2) return;
 			List<Curve> newcrvs = new List<Curve>();
@@ -173,20 +173,20 @@ namespace garviNia
 			NurbsCurve arccurve;
 			bool close = false;
 			Point3dList endpoints = new Point3dList();
-			bool concav = true;
+			bool inplane = true;
 			foreach (Curve crv in crvs)
 			{
 				temp.Clear();
 				close = crv.IsClosed;
 				if (close) endpoints.Add(crv.PointAtEnd);
-				concav = McCurves.IsCurveInToolpathPlane(settings.iplane, crv, tolerance);
+				inplane = McCurves.IsCurveInToolpathPlane(settings.iplane, crv, tolerance);
 				RhinoList<Curve> explode = McIntersection.Explode(crv, settings.iplane, r, tolerance);
 				if (null != explode)
 				{
 					foreach (Curve expl in explode)
 					{
 						if (!expl.IsValid) continue;
-						offsetcrvs = McCurves.OffsetCurve(expl, settings.iplane, r, tolerance, concav);
+						offsetcrvs = McCurves.OffsetCurve(expl, settings.iplane, r, tolerance, inplane);
 						if (null != offsetcrvs)
 						{
 							foreach (Curve crv1 in offsetcrvs)
@@ -228,7 +228,7 @@ namespace garviNia
 			double arctol = Math.Abs(2 * r);
 			double mindist = 10 * arctol;
 			double dist = 0;
-			crvs = McCurves.JoinOffsetCurves(output, settings.iplane, concav, 2 * tolerance);
+			crvs = McCurves.JoinOffsetCurves(output, settings.iplane, inplane, 2 * tolerance);
 			for (int i = 0; i < crvs.Length; i++)
 			{
 				crvs[i].MakeClosed(2 * tolerance);
@@ -726,7 +726,7 @@ namespace garviNia
 			c.Translate(Vector3d.Multiply(z, settings.iplane.ZAxis));
 			crv = c;
 		}
-		public static void MakeMultippleCurves(CurveList profilecrvs, double raiseradius, 
+		public static void MakeMultipleCurves(CurveList profilecrvs, double raiseradius, 
 			ref List<Curve> crvs, ref List<Curve> break_through)
 		{
 			// In pitch mode the helix already holds the depth, so no separate step-down copies are
@@ -873,7 +873,6 @@ namespace garviNia
 				Curve[] out1 = unraised.ToArray();
 				CurveList ramped = new CurveList();
 				BlendContinuity joinblend = BlendContinuity.Position;
-				joinblend = BlendContinuity.Position;
 				if (settings.leadradius > 0)
 					joinblend = BlendContinuity.Tangency;
 				// The merge gap allows the larger of three lead radii or five stepovers.
@@ -902,7 +901,7 @@ namespace garviNia
 							{
 								outlist.Add(crv);
 							}
-							MergeToolpathtCurves(unraised, joinblend, joindist, offset, ref outlist);
+							MergeToolpathCurves(unraised, joinblend, joindist, offset, ref outlist);
 						}
 					}
 					catch
@@ -912,7 +911,7 @@ namespace garviNia
 				}
 				if (Math.Abs(settings.top - settings.bottom) > 0 || settings.offset == 0)
 				{
-					bool errorcurves = true;
+					bool havecurves = true;
 					if (!settings.pitch)
 					{
 						// Outside pitch mode the pocket passes become the input for ramping and
@@ -930,10 +929,10 @@ namespace garviNia
 						if (!OffsetToolpath(offset + (offsetdir * orgoffset),
 						unraised, ref out1))
 						{
-							errorcurves = false;
+							havecurves = false;
 						}
 					}
-					if (errorcurves)
+					if (havecurves)
 					{
 						joinblend = BlendContinuity.Position;
 						if (settings.leadradius > 0)
@@ -954,8 +953,8 @@ namespace garviNia
 						}
 						if (!settings.pitch)
 						{
-							MakeMultippleCurves(unraised, settings.raiseradius, ref helixmerge, ref break_through);
-							MergeToolpathtCurves(unraised, joinblend, joindist, offset, ref helixmerge);
+							MakeMultipleCurves(unraised, settings.raiseradius, ref helixmerge, ref break_through);
+							MergeToolpathCurves(unraised, joinblend, joindist, offset, ref helixmerge);
 						}
                     }
 				}

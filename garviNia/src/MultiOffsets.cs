@@ -44,9 +44,9 @@ namespace garviNia
             double dt = (t2 - t1) / len;
             Vector3d v1 = crv.TangentAt(t1 + dt);
             Vector3d v2 = crv.TangentAt(t2 - dt);
-            double skal = (v1 * v2);
-            RhinoApp.WriteLine("h=" + skal.ToString());
-            if (skal < 0.0) { return true; }
+            double dot = v1 * v2;
+            RhinoApp.WriteLine("h=" + dot.ToString());
+            if (dot < 0.0) { return true; }
             else { return false; }
 
         }
@@ -83,7 +83,7 @@ namespace garviNia
             if (syncrv != null)
             {
                 double length = syncrv.Points.ControlPolygonLength;
-                double slen = 0.0;
+                double tgreville = 0.0;
                 double rlen = 0.0;
                 double f = 0.0;
                 Vector3d toffset = new Vector3d();
@@ -109,9 +109,9 @@ namespace garviNia
                 ctrlpoints.Add(new Point4d(p.X * weight, p.Y * weight, p.Z * weight, weight));
                 for (int i = 1; i < syncrv.Points.Count; i++)
                 {
-                    slen = syncrv.GrevilleParameter(i);
+                    tgreville = syncrv.GrevilleParameter(i);
 
-                    toffset = Vector3d.CrossProduct(McOffsetTools.settings.iplane.ZAxis, syncrv.TangentAt(slen));
+                    toffset = Vector3d.CrossProduct(McOffsetTools.settings.iplane.ZAxis, syncrv.TangentAt(tgreville));
                     if (scale > 0) { toffset = -toffset; }
 
 
@@ -280,7 +280,7 @@ namespace garviNia
             double dist, d1;
             double offs = Math.Abs(offset);
             double stepo = McOffsetTools.settings.stepover;
-            double batchsize = 2.0 * offs;
+            double searchdist = 2.0 * offs;
 
             steplist = new List<StepParams>();
 
@@ -306,9 +306,9 @@ namespace garviNia
                     {
                         if (j != i) { testcrvs1.Add(profilecrvs[j]); }
                     }
-                    // The search only looks within twice the offset (batchsize); curves with no
+                    // The search only looks within twice the offset (searchdist); curves with no
                     // neighbour that close keep the default of floor(offset / stepover) steps.
-                    if (profilecrvs[i].ClosestPoints(testcrvs1, out pt1, out pt2, out sindex1,batchsize))
+                    if (profilecrvs[i].ClosestPoints(testcrvs1, out pt1, out pt2, out sindex1,searchdist))
                     {
                         // testcrvs1 leaves out curve i, so an index at or after i is shifted up by
                         // one to point back into profilecrvs.
@@ -319,7 +319,7 @@ namespace garviNia
                         {
                             if (j != sindex1) { testcrvs1.Add(profilecrvs[j]); }
                         }
-                        if (profilecrvs[sindex1].ClosestPoints(testcrvs1, out pt1, out pt2, out sindex2, batchsize))
+                        if (profilecrvs[sindex1].ClosestPoints(testcrvs1, out pt1, out pt2, out sindex2, searchdist))
                         {
                             // Half of the neighbour's own closest gap is subtracted, so the two
                             // curves share the space between them. Example: gap 10 and neighbour
@@ -450,12 +450,12 @@ namespace garviNia
                     }
 
                     double r = McOffsetTools.settings.stepover * scale;
-                    int tm = (int)Math.Floor(McOffsetTools.settings.offset / McOffsetTools.settings.stepover) + 1;
+                    int nrounds = (int)Math.Floor(McOffsetTools.settings.offset / McOffsetTools.settings.stepover) + 1;
                     CurveList mdlcrvs1 = new CurveList();
                     mdlcrvs1.AddRange(lastcurves);
                     lastcurves.Clear();
                     ncrvs = mdlcrvs1.ToArray();
-                    for (int i = 0; i < tm; i++)
+                    for (int i = 0; i < nrounds; i++)
                     {
                         if (McOffsetTools.OffsetToolpath(r, mdlcrvs1, ref ncrvs))
                         {
