@@ -368,9 +368,9 @@ namespace valvilin {
         }
 
         /// <summary>
-        /// Despite the name this is the dot product of the two vectors.
+        /// The dot product of the two vectors.
         /// </summary>
-        public static double VectorProduct(Vector3d v1, Vector3d v2)
+        public static double DotProduct(Vector3d v1, Vector3d v2)
         {
             try
             {
