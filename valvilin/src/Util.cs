@@ -426,7 +426,7 @@ namespace valvilin {
                 var len1 = 0.0;
                 var param0 = 0.0;
                 var f0 = 0.0;
-                var num1 = 0;
+                var divisions = 0;
                 for (var ns = 0; ns < nSegs; ns++)
                 {
                     dom = crv.SpanDomain(ns);
@@ -440,12 +440,12 @@ namespace valvilin {
                         param0 = dom.T0 + f0 * (dom.T1 - dom.T0); 
                         points.Add(crv.PointAt(param0));
 
-                        // Interior count: a span of length 10 with ds 3 gives num1 4, so points at
+                        // Interior count: a span of length 10 with ds 3 gives 4 divisions, so points at
                         // 1/4, 2/4 and 3/4 of its parameter domain.
-                        num1 = (Int32)(Math.Truncate(len1 / ds))+1;
-                        for (var i = 1; i < num1; i++)
+                        divisions = (Int32)(Math.Truncate(len1 / ds))+1;
+                        for (var i = 1; i < divisions; i++)
                         {
-                            param0 = dom.T0 + (double)i / (double)num1 * (double)(dom.T1 - dom.T0);
+                            param0 = dom.T0 + (double)i / divisions * (dom.T1 - dom.T0);
                             points.Add(crv.PointAt(param0));
                         }
                         param0 = dom.T0 + (1 - f0) * (dom.T1 - dom.T0);
@@ -479,17 +479,17 @@ namespace valvilin {
                 return true;
             }
             double f;
-            int num1;
-            // A gap of 7 with ds 3 gives num1 3, adding points at 1/3, 2/3 and 3/3, the last being
+            int divisions;
+            // A gap of 7 with ds 3 gives 3 divisions, adding points at 1/3, 2/3 and 3/3, the last being
             // pnt itself.
-            num1 = (Int32)(Math.Truncate(dist / ds)) + 1;
-            for (var i = 1; i <= num1; i++)
+            divisions = (Int32)(Math.Truncate(dist / ds)) + 1;
+            for (var i = 1; i <= divisions; i++)
             {
                 Point3d p;
                 p = new Point3d();
                 Vector3d v;
                 v = new Vector3d();
-                f = (double)i / (double)num1;
+                f = (double)i / divisions;
                 for (var ij = 0; ij < 3; ij++)
                 {
                     p[ij] = pnts[pnts.Count - 1][ij] + f * (pnt[ij] - pnts[pnts.Count - 1][ij]);
@@ -568,7 +568,7 @@ namespace valvilin {
                 var len1 = 0.0;
                 var param0 = 0.0;
                 var f0 = 0.0;
-                var num1 = 0;
+                var divisions = 0;
                 for (var ns = 0; ns < nSegs; ns++)
                 {
                     dom = crv.SpanDomain(ns);
@@ -576,15 +576,15 @@ namespace valvilin {
                     if (len1 > tol)
                     {
                         f0 = tol / len1;
-                        param0 = dom.T0 + f0 * (double)(dom.T1 - dom.T0);
+                        param0 = dom.T0 + f0 * (dom.T1 - dom.T0);
                         pointarr.Add(crv.PointAt(param0));
                         vectarr.Add(crv.TangentAt(param0));
 
-                        num1 = (Int32)(Math.Truncate(len1 / ds)) + 1;
+                        divisions = (Int32)(Math.Truncate(len1 / ds)) + 1;
                         
-                        for (var i = 1; i < num1; i++)
+                        for (var i = 1; i < divisions; i++)
                         {
-                            param0 = dom.T0 + (double)i / (double)num1 * (double)(dom.T1 - dom.T0);
+                            param0 = dom.T0 + (double)i / divisions * (dom.T1 - dom.T0);
                             AddEquidistantPointVector(ds, crv.PointAt(param0),crv.TangentAt(param0),
                                     ref pointarr, ref vectarr);
                         }
