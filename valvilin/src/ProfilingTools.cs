@@ -137,26 +137,26 @@ namespace valvilin
             var ids = str.Split(';');
             foreach (string instr in ids)
             {
-                string[] aa = instr.Split(':');
-                if (aa.Length > 8)
+                string[] fields = instr.Split(':');
+                if (fields.Length > 8)
                 {
                     CrvID id =new CrvID();
                     // TryParse results are ignored, so a malformed field leaves that member at its
                     // default, such as Guid.Empty, 0 or false, instead of dropping the entry.
-                    Guid.TryParse(aa[0], out id.objid);
-                    int.TryParse(aa[1], out id.faceindex);
-                    int.TryParse(aa[2], out id.edgeindex);
-                    bool.TryParse(aa[3], out id.crvreversed);
-                    bool.TryParse(aa[4], out id.nrmreversed);
-                    bool.TryParse(aa[5], out id.tngreversed);
-                    bool.TryParse(aa[6], out id.offsreversed);
-                    bool.TryParse(aa[7], out id.swapvectors);
-                    bool.TryParse(aa[8], out id.climb);
-                    if (aa.Length > 9)
-                        bool.TryParse(aa[9], out id.OnCurve);
+                    Guid.TryParse(fields[0], out id.objid);
+                    int.TryParse(fields[1], out id.faceindex);
+                    int.TryParse(fields[2], out id.edgeindex);
+                    bool.TryParse(fields[3], out id.crvreversed);
+                    bool.TryParse(fields[4], out id.nrmreversed);
+                    bool.TryParse(fields[5], out id.tngreversed);
+                    bool.TryParse(fields[6], out id.offsreversed);
+                    bool.TryParse(fields[7], out id.swapvectors);
+                    bool.TryParse(fields[8], out id.climb);
+                    if (fields.Length > 9)
+                        bool.TryParse(fields[9], out id.OnCurve);
 
-                    if (aa.Length > 10)
-                        int.TryParse(aa[10], out id.RadiusComp);
+                    if (fields.Length > 10)
+                        int.TryParse(fields[10], out id.RadiusComp);
                     CrvIDArr.Add(id);
                 }
             }
@@ -166,14 +166,14 @@ namespace valvilin
             var edges = vstr.Split(';');
             foreach (string instr in edges)
             {
-                string[] aa = instr.Split(':');
+                string[] fields = instr.Split(':');
                 // A vector entry is accepted only with exactly three fields.
-                if (aa.Length == 3)
+                if (fields.Length == 3)
                 {
                     VectID id ;
-                    Guid.TryParse(aa[0], out id.objid);
-                    int.TryParse(aa[1], out id.faceindex);
-                    int.TryParse(aa[2], out id.edgeindex);
+                    Guid.TryParse(fields[0], out id.objid);
+                    int.TryParse(fields[1], out id.faceindex);
+                    int.TryParse(fields[2], out id.edgeindex);
                     VectIDArr.Add(id);
                 }
             }
@@ -199,14 +199,14 @@ namespace valvilin
             var ids = idstr.Split(';');
             foreach (string instr in ids)
             {
-                string[] aa = instr.Split(':');
+                string[] fields = instr.Split(':');
                 // Only the first entry with a radius compensation field (index 10) is used, and
                 // the method returns there, so all curves share that one flag.
-                if (aa.Length > 10)
+                if (fields.Length > 10)
                 {
-                    int iint = 0;
-                    int.TryParse(aa[10], out iint);
-                    SetRadiusCompensationFlag(iint);
+                    int radiuscomp = 0;
+                    int.TryParse(fields[10], out radiuscomp);
+                    SetRadiusCompensationFlag(radiuscomp);
                     return;
                 }
             }
