@@ -220,13 +220,13 @@ namespace valvilin
 			{
 				m_face = face;
 				m_radius = radius;
-				vx[0] = (double)McAxismode.vx[0];
-				vx[1] = (double)McAxismode.vx[1];
-				vx[2] = (double)McAxismode.vx[2];
+				vx[0] = McAxismode.vx[0];
+				vx[1] = McAxismode.vx[1];
+				vx[2] = McAxismode.vx[2];
 
-				vz[0] = (double)McAxismode.vz[0];
-				vz[1] = (double)McAxismode.vz[1];
-				vz[2] = (double)McAxismode.vz[2];
+				vz[0] = McAxismode.vz[0];
+				vz[1] = McAxismode.vz[1];
+				vz[2] = McAxismode.vz[2];
 
 				Vector3d vx_vector = new Vector3d(vx[0], vx[1], vx[2]);
 

@@ -271,7 +271,7 @@ namespace valvilin
                                        (float)startpoint.Z };
                 float Vx, Vy, Vz;
                 Util.GetAutoVector(useIndexedPlane, pr, out Vx, out Vy, out Vz);
-                nrm = new Vector3d((double)Vx, (double)Vy, (double)Vz);
+                nrm = new Vector3d(Vx, Vy, Vz);
 
                 if (id.nrmreversed) nrm.Reverse();
                 // Reversing the list order does not flip each tangent, so the tangent is negated
@@ -311,12 +311,10 @@ namespace valvilin
         /// </summary>
         public static bool GetBoolean(string message, bool initial, string opt1, string opt2)
         {
-            string save_prompt = message;
-
             GetOption go = new GetOption();
-            go.SetCommandPrompt(save_prompt);
+            go.SetCommandPrompt(message);
             OptionToggle toggle = new OptionToggle(initial, opt1,opt2);
-            go.AddOptionToggle(save_prompt, ref toggle);
+            go.AddOptionToggle(message, ref toggle);
 
             GetResult res;
             do { res = go.Get(); }
@@ -707,7 +705,7 @@ namespace valvilin
                 {
                     float Vx, Vy, Vz;
                     Util.GetAutoVector(true, pr, out Vx, out Vy, out Vz);
-                    this.m_normal = new Rhino.Geometry.Vector3d((double)Vx, (double)Vy, (double)Vz);
+                    this.m_normal = new Rhino.Geometry.Vector3d(Vx, Vy, Vz);
                 }
 
                 this.m_offset = Rhino.Geometry.Vector3d.CrossProduct(m_tangent, m_normal);
