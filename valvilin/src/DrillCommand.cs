@@ -53,7 +53,7 @@ namespace valvilin
                 McDialogs.DrillTool.LoadSilent(Mc.Cutter.PrevDrill.Path, Mc.Cutter.PrevDrill.Name);
             }
 
-            if (!McDialogs.ShowDialog(mode, 15, "", "Drill", "", false))
+            if (!McDialogs.ShowDialog(mode, (int)McDlg.Drill, "", "Drill", "", false))
             {
                 return Rhino.Commands.Result.Cancel;
             }

@@ -353,7 +353,7 @@ namespace valvilin
 
                  McDialogs.paramstring = result;
                     McDialogs.dlgname = "";
-                    McDialogs.dlgindex = 2;
+                    McDialogs.dlgindex = (int)McDlg.Planar;
                     McDialogs.methodstring = methodstring;
 
                     // Settings are stored only after the command succeeds, and are read back at

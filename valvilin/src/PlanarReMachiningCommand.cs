@@ -42,7 +42,7 @@ namespace valvilin
             }
             // Unlike the curve commands, nothing is selected first. Only a confirmed dialog
             // reaches the toolpath build.
-            if (!McDialogs.ShowDialog(mode, 9, "", "Planar_ReMachining", "", false))
+            if (!McDialogs.ShowDialog(mode, (int)McDlg.Re_Planar, "", "Planar_ReMachining", "", false))
             {
                 return Rhino.Commands.Result.Cancel;
             }

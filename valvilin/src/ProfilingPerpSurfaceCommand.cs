@@ -48,7 +48,7 @@ namespace valvilin
 
             // Set before the dialog so it opens with curve projection on.
             McDialogs.ProjectCurves = true;
-            if (!McDialogs.ShowDialog(mode, 16, "", "FiveAxisProfiling", "", false))
+            if (!McDialogs.ShowDialog(mode, (int)McDlg.FiveAxisProfiling, "", "FiveAxisProfiling", "", false))
                 return Result.Cancel;
 
             GetMCObjects.Toolpath();

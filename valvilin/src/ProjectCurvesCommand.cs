@@ -44,7 +44,7 @@ namespace valvilin
                 return Rhino.Commands.Result.Cancel;
             }
             // Cancelling here skips the toolpath, and the result is Cancel.
-            if (!McDialogs.ShowDialog(mode, 12, "", "Project_Curves", "", false))
+            if (!McDialogs.ShowDialog(mode, (int)McDlg.ProjectCurves, "", "Project_Curves", "", false))
             {
                 return Rhino.Commands.Result.Cancel;
             }
