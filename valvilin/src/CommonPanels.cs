@@ -325,8 +325,8 @@ namespace valvilin
             /// A throwaway standard check box supplies the platform's default font, so the custom
             /// box draws its text at the same size as ordinary check boxes.
             /// </summary>
-            static Eto.Forms.CheckBox slask = new Eto.Forms.CheckBox();
-            Eto.Drawing.Font font = slask.Font;
+            static Eto.Forms.CheckBox defaultCheckBox = new Eto.Forms.CheckBox();
+            Eto.Drawing.Font font = defaultCheckBox.Font;
         }
         internal static CustomCheckBox mc_customcheckbox(string text, string name)
         {

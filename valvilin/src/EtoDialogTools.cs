@@ -48,7 +48,7 @@ namespace valvilin
         /// be loaded, the row has only the label and the stepper, so callers must not assume a
         /// fixed cell count. If building the label or stepper fails, it returns null.
         /// </summary>
-        public static TableRow NumericSetting(string immagepath, string text, string name)       
+        public static TableRow NumericSetting(string imagepath, string text, string name)       
         {
             try
             {
@@ -74,7 +74,7 @@ namespace valvilin
                 {
                     ImageView image = new ImageView
                     {
-                        Image = Bitmap.FromResource(immagepath, typeof(EtoDialogTools).Assembly),
+                        Image = Bitmap.FromResource(imagepath, typeof(EtoDialogTools).Assembly),
                         Size = new Eto.Drawing.Size(32, 32)
                     };
 
@@ -162,7 +162,7 @@ namespace valvilin
                     {
                         // The Picture property is read from the button as passed in, before it is
                         // replaced below. A picture set on a later button is still shown.
-                        if (buttons[i].Properties.TryGetValue("Picture", out object rb) && rb is string imgPath)
+                        if (buttons[i].Properties.TryGetValue("Picture", out object picture) && picture is string imgPath)
                         {
                             ImageView image = new ImageView
                             {
