@@ -59,7 +59,7 @@ namespace valvilin
 			/// </summary>
 			public bool FromString(string StrID)
 			{
-				string[] ArrID = StrID.Split(new[] { ":"[0] });
+				string[] ArrID = StrID.Split(':');
 				if (ArrID.Length > 6)
 				{
 					Guid.TryParse(ArrID[0], out curveuid);
@@ -174,7 +174,7 @@ namespace valvilin
 				return;
 			string[] strArr;
 			crvIDs.Clear();
-			strArr = str.Split(new[] { ";"[0] });
+			strArr = str.Split(';');
 			foreach (string strTmp in strArr)
 			{
 				CrvID crvID = new CrvID();
