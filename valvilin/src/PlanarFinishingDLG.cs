@@ -281,10 +281,8 @@ namespace valvilin
             checkpanelpage.Rows.Add(
               new TableRow(null, checkpanel, null, checkpanel2, null));
 
-            var tablepage = checkpanelpage;
-
             var checkpanelgroup = mc_groupbox("", "Model_Depth");
-            checkpanelgroup.Content = tablepage;
+            checkpanelgroup.Content = checkpanelpage;
             checkpanelpage = new TableLayout { Padding = padding, Spacing = spacing };
             checkpanelpage.Rows.Add(checkpanelgroup);
             return checkpanelpage;
@@ -357,7 +355,7 @@ namespace valvilin
                     McDialogs.methodstring = methodstring;
 
                     // Settings are stored only after the command succeeds, and are read back at
-                    // 299 the next time.
+                    // the next showing.
                     RegCutterSettings.Save(layouts, DlgName);
                     return true;
                 }
