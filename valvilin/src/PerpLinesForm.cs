@@ -1,7 +1,5 @@
 using System;
-using System__ComponentModel = System.ComponentModel;
-using System__Drawing = System.Drawing;
-using System__Windows__Forms = System.Windows.Forms;
+using System.Windows.Forms;
 using Rhino;
 using Rhino.DocObjects;
 using Rhino.DocObjects.Tables;
@@ -18,33 +16,33 @@ namespace valvilin
 	/// <summary>
 	/// Класс для создания перпендикулярных линий
 	/// </summary>
-	public partial class PerpLinesForm : System__Windows__Forms.Form
+	public partial class PerpLinesForm : Form
 	{
-		private System__Windows__Forms.GroupBox groupBox3;
-		private System__Windows__Forms.Label label7;
-		private System__Windows__Forms.TextBox SurfacesByName;
-		private System__Windows__Forms.Label label6;
-		private System__Windows__Forms.TextBox CurvesByName;
-		private System__Windows__Forms.GroupBox groupBox1;
-		private System__Windows__Forms.TextBox Distance;
-		private System__Windows__Forms.Label label2;
-		private System__Windows__Forms.GroupBox groupBox2;
-		private System__Windows__Forms.Button button1;
-		private System__Windows__Forms.Label label1;
-		private System__Windows__Forms.Label label4;
-		private System__Windows__Forms.Label label3;
-		private System__Windows__Forms.TextBox MinAngle;
-		private System__Windows__Forms.Button PickMinAnglebutton;
-		private System__Windows__Forms.TextBox MaxAngle;
-		private System__Windows__Forms.Button PickMaxAngleButton;
-		private System__Windows__Forms.TextBox Length;
-		private System__Windows__Forms.Label label5;
-		private System__Windows__Forms.TextBox AngleVector;
-		private System__Windows__Forms.Button Cancel;
-		private System__Windows__Forms.Button OKButton;
-		private System__Windows__Forms.CheckBox Flip;
-		private System__Windows__Forms.CheckBox UniFy;
-		private System__Windows__Forms.CheckBox Segments;
+		private GroupBox groupBox3;
+		private Label label7;
+		private TextBox SurfacesByName;
+		private Label label6;
+		private TextBox CurvesByName;
+		private GroupBox groupBox1;
+		private TextBox Distance;
+		private Label label2;
+		private GroupBox groupBox2;
+		private Button button1;
+		private Label label1;
+		private Label label4;
+		private Label label3;
+		private TextBox MinAngle;
+		private Button PickMinAnglebutton;
+		private TextBox MaxAngle;
+		private Button PickMaxAngleButton;
+		private TextBox Length;
+		private Label label5;
+		private TextBox AngleVector;
+		private Button Cancel;
+		private Button OKButton;
+		private CheckBox Flip;
+		private CheckBox UniFy;
+		private CheckBox Segments;
 		public PerpLinesForm()
 		{
 			// Runs after InitializeComponent, since the theme needs the controls.
@@ -196,7 +194,7 @@ namespace valvilin
 				Distance.Enabled = true;
 			}
 		}
-		private void NumericalKeyCheck(object sender, System__Windows__Forms.KeyPressEventArgs e)
+		private void NumericalKeyCheck(object sender, KeyPressEventArgs e)
 		{
 			McDialogs.NumericalChecker(sender, ref e);
 		}
