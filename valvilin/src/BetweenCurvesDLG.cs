@@ -16,9 +16,9 @@ public partial class BetweenCurvesDLG : Form
 
     public void DefaultSettings(double d, double tool, double offset)
     {
-        double num = 2.0 * Math.Sqrt(d * tool - tool * tool);
+        double step = 2.0 * Math.Sqrt(d * tool - tool * tool);
         Stock_To_Leave.Text = Util.DoubleToStr(offset);
-        dxy.Text = Util.DoubleToStr(num);
+        dxy.Text = Util.DoubleToStr(step);
         Safe_Clearance.Text = Util.DoubleToStr(0.5 * d);
     }
 

@@ -28,8 +28,8 @@ public partial class Profiling2DDLG : Form
     /// </summary>
     public void DefaultSettings(double d, double tool, double offset)
     {
-        double num = 2.0 * Math.Sqrt(d * tool - tool * tool);
-        dz.Text = Util.DoubleToStr(num);
+        double step = 2.0 * Math.Sqrt(d * tool - tool * tool);
+        dz.Text = Util.DoubleToStr(step);
         Safe_Clearance.Text = Util.DoubleToStr(0.5 * d);
     }
 
