@@ -281,10 +281,8 @@ namespace valvilin
             checkpanelpage.Rows.Add(
               new TableRow(null, checkpanel, null, checkpanel2, null));
 
-            var tablepage = checkpanelpage;
-
             var checkpanelgroup = mc_groupbox("", "Model_Depth");
-            checkpanelgroup.Content = tablepage;
+            checkpanelgroup.Content = checkpanelpage;
             checkpanelpage = new TableLayout { Padding = padding, Spacing = spacing };
             checkpanelpage.Rows.Add(checkpanelgroup);
             return checkpanelpage;
@@ -353,11 +351,11 @@ namespace valvilin
 
                  McDialogs.paramstring = result;
                     McDialogs.dlgname = "";
-                    McDialogs.dlgindex = 2;
+                    McDialogs.dlgindex = (int)McDlg.Planar;
                     McDialogs.methodstring = methodstring;
 
                     // Settings are stored only after the command succeeds, and are read back at
-                    // 299 the next time.
+                    // the next showing.
                     RegCutterSettings.Save(layouts, DlgName);
                     return true;
                 }
