@@ -61,9 +61,9 @@ namespace valvilin
 
 			// Holds half the diameter. The 60 degrees matches tang, giving fl = (d/2)/tan(60°); d
 			// = 10 gives 5 / 1.732 ≈ 2.887.
-			double RadAngle = 0.5 * Mc.Cutter.d;
+			double radius = 0.5 * Mc.Cutter.d;
 			double conAngle = 60 * (Math.PI / 180.0);
-			Mc.Cutter.fl = (float)(RadAngle / Math.Tan(conAngle));
+			Mc.Cutter.fl = (float)(radius / Math.Tan(conAngle));
 
 			Mc.Cutter.offs = 0;
             // Takes the tolerance from the active Rhino document, so a document must be open.
@@ -365,7 +365,7 @@ namespace valvilin
 			}
 		}
 
-		private void CutterDLG_Shown(System.Object sender, System.EventArgs e)
+		private void DrillToolDLG_Shown(System.Object sender, System.EventArgs e)
 		{
 			if (!System.IO.Directory.Exists(Mc.Cutter.CuttersPath))
 			{
@@ -397,7 +397,7 @@ namespace valvilin
 			}
 		}
 
-		private void button3_Click(System.Object sender, System.EventArgs e)
+		private void SaveButton_Click(System.Object sender, System.EventArgs e)
 		{
 
 			System.String s;
@@ -405,17 +405,17 @@ namespace valvilin
 			if (s == "OK")
 			{
 				System.String strNew = File_path.Text + "\\" + File_name.Text + ".drl";
-				System.Boolean bl = true;
+				System.Boolean save = true;
 				if (System.IO.File.Exists(strNew))
 				{
-					bl = false;
+					save = false;
 					// Saving over an existing file needs a Yes. Declining leaves both the file and
 					// the list untouched.
 					if (MessageBox.Show(File_name.Text + mcmsg.already_exist + mcmsg.Do_you_want_to_replace_it, mcmsg.Continue,
 						MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) == DialogResult.Yes)
-						bl = true;
+						save = true;
 				}
-				if (bl)
+				if (save)
 				{
 					SaveDrillTool(strNew);
 					GetDrillNames();
@@ -428,7 +428,7 @@ namespace valvilin
 			}
 		}
 
-		private void button2_Click(System.Object sender, System.EventArgs e)
+		private void DeleteButton_Click(System.Object sender, System.EventArgs e)
 		{
 			System.String path = File_path.Text + "\\" + File_name.Text + ".drl";
 			// The && means no prompt appears when the file does not exist.
@@ -467,9 +467,9 @@ namespace valvilin
 			Mc.Cutter.tang = 60;
 			Mc.Cutter.td = 0;
 			Mc.Cutter.r = 0;
-			double RadAngle = 0.5 * Mc.Cutter.d;
+			double radius = 0.5 * Mc.Cutter.d;
 			double conAngle = 60 * (Math.PI / 180.0);
-			Mc.Cutter.fl = (float)(RadAngle / Math.Tan(conAngle));
+			Mc.Cutter.fl = (float)(radius / Math.Tan(conAngle));
 			Mc.Cutter.offs = 0.0f;
             Mc.Cutter.tol = (float)RhinoDoc.ActiveDoc.ModelAbsoluteTolerance;
             Mc.Cutter.tpcolor = ToolpathColorButton.BackColor;
@@ -793,7 +793,7 @@ namespace valvilin
 			this.toolStripButton3.Size = new System.Drawing.Size(23, 23);
 			this.toolStripButton3.Text = "toolStripButton5";
 			this.toolStripButton3.ToolTipText = "Delete";
-			this.toolStripButton3.Click += new System.EventHandler(this.button2_Click);
+			this.toolStripButton3.Click += new System.EventHandler(this.DeleteButton_Click);
 			// 
 			// toolStripButton4
 			// 
@@ -803,7 +803,7 @@ namespace valvilin
 			this.toolStripButton4.Name = "toolStripButton4";
 			this.toolStripButton4.Size = new System.Drawing.Size(23, 23);
 			this.toolStripButton4.Text = "&Save";
-			this.toolStripButton4.Click += new System.EventHandler(this.button3_Click);
+			this.toolStripButton4.Click += new System.EventHandler(this.SaveButton_Click);
 			// 
 			// toolStripSeparator2
 			// 
@@ -1402,7 +1402,7 @@ namespace valvilin
 			this.Name = "DrillToolDLG";
 			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
 			this.Text = "Drill Tool";
-			this.Shown += new System.EventHandler(this.CutterDLG_Shown);
+			this.Shown += new System.EventHandler(this.DrillToolDLG_Shown);
 			this.toolStrip3.ResumeLayout(false);
 			this.toolStrip3.PerformLayout();
 			this.Settings.ResumeLayout(false);
