@@ -39,8 +39,8 @@ namespace valvilin
                          m_reverse_tangent = false,
                          m_reverse_offset = false,
                          m_swap_vectors = false,
-                         toggleValauto = false,
-                         toggleValu = false;
+                         m_autodir = false,
+                         m_udir = false;
 
             public GetSwarfProfilingDirection()
             {
@@ -60,14 +60,14 @@ namespace valvilin
                 m_edge = edge;
                 m_face = face;
                 m_radius = radius;
-                toggleValauto = autodir;
-                toggleValu = udir;
+                m_autodir = autodir;
+                m_udir = udir;
             }
 
             public void GetSurfaceDirection(out bool autodir, out bool udir)
             {
-                autodir = toggleValauto;
-                udir = toggleValu;
+                autodir = m_autodir;
+                udir = m_udir;
             }
             
             public bool IsCurveReversed()
@@ -144,7 +144,7 @@ namespace valvilin
                 sv = m_edge.TangentAt(c);
 
                 double dotprod;
-                if (toggleValauto)
+                if (m_autodir)
                 {
                     // In auto mode the surface direction that runs more along the edge tangent is
                     // chosen. If the tangent lies more along v, v is replaced by u so that v
@@ -156,7 +156,7 @@ namespace valvilin
                         m_swap_vectors = true;
                     }
                 }
-                else if (!toggleValu)
+                else if (!m_udir)
                 {
                     m_vvector = new Vector3d(m_uvector.X, m_uvector.Y, m_uvector.Z);
                     m_swap_vectors = true;
@@ -328,20 +328,20 @@ namespace valvilin
             while (edgevectors.GetFirst(out vec))
             {
                 ProfilingTools.ProfilingEdgeVectors
-                        llx = new ProfilingTools.ProfilingEdgeVectors();
-                llx.Add(vec);
+                        chain = new ProfilingTools.ProfilingEdgeVectors();
+                chain.Add(vec);
                 while (edgevectors.GetNext(vec, ds, out vec2))
                 {
-                    llx.Add(vec2);
+                    chain.Add(vec2);
                     vec = vec2;
                 }
                 // A chain with a single point gives no offset curve and is dropped.
-                if(llx.Count() > 1)
+                if(chain.Count() > 1)
                 {
-                    ProfilingTools.NewOffsetCurve(llx.Count(), llx.First().climb,false);
-                    for (int i = 0; i < llx.Count(); i++)
+                    ProfilingTools.NewOffsetCurve(chain.Count(), chain.First().climb,false);
+                    for (int i = 0; i < chain.Count(); i++)
                     {
-                        vec = llx.VectorAt(i);
+                        vec = chain.VectorAt(i);
                         ProfilingTools.OffsetCurveVertex(i, Util.Point3DToFloatPoint(vec.point),
                             Util.Vector3DToFloatVector(vec.norm), Util.Vector3DToFloatVector(vec.swarf));
                     }
