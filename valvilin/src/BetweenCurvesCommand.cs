@@ -43,7 +43,7 @@ namespace valvilin
                 return Rhino.Commands.Result.Cancel;
             }
             // Cancelling returns Cancel with no toolpath.
-            if (!McDialogs.ShowDialog(mode, 13, "", "Between_Curves", "", false))
+            if (!McDialogs.ShowDialog(mode, (int)McDlg.BetweenCurves, "", "Between_Curves", "", false))
             {
                 return Rhino.Commands.Result.Cancel;
             }

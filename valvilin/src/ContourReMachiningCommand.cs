@@ -37,7 +37,7 @@ namespace valvilin
                 return Result.Failure;
 
             // Cancelling the dialog leaves the toolpath list untouched.
-            if (!McDialogs.ShowDialog(mode, 10, "", "Contour_ReMachining", "", false))
+            if (!McDialogs.ShowDialog(mode, (int)McDlg.Re_Contour, "", "Contour_ReMachining", "", false))
                 return Result.Cancel;
 
             // Runs only after the dialog has been confirmed.
