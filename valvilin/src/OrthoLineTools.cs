@@ -224,7 +224,7 @@ namespace valvilin
 					int max = (int)Math.Truncate(step);
 					for (int j = 1; j < max; j++)
 					{
-						double tnext = t1 + ((double)j / (double)max) * (t - t1);
+						double tnext = t1 + ((double)j / max) * (t - t1);
 						GetOrthoLine(crv, r, tnext, tolerance, out ol);
 						lineindex++;
 						AddLine(crvindex, lineindex, ol.ToPointArr(), ol.ToVectorArr());

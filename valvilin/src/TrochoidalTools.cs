@@ -77,7 +77,7 @@ namespace valvilin
                             // One sample per radius of length. A 10-unit curve with radius 1 gives
                             // 11 samples at j/11, so the end point (equal to the start on a closed
                             // curve) is not tested twice.
-                            int npts = (int)Math.Truncate(crv.GetLength() / (double)(radius)) + 1;
+                            int npts = (int)Math.Truncate(crv.GetLength() / radius) + 1;
                             for (int j = 0; j < npts; j++)
                             {
                                 // Containment is tested in the world XY plane, so the curves are
@@ -142,10 +142,10 @@ namespace valvilin
                             // length. With len = 1 and ds = 0.49, npts = 3, so a span yields its
                             // start, two points at 1/3 and 2/3, and its end. Adjacent spans
                             // therefore share a duplicated point with different tangents.
-                            npts = (int)Math.Truncate(len / (double)(ds)) + 1;
+                            npts = (int)Math.Truncate(len / ds) + 1;
                             for (int j = 1; j < npts; j++)
                             {
-                                t = di.T0 + j / (double)(npts) * ((double)(di.T1) - di.T0);
+                                t = di.T0 + j / (double)npts * (di.T1 - di.T0);
                                 pv.p = crv.PointAt(t);
                                 pv.v = crv.TangentAt(t);
                                 pvarr.Add(pv);
@@ -182,7 +182,7 @@ namespace valvilin
                     int npts = (int)Math.Truncate(line.Length / ds) + 2;
                     for (int i = 1; i < npts; i++)
                     {
-                        double t = (double)(i) / (double)(npts);
+                        double t = (double)i / npts;
                         Line l = new Line(cp, line.PointAt(t));
                         if (l.IsValid)
                         {
