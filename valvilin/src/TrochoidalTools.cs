@@ -318,9 +318,9 @@ namespace valvilin
                     Point3d p = arc1.EndPoint;
                     // Leaves the previous arc along its end tangent and turns left onto the hook.
                     // The blend then starts from the hook end with the rotated direction.
-                    Arc pAarc = new Arc(p, v, p + r * v + r * v2);
-                    Curve c1 = Curve.CreateArcBlend(pAarc.EndPoint, v2, arc2.StartPoint, arc2.TangentAt(arc2.AngleDomain.Min), 1.0);
-                    blend.Append(pAarc);
+                    Arc hook = new Arc(p, v, p + r * v + r * v2);
+                    Curve c1 = Curve.CreateArcBlend(hook.EndPoint, v2, arc2.StartPoint, arc2.TangentAt(arc2.AngleDomain.Min), 1.0);
+                    blend.Append(hook);
                     blend.Append(c1);
                 }
                 else
@@ -357,7 +357,7 @@ namespace valvilin
                 // and before paths are queried.
                 TrimCurves(0.5 * diamax);
 
-                double r1, r2, r3, ux, uy, ux2, uy2, r;
+                double x, y, z, vx, vy, x2, y2, r;
                 double rmax = 0.5 * diamax;
                 Point3d p2;
                 Vector3d v;
@@ -393,11 +393,11 @@ namespace valvilin
                         {
                             if (rlen > len) rlen = len;
 
-                            if (OrthoLines.GetTrochoidAtLength(k1, rlen, out r1, out r2, out r3, out ux, out uy, out ux2, out uy2, out r))
+                            if (OrthoLines.GetTrochoidAtLength(k1, rlen, out x, out y, out z, out vx, out vy, out x2, out y2, out r))
                             {
-                                Point3d pt = new Point3d(r1, r2, r3);
-                                v = new Vector3d(ux, uy, 0.0);
-                                p2 = new Point3d(ux2, uy2, r3);
+                                Point3d pt = new Point3d(x, y, z);
+                                v = new Vector3d(vx, vy, 0.0);
+                                p2 = new Point3d(x2, y2, z);
 
                                 Arc parc = GetArc(pt, v, p2);
 
