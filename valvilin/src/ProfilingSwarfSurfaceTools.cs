@@ -140,7 +140,6 @@ namespace valvilin
                 m_vvector.Unitize();
                 m_offset.Unitize();
 
-                sv = new Vector3d();
                 sv = m_edge.TangentAt(c);
 
                 double dotprod;

@@ -244,8 +244,7 @@ namespace valvilin
           if (pitch > 0) turns = stepdown / pitch;
           // Negative pitch and radii as passed to CreateSpiral here; start and end radius are both
           // the distance from cc to pstart, so the helix is a constant-radius ramp.
-          NurbsCurve helix = NurbsCurve.CreateSpiral(cc + vz * stepdown, vz, pstart + vz * stepdown, -pitch, turns, -r, -r);
-          return helix;
+          return NurbsCurve.CreateSpiral(cc + vz * stepdown, vz, pstart + vz * stepdown, -pitch, turns, -r, -r);
         }
         public PolyCurve SpiralLead(Arc arc, double pitch, double stepdowm)
         {

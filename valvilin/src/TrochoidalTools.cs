@@ -364,13 +364,11 @@ namespace valvilin
                 double len;
                 for (int k1 = 0; k1 < OrthoLines.Count(); k1++)
                 {
-                    ObjectAttributes attribs_hor = new ObjectAttributes();
-                    attribs_hor = doc.CreateDefaultAttributes();
+                    ObjectAttributes attribs_hor = doc.CreateDefaultAttributes();
                     int curmill_group = doc.Groups.Add();
                     attribs_hor.AddToGroup(curmill_group);
 
-                    ObjectAttributes attribs_hor2 = new ObjectAttributes();
-                    attribs_hor2 = doc.CreateDefaultAttributes();
+                    ObjectAttributes attribs_hor2 = doc.CreateDefaultAttributes();
                     // Blend curves are drawn blue and share the group of their path's arcs. Only
                     // the arcs carry the path user string.
                     attribs_hor2.ObjectColor = System.Drawing.Color.Blue;
