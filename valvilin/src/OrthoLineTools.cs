@@ -310,9 +310,8 @@ namespace valvilin
 						// extend = true lengthens each curve's last line instead of trimming it.
 						GetLine(i, j, r, out double x1, out double y1, out double z1, out double x2, out double y2, out double z2, true);
 						Point3d p = new Point3d(x1, y1, z1);
-						// Despite its name, v holds the second end point.
-						Point3d v = new Point3d(x2, y2, z2);
-						RhinoDoc.ActiveDoc.Objects.AddLine(new Line(p, v));
+						Point3d p2 = new Point3d(x2, y2, z2);
+						RhinoDoc.ActiveDoc.Objects.AddLine(new Line(p, p2));
 					}
 				}
 				return true;
