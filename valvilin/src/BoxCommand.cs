@@ -45,7 +45,7 @@ namespace valvilin
                     // handler, apply the script options, then press OK, so options are set after
                     // load defaults.
                     McDialogs.BoxCylinder.Update();
-                    McDialogs.BoxCylinder.BoxDLG_Load(McDialogs.BoxCylinder, EventArgs.Empty);
+                    McDialogs.BoxCylinder.CylinderBoxDLG_Load(McDialogs.BoxCylinder, EventArgs.Empty);
                     McDialogs.Scripted.SetDialogOptions(McDialogs.BoxCylinder);
                     McDialogs.BoxCylinder.OKButton_Click(McDialogs.BoxCylinder, EventArgs.Empty);
                 }

@@ -53,7 +53,7 @@ public class CylinderBoxDLG : Form
     /// Shows the cylinder around the current stock box: its corners' span along the axis and
     /// their largest distance from it.
     /// </summary>
-    public void BoxDLG_Load(object sender, EventArgs e)
+    public void CylinderBoxDLG_Load(object sender, EventArgs e)
     {
         if (!Mc.StockBox.Box.IsValid)
             Mc.StockBox.UpdateBox();
@@ -218,7 +218,7 @@ public class CylinderBoxDLG : Form
         this.ShowInTaskbar = false;
         this.StartPosition = FormStartPosition.CenterParent;
         this.Text = "Cylinder box";
-        this.Load += new EventHandler(this.BoxDLG_Load);
+        this.Load += new EventHandler(this.CylinderBoxDLG_Load);
         this.Cylinder.ResumeLayout(false);
         this.Cylinder.PerformLayout();
         this.ResumeLayout(false);
