@@ -179,10 +179,10 @@ namespace valvilin
                 // This default equals the largest step-over that CheckSettings accepts, so an
                 // unchanged default always passes. For a 10 mm cutter it is 2 mm for top, step
                 // down, step over and ramp depth.
-                double stock = 0.2 * Mc.Cutter.d; // 0.2 Times of the Cutter Diameter
+                double step = 0.2 * Mc.Cutter.d; // 0.2 Times of the Cutter Diameter
                 // Invariant culture keeps a '.' decimal in the settings string whatever the user's
                 // locale, e.g. "2.5" rather than "2,5".
-                string stepsize = stock.ToString("G", CultureInfo.InvariantCulture);
+                string stepsize = step.ToString("G", CultureInfo.InvariantCulture);
 
                 // This overwrites the static defaults, so a later recalculate uses these
                 // cutter-based values instead of the initial string.
