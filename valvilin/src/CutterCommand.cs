@@ -42,8 +42,8 @@ namespace valvilin
             {
                 string Name = "";
                 RhinoGet.GetString("Enter Cutter Name ", true, ref Name);
-                bool Rand = false;
-                if (!McDialogs.Cutter.LoadSilent(Mc.Cutter.CuttersPath, Name, ref Rand))
+                bool flat = false;
+                if (!McDialogs.Cutter.LoadSilent(Mc.Cutter.CuttersPath, Name, ref flat))
                     return Result.Failure;
             }
             else if (mode == RunMode.Interactive)
