@@ -36,13 +36,13 @@ namespace valvilin {
 
 		protected override Result RunCommand(RhinoDoc doc, RunMode mode) {
 			SetMCObjects.DisposeNurbsCurves();
-			// "Climb" is passed as the dialog remark, which is the only place res is used.
-			String res = "Climb";
+			// "Climb" is passed as the dialog remark, which is the only place direction is used.
+			String direction = "Climb";
 			// Curves must be picked and regions computed before the dialog opens; cancelling the
 			// pick returns Cancel, cancelling the dialog returns Nothing.
 			if (RegionTools.Curves.Select(mode, mcprompt.Select_closed_region_curves, 0, 0) == false) return Result.Cancel;
 			SetMCObjects.CalculateRegions();
-			if (McDialogs.ShowDialog(mode, (int)DialogsEnum.Pocketing, "", "Pocketing", res, false) == false) return Result.Nothing;
+			if (McDialogs.ShowDialog(mode, (int)DialogsEnum.Pocketing, "", "Pocketing", direction, false) == false) return Result.Nothing;
 			GetMCObjects.Toolpath();
 			return Result.Success;
 		}
