@@ -77,7 +77,7 @@ namespace valvilin
                             // One sample per radius of length. A 10-unit curve with radius 1 gives
                             // 11 samples at j/11, so the end point (equal to the start on a closed
                             // curve) is not tested twice.
-                            int npts = (int)Math.Truncate(crv.GetLength() / (double)(radius)) + 1;
+                            int npts = (int)Math.Truncate(crv.GetLength() / radius) + 1;
                             for (int j = 0; j < npts; j++)
                             {
                                 // Containment is tested in the world XY plane, so the curves are
@@ -142,10 +142,10 @@ namespace valvilin
                             // length. With len = 1 and ds = 0.49, npts = 3, so a span yields its
                             // start, two points at 1/3 and 2/3, and its end. Adjacent spans
                             // therefore share a duplicated point with different tangents.
-                            npts = (int)Math.Truncate(len / (double)(ds)) + 1;
+                            npts = (int)Math.Truncate(len / ds) + 1;
                             for (int j = 1; j < npts; j++)
                             {
-                                t = di.T0 + j / (double)(npts) * ((double)(di.T1) - di.T0);
+                                t = di.T0 + j / (double)npts * (di.T1 - di.T0);
                                 pv.p = crv.PointAt(t);
                                 pv.v = crv.TangentAt(t);
                                 pvarr.Add(pv);
@@ -182,7 +182,7 @@ namespace valvilin
                     int npts = (int)Math.Truncate(line.Length / ds) + 2;
                     for (int i = 1; i < npts; i++)
                     {
-                        double t = (double)(i) / (double)(npts);
+                        double t = (double)i / npts;
                         Line l = new Line(cp, line.PointAt(t));
                         if (l.IsValid)
                         {
@@ -318,9 +318,9 @@ namespace valvilin
                     Point3d p = arc1.EndPoint;
                     // Leaves the previous arc along its end tangent and turns left onto the hook.
                     // The blend then starts from the hook end with the rotated direction.
-                    Arc pAarc = new Arc(p, v, p + r * v + r * v2);
-                    Curve c1 = Curve.CreateArcBlend(pAarc.EndPoint, v2, arc2.StartPoint, arc2.TangentAt(arc2.AngleDomain.Min), 1.0);
-                    blend.Append(pAarc);
+                    Arc hook = new Arc(p, v, p + r * v + r * v2);
+                    Curve c1 = Curve.CreateArcBlend(hook.EndPoint, v2, arc2.StartPoint, arc2.TangentAt(arc2.AngleDomain.Min), 1.0);
+                    blend.Append(hook);
                     blend.Append(c1);
                 }
                 else
@@ -357,20 +357,18 @@ namespace valvilin
                 // and before paths are queried.
                 TrimCurves(0.5 * diamax);
 
-                double r1, r2, r3, ux, uy, ux2, uy2, r;
+                double x, y, z, vx, vy, x2, y2, r;
                 double rmax = 0.5 * diamax;
                 Point3d p2;
                 Vector3d v;
                 double len;
                 for (int k1 = 0; k1 < OrthoLines.Count(); k1++)
                 {
-                    ObjectAttributes attribs_hor = new ObjectAttributes();
-                    attribs_hor = doc.CreateDefaultAttributes();
+                    ObjectAttributes attribs_hor = doc.CreateDefaultAttributes();
                     int curmill_group = doc.Groups.Add();
                     attribs_hor.AddToGroup(curmill_group);
 
-                    ObjectAttributes attribs_hor2 = new ObjectAttributes();
-                    attribs_hor2 = doc.CreateDefaultAttributes();
+                    ObjectAttributes attribs_hor2 = doc.CreateDefaultAttributes();
                     // Blend curves are drawn blue and share the group of their path's arcs. Only
                     // the arcs carry the path user string.
                     attribs_hor2.ObjectColor = System.Drawing.Color.Blue;
@@ -393,11 +391,11 @@ namespace valvilin
                         {
                             if (rlen > len) rlen = len;
 
-                            if (OrthoLines.GetTrochoidAtLength(k1, rlen, out r1, out r2, out r3, out ux, out uy, out ux2, out uy2, out r))
+                            if (OrthoLines.GetTrochoidAtLength(k1, rlen, out x, out y, out z, out vx, out vy, out x2, out y2, out r))
                             {
-                                Point3d pt = new Point3d(r1, r2, r3);
-                                v = new Vector3d(ux, uy, 0.0);
-                                p2 = new Point3d(ux2, uy2, r3);
+                                Point3d pt = new Point3d(x, y, z);
+                                v = new Vector3d(vx, vy, 0.0);
+                                p2 = new Point3d(x2, y2, z);
 
                                 Arc parc = GetArc(pt, v, p2);
 
