@@ -12,11 +12,11 @@ namespace valvilin
     /// </summary>
     public static class GetMCObjects
     {
-        [DllImport("CamKernel", CallingConvention = CallingConvention.StdCall)]
+        [DllImport("madCAM8.dll", CallingConvention = CallingConvention.StdCall)]
         static extern int GetNCncCurves();
-        [DllImport("CamKernel", CallingConvention = CallingConvention.StdCall)]
+        [DllImport("madCAM8.dll", CallingConvention = CallingConvention.StdCall)]
         static extern int GetNCncPoints(int ci);
-        [DllImport("CamKernel", CallingConvention = CallingConvention.StdCall)]
+        [DllImport("madCAM8.dll", CallingConvention = CallingConvention.StdCall)]
         static extern bool GetCncPoint(int ci, int pi, out float x, out float y, out float z);
 
         public const string ToolpathLayer = "Toolpath_";

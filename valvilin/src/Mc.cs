@@ -16,7 +16,7 @@ namespace garviNia
     /// </summary>
     public static class madCAMProc
     {
-        const string kernel = "CamKernel";
+        const string kernel = "madCAM8.dll";
         [DllImport(kernel, EntryPoint = "Command", CallingConvention = CallingConvention.StdCall)]
         static extern bool KernelCommand(string cmd);
         [DllImport(kernel, EntryPoint = "GetLicenseLevel", CallingConvention = CallingConvention.StdCall)]
@@ -106,7 +106,7 @@ namespace garviNia
     /// </summary>
     public class McCutter
     {
-        [DllImport("CamKernel", CallingConvention = CallingConvention.StdCall)]
+        [DllImport("madCAM8.dll", CallingConvention = CallingConvention.StdCall)]
         static extern void SetCutter(float d, float r, float l, float offs, float tang, float td, float fl, float tol);
 
         /// <summary>

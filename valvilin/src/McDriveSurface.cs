@@ -15,7 +15,7 @@ namespace valvilin
     /// </summary>
     public static class McDriveSurface
     {
-        [DllImport("CamKernel", CallingConvention = CallingConvention.StdCall)]
+        [DllImport("madCAM8.dll", CallingConvention = CallingConvention.StdCall)]
         static extern void SetDriveSurfaceFrame(int index, float[] p, float[] vx, float[] vy, float[] vz);
 
         /// <summary>

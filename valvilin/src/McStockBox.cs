@@ -11,7 +11,7 @@ namespace garviNia
     /// </summary>
     public class McStockBox
     {
-        [DllImport("CamKernel", CallingConvention = CallingConvention.StdCall)]
+        [DllImport("madCAM8.dll", CallingConvention = CallingConvention.StdCall)]
         static extern void SetStockBox(float[] p1, float[] p2);
 
         public BoundingBox Box = BoundingBox.Empty;

@@ -13,13 +13,13 @@ namespace valvilin
     /// </summary>
     public static class SetMCObjects
     {
-        [DllImport("CamKernel", CallingConvention = CallingConvention.StdCall)]
+        [DllImport("madCAM8.dll", CallingConvention = CallingConvention.StdCall)]
         static extern void DisposeOffsetCurves();
-        [DllImport("CamKernel", CallingConvention = CallingConvention.StdCall)]
+        [DllImport("madCAM8.dll", CallingConvention = CallingConvention.StdCall)]
         static extern void NewOffsetCurve(int vertexcount, bool climb, bool oncurve);
-        [DllImport("CamKernel", CallingConvention = CallingConvention.StdCall)]
+        [DllImport("madCAM8.dll", CallingConvention = CallingConvention.StdCall)]
         static extern void OffsetCurveVertex(int index, float[] pr, float[] vn, float[] v);
-        [DllImport("CamKernel", CallingConvention = CallingConvention.StdCall)]
+        [DllImport("madCAM8.dll", CallingConvention = CallingConvention.StdCall)]
         static extern void ClearToolpath();
 
         public static List<Curve> NurbsCurves = new List<Curve>();
