@@ -297,7 +297,7 @@ namespace Tests
         {
             RhinoDoc doc = InProcess.NewDocument();
             InProcess.Run(new PocketingCommand(), RunMode.Scripted, "square", "", "", "", "");
-            InProcess.Run(new _obdevioCommand(), RunMode.Scripted, "LAYERORDER");
+            InProcess.Run(new McCommand(), RunMode.Scripted, "LAYERORDER");
             Layer plugin = doc.Layers.FindName(garviNia.madCAMProc.appstr, 0);
             Assert.Equal(new[] { "Toolpath_Pocketing" }, doc.Layers.Where(l => l.ParentLayerId == plugin.Id).Select(l => l.Name));
         }

@@ -14,17 +14,17 @@ namespace valvilin
 {
 	#region madCAM
 	[System.Runtime.InteropServices.Guid("9fa77c81-744f-4b80-b5d8-0802969be53b")]
-	public class _obdevioCommand : Command
+	public class McCommand : Command
 	{
-		static _obdevioCommand _instance;
+		static McCommand _instance;
 
-        public _obdevioCommand()
+        public McCommand()
 		{
 			_instance = this;
 		}
 
-		///<summary>The only instance of the _obdevioCommand command.</summary>
-		public static _obdevioCommand Instance
+		///<summary>The only instance of the McCommand command.</summary>
+		public static McCommand Instance
 		{
 			get { return _instance; }
 		}
