@@ -34,7 +34,7 @@ namespace valvilin
         public struct ToolpathDialog
         {
             public Form dlg;
-            public string methood;
+            public string method;
         };
 
         public static List<ToolpathDialog> MC_Dlgs = new List<ToolpathDialog>();
@@ -275,7 +275,7 @@ namespace valvilin
                     // There is no break, so the last match wins. "Profiling" is registered twice,
                     // so a search by method picks Profiling2DDLG.
                     for(int i=0;i<MC_Dlgs.Count;i++)
-                        if(MC_Dlgs[i].dlg != null && MC_Dlgs[i].methood.ToUpper() == method.ToUpper())
+                        if(MC_Dlgs[i].dlg != null && MC_Dlgs[i].method.ToUpper() == method.ToUpper())
                         {
                             D = MC_Dlgs[i].dlg;
                             dlgindex = i;
@@ -403,24 +403,24 @@ namespace valvilin
             // added before.
             ToolpathDialog p = new ToolpathDialog();
 
-            p.dlg = new RoughingDLG(); p.methood = "Roughing"; MC_Dlgs.Add(p);
-            p.dlg = new ZlevelDLG(); p.methood = "Zlevels"; MC_Dlgs.Add(p);
-            p.dlg = new PlanarDLG(); p.methood = "Planar"; MC_Dlgs.Add(p);
-            p.dlg = new PencilTraceDLG(); p.methood = "Pencil_Trace"; MC_Dlgs.Add(p);
-            p.dlg = new ProfilingDLG(); p.methood = "Profiling"; MC_Dlgs.Add(p);
-            p.dlg = new PocketingDLG(); p.methood = "Pocketing"; MC_Dlgs.Add(p);
-            p.dlg = new FacingDLG(); p.methood = "Facing"; MC_Dlgs.Add(p);
-            p.dlg = new Re_RoughingDLG(); p.methood = "ReRoughing"; MC_Dlgs.Add(p);
-            p.dlg = new ZlevelReMachiningDLG(); p.methood = "ZLEVEL_REMACHINING"; MC_Dlgs.Add(p);
-            p.dlg = new PlanarReMachiningDLG(); p.methood = "Planar_ReMachining"; MC_Dlgs.Add(p);
-            p.dlg = new ContourReMachiningDLG(); p.methood = "Contour_ReMachining"; MC_Dlgs.Add(p);
-            p.dlg = new AlongCurvesDLG(); p.methood = "Along_Curves"; MC_Dlgs.Add(p);
-            p.dlg = new ProjectCurvesDLG(); p.methood = "Project_Curves"; MC_Dlgs.Add(p);
-            p.dlg = new BetweenCurvesDLG(); p.methood = "Between_Curves"; MC_Dlgs.Add(p);
-            p.dlg = new FromBoundaryCurvesDLG(); p.methood = "From_Boundary"; MC_Dlgs.Add(p);
-            p.dlg = new DrillDLG(); p.methood = "Drill"; MC_Dlgs.Add(p);
-            p.dlg = new FiveAxisProfilingDLG(); p.methood = "FiveAxisProfiling"; MC_Dlgs.Add(p);
-            p.dlg = new Profiling2DDLG(); p.methood = "Profiling"; MC_Dlgs.Add(p);
+            p.dlg = new RoughingDLG(); p.method = "Roughing"; MC_Dlgs.Add(p);
+            p.dlg = new ZlevelDLG(); p.method = "Zlevels"; MC_Dlgs.Add(p);
+            p.dlg = new PlanarDLG(); p.method = "Planar"; MC_Dlgs.Add(p);
+            p.dlg = new PencilTraceDLG(); p.method = "Pencil_Trace"; MC_Dlgs.Add(p);
+            p.dlg = new ProfilingDLG(); p.method = "Profiling"; MC_Dlgs.Add(p);
+            p.dlg = new PocketingDLG(); p.method = "Pocketing"; MC_Dlgs.Add(p);
+            p.dlg = new FacingDLG(); p.method = "Facing"; MC_Dlgs.Add(p);
+            p.dlg = new Re_RoughingDLG(); p.method = "ReRoughing"; MC_Dlgs.Add(p);
+            p.dlg = new ZlevelReMachiningDLG(); p.method = "ZLEVEL_REMACHINING"; MC_Dlgs.Add(p);
+            p.dlg = new PlanarReMachiningDLG(); p.method = "Planar_ReMachining"; MC_Dlgs.Add(p);
+            p.dlg = new ContourReMachiningDLG(); p.method = "Contour_ReMachining"; MC_Dlgs.Add(p);
+            p.dlg = new AlongCurvesDLG(); p.method = "Along_Curves"; MC_Dlgs.Add(p);
+            p.dlg = new ProjectCurvesDLG(); p.method = "Project_Curves"; MC_Dlgs.Add(p);
+            p.dlg = new BetweenCurvesDLG(); p.method = "Between_Curves"; MC_Dlgs.Add(p);
+            p.dlg = new FromBoundaryCurvesDLG(); p.method = "From_Boundary"; MC_Dlgs.Add(p);
+            p.dlg = new DrillDLG(); p.method = "Drill"; MC_Dlgs.Add(p);
+            p.dlg = new FiveAxisProfilingDLG(); p.method = "FiveAxisProfiling"; MC_Dlgs.Add(p);
+            p.dlg = new Profiling2DDLG(); p.method = "Profiling"; MC_Dlgs.Add(p);
 
             // For any culture other than en-US, control texts and the message and prompt tables
             // are replaced from localization files.
@@ -499,12 +499,12 @@ namespace valvilin
             if (methodstr == "") return false;
             for(int i=0;i<MC_Dlgs.Count;i++)
             {
-                if (MC_Dlgs[i].dlg != null && MC_Dlgs[i].methood.ToUpper() == methodstr.ToUpper())
+                if (MC_Dlgs[i].dlg != null && MC_Dlgs[i].method.ToUpper() == methodstr.ToUpper())
                 {
                     paramstring = commandstr;
                     dlgindex = i;
                     dlgname = MC_Dlgs[i].dlg.Name;
-                    methodstring = MC_Dlgs[i].methood;
+                    methodstring = MC_Dlgs[i].method;
                     return true;
                 }                    
             }
