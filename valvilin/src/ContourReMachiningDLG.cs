@@ -16,11 +16,11 @@ public partial class ContourReMachiningDLG : Form
 
     public void DefaultSettings(double d, double tool, double offset)
     {
-        double num = 2.0 * Math.Sqrt(d * tool - tool * tool);
+        double step = 2.0 * Math.Sqrt(d * tool - tool * tool);
         PrevD.Text = Util.DoubleToStr(1.25 * d);
         PrevR.Text = Util.DoubleToStr(0.625 * d);
-        OverLap.Text = Util.DoubleToStr(num);
-        dxy.Text = Util.DoubleToStr(num);
+        OverLap.Text = Util.DoubleToStr(step);
+        dxy.Text = Util.DoubleToStr(step);
         Stock_To_Leave.Text = Util.DoubleToStr(offset);
         Safe_Clearance.Text = Util.DoubleToStr(0.5 * d);
     }

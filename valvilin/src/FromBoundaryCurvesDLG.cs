@@ -53,9 +53,9 @@ namespace valvilin
         this.Stock_To_Leave.Text = Util.DoubleToStr(offset);
         // The value is the chord 2·√(d·tool − tool²). With d=10 and tool=1 it gives 2·√9 = 6. Ramp
         // depth takes the same value. tool=d gives 0, and tool>d gives NaN.
-        double num = 2.0 * Math.Sqrt(d * tool - tool * tool);
-        this.StepOver.Text = Util.DoubleToStr(num);
-        this.Ramp_depth.Text = Util.DoubleToStr(num);
+        double step = 2.0 * Math.Sqrt(d * tool - tool * tool);
+        this.StepOver.Text = Util.DoubleToStr(step);
+        this.Ramp_depth.Text = Util.DoubleToStr(step);
         this.Ramp_angle.Text = "45";
         // Clearance defaults to half of d, so d=10 gives 5.
         this.Safe_Clearance.Text = Util.DoubleToStr(0.5 * d);

@@ -16,12 +16,12 @@ public partial class PlanarDLG : Form
     {
         // Chord of a circle of diameter d at height tool; d=10, tool=0.1 gives 2*sqrt(0.99) ≈
         // 1.99. tool above d makes Sqrt NaN.
-        double num = 2.0 * Math.Sqrt(d * tool - tool * tool);
-        StepOver.Text = Util.DoubleToStr(num);
+        double step = 2.0 * Math.Sqrt(d * tool - tool * tool);
+        StepOver.Text = Util.DoubleToStr(step);
         Angle_Limit.Text = Util.DoubleToStr(45);
         Stock_To_Leave.Text = Util.DoubleToStr(offset);
         Safe_Clearance.Text = Util.DoubleToStr(0.5 * d);
-        Ramp_depth.Text = Util.DoubleToStr(num);
+        Ramp_depth.Text = Util.DoubleToStr(step);
         Ramp_angle.Text = "45";
     }
 

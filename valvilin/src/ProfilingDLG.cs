@@ -20,11 +20,11 @@ public partial class ProfilingDLG : Form
     /// </summary>
     public void DefaultSettings(double d, double tool, double offset)
     {
-        double num = 2.0 * Math.Sqrt(d * tool - tool * tool);
+        double step = 2.0 * Math.Sqrt(d * tool - tool * tool);
         Stock_To_Leave.Text = Util.DoubleToStr(offset);
-        dz.Text = Util.DoubleToStr(num);
+        dz.Text = Util.DoubleToStr(step);
         Safe_Clearance.Text = Util.DoubleToStr(0.5 * d);
-        Ramp_depth.Text = Util.DoubleToStr(num);
+        Ramp_depth.Text = Util.DoubleToStr(step);
         Ramp_angle.Text = "45";
     }
 

@@ -21,14 +21,14 @@ public partial class ZlevelReMachiningDLG : Form
     /// </summary>
     public void DefaultSettings(double d, double tool, double offset)
     {
-        double num = 2.0 * Math.Sqrt(d * tool - tool * tool);
+        double step = 2.0 * Math.Sqrt(d * tool - tool * tool);
         PrevD.Text = Util.DoubleToStr(1.25 * d);
         PrevR.Text = Util.DoubleToStr(0.625 * d);
-        OverLap.Text = Util.DoubleToStr(num);
+        OverLap.Text = Util.DoubleToStr(step);
         Stock_To_Leave.Text = Util.DoubleToStr(offset);
-        dz.Text = Util.DoubleToStr(num);
+        dz.Text = Util.DoubleToStr(step);
         Safe_Clearance.Text = Util.DoubleToStr(0.5 * d);
-        Ramp_depth.Text = Util.DoubleToStr(num);
+        Ramp_depth.Text = Util.DoubleToStr(step);
         Ramp_angle.Text = "10";
         Radius.Text = Util.DoubleToStr(0.5 * d);
     }
