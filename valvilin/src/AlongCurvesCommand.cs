@@ -43,7 +43,7 @@ namespace valvilin
                 return Rhino.Commands.Result.Cancel;
             }
             // Cancelling the dialog leaves the selection made but builds no toolpath.
-            if (!McDialogs.ShowDialog(mode, 11, "", "Along_Curves", "", false))
+            if (!McDialogs.ShowDialog(mode, (int)McDlg.AlongCurves, "", "Along_Curves", "", false))
             {
                 return Rhino.Commands.Result.Cancel;
             }

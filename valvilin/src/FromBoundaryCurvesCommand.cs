@@ -43,7 +43,7 @@ namespace valvilin
                 return Rhino.Commands.Result.Cancel;
             }
             // Cancelling returns Cancel before any toolpath is built.
-            if (!McDialogs.ShowDialog(mode, 14, "", "From_Boundary", "", false))
+            if (!McDialogs.ShowDialog(mode, (int)McDlg.FromBoundaryCurves, "", "From_Boundary", "", false))
             {
                 return Rhino.Commands.Result.Cancel;
             }

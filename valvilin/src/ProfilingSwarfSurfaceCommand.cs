@@ -47,7 +47,7 @@ namespace valvilin
 
             // Curve projection is switched on before the shared five-axis profiling dialog opens.
             McDialogs.ProjectCurves = true;
-            if (!McDialogs.ShowDialog(mode, 16, "", "FiveAxisProfiling", "", false))
+            if (!McDialogs.ShowDialog(mode, (int)McDlg.FiveAxisProfiling, "", "FiveAxisProfiling", "", false))
                 return Result.Cancel;
 
             GetMCObjects.Toolpath();

@@ -40,7 +40,7 @@ namespace valvilin
             if (!Mc.Command("Check_Xtra"))
                 return Result.Failure;
 
-            if (!McDialogs.ShowDialog(mode, 8, "", "ZLEVEL_REMACHINING", "", false))
+            if (!McDialogs.ShowDialog(mode, (int)McDlg.Re_Zlevel, "", "ZLEVEL_REMACHINING", "", false))
                 return Result.Cancel;
 
             // Only reached when the dialog returns true; a cancelled dialog creates no toolpath.
