@@ -323,7 +323,7 @@ namespace valvilin
             control.BackColor = background;
             control.ForeColor = text;
             // Adds a paint handler on each call; see ApplyBorderColor.
-            ApplyBorderColor((GroupBox)control, border);
+            ApplyBorderColor(gb, border);
         }
         else if (control is ToolStrip ts)
         {

@@ -1249,8 +1249,7 @@ namespace valvilin
                 public double DistanceTo(Arc arc2)
                 {
                     //return minimum distance to arc2
-                    double d = Math.Abs(arc.Center.DistanceTo(arc2.MidPoint) - arc.Radius);
-                    return d;
+                    return Math.Abs(arc.Center.DistanceTo(arc2.MidPoint) - arc.Radius);
                 }
 
                 public Trochoidal(Arc arctp)
@@ -1394,8 +1393,7 @@ namespace valvilin
 
                 public double DistanceTo(TrochoidalCurve troch2)
                 {
-                    double d = this.EndTroch().DistanceTo(troch2.StartTroch().arc);
-                    return d;
+                    return this.EndTroch().DistanceTo(troch2.StartTroch().arc);
                 }
 
                 public double ClosestTo(TrochoidalCurve troch2)
