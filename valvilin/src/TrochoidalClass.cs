@@ -1217,7 +1217,7 @@ namespace valvilin
                 /// radius. Returns null for arcs no larger than that inner radius. If the helix
                 /// fails, only the spiral is returned.
                 /// </summary>
-                public PolyCurve SpiralLead(Arc arc, double pitch, double stepover, double stepdowm, double safeclearence)
+                public PolyCurve SpiralLead(Arc arc, double pitch, double stepover, double stepdown, double safeclearence)
                 {
                     PolyCurve result = new PolyCurve();
                     double rmin = 0.4 * Cutter.TotalRadius();
@@ -1228,7 +1228,7 @@ namespace valvilin
                     NurbsCurve crvSpiral = NurbsCurve.CreateSpiral(arc.Center, arc.Plane.ZAxis, arc.StartPoint, 0.0, num, rmin, arc.Radius);
                     if (crvSpiral != null)
                     {	
-                        NurbsCurve helix = MakeHelix(arc.Center, arc.Plane.ZAxis, crvSpiral.PointAtStart, pitch, stepdowm);
+                        NurbsCurve helix = MakeHelix(arc.Center, arc.Plane.ZAxis, crvSpiral.PointAtStart, pitch, stepdown);
                         if (helix != null)
                         {
                             if (helix.IsValid)
