@@ -68,7 +68,7 @@ namespace valvilin
                 }
             }
         }
-        private static bool GetColsestEdge(Brep brep, Curve crv, out int edgeindex)
+        private static bool GetClosestEdge(Brep brep, Curve crv, out int edgeindex)
         {
             edgeindex = -1;
             return false;
@@ -166,23 +166,23 @@ namespace valvilin
                 var crv = edge.DuplicateCurve();
                 if (crv != null)
                 {
-                    ProfilingTools.CrvID rgm = new ProfilingTools.CrvID();
-                    rgm.objid = objrefs[i].ObjectId;
-                    rgm.faceindex = -1;
-                    rgm.edgeindex = -1;
-                    rgm.crvreversed = gp.IsCurveReversed();
-                    rgm.nrmreversed = gp.IsNormalReversed();
-                    rgm.offsreversed = false;
-                    rgm.swapvectors = false;
-                    rgm.climb = gp.IsClimb();
+                    ProfilingTools.CrvID crvid = new ProfilingTools.CrvID();
+                    crvid.objid = objrefs[i].ObjectId;
+                    crvid.faceindex = -1;
+                    crvid.edgeindex = -1;
+                    crvid.crvreversed = gp.IsCurveReversed();
+                    crvid.nrmreversed = gp.IsNormalReversed();
+                    crvid.offsreversed = false;
+                    crvid.swapvectors = false;
+                    crvid.climb = gp.IsClimb();
 
                     // Component indices are stored so the same face and edge can be found again
                     // after the model changes.
-                    if (face != null) rgm.faceindex = face.ComponentIndex().Index;
-                    if (edge != null) rgm.edgeindex = edge.ComponentIndex().Index;
+                    if (face != null) crvid.faceindex = face.ComponentIndex().Index;
+                    if (edge != null) crvid.edgeindex = edge.ComponentIndex().Index;
                     
-                    ProfilingTools.CrvIDArr.Add(rgm);
-                    SetPerpProfilingEdgeCurves(rgm.crvreversed, rgm.nrmreversed, rgm.climb, face, crv, step);
+                    ProfilingTools.CrvIDArr.Add(crvid);
+                    SetPerpProfilingEdgeCurves(crvid.crvreversed, crvid.nrmreversed, crvid.climb, face, crv, step);
                 }
                 else
                 {
