@@ -168,29 +168,29 @@ namespace valvilin
         /// Example: W=0 (0,0,1) and W=2 (1,0,0) at t=0.5 gives f=0.25, (0.25,0,0.75) before
         /// unitizing. Returns false and leaves v untouched when t lies outside the range of W.
         /// </summary>
-        static bool GetVector(double t, List<Point4d> m_vectors, ref Vector3d v)
+        static bool GetVector(double t, List<Point4d> vectors, ref Vector3d v)
         {
             double f;
-            for (int i = 0; i < m_vectors.Count(); i++)
+            for (int i = 0; i < vectors.Count(); i++)
             {
-                if (m_vectors[i].W == t)
+                if (vectors[i].W == t)
                 {
-                    v.X = m_vectors[i].X;
-                    v.Y = m_vectors[i].Y;
-                    v.Z = m_vectors[i].Z;
+                    v.X = vectors[i].X;
+                    v.Y = vectors[i].Y;
+                    v.Z = vectors[i].Z;
                     v.Unitize();
                     return true;
                 }
                 if (i > 0)
                 {
-                    if (m_vectors[i].W > t)
+                    if (vectors[i].W > t)
                     {
-                        if (m_vectors[i - 1].W < t)
+                        if (vectors[i - 1].W < t)
                         {
-                            f = (t - m_vectors[i - 1].W) / (m_vectors[i].W - m_vectors[i - 1].W);
-                            v.X = m_vectors[i - 1].X + f * (m_vectors[i].X - m_vectors[i - 1].X);
-                            v.Y = m_vectors[i - 1].Y + f * (m_vectors[i].Y - m_vectors[i - 1].Y);
-                            v.Z = m_vectors[i - 1].Z + f * (m_vectors[i].Z - m_vectors[i - 1].Z);
+                            f = (t - vectors[i - 1].W) / (vectors[i].W - vectors[i - 1].W);
+                            v.X = vectors[i - 1].X + f * (vectors[i].X - vectors[i - 1].X);
+                            v.Y = vectors[i - 1].Y + f * (vectors[i].Y - vectors[i - 1].Y);
+                            v.Z = vectors[i - 1].Z + f * (vectors[i].Z - vectors[i - 1].Z);
                             v.Unitize();
                             return true;
                         }
