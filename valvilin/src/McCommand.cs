@@ -47,10 +47,10 @@ namespace valvilin
 			} else if (cc.ToUpper() == "LANGUAGE") {
 				Mc.Command("SaveCaptions");
 			} else if (cc.ToUpper() == "CUTTER") {
-				var cc2="";
-				Rhino.Input.RhinoGet.GetString("Enter cutter name", true, ref cc2);
-				var silent = false;
-				if (!McDialogs.Cutter.LoadSilent(Mc.Cutter.CuttersPath, cc2, ref silent)) return Result.Failure;
+				var cuttername="";
+				Rhino.Input.RhinoGet.GetString("Enter cutter name", true, ref cuttername);
+				var flat = false;
+				if (!McDialogs.Cutter.LoadSilent(Mc.Cutter.CuttersPath, cuttername, ref flat)) return Result.Failure;
 			} else if (cc.ToUpper() == "LAYERORDER")
 			{
                 var layer = Util.FindLayer(Mc.appstr);
