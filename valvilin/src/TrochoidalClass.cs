@@ -1217,7 +1217,7 @@ namespace valvilin
                 /// radius. Returns null for arcs no larger than that inner radius. If the helix
                 /// fails, only the spiral is returned.
                 /// </summary>
-                public PolyCurve SpiralLead(Arc arc, double pitch, double stepover, double stepdowm, double safeclearence)
+                public PolyCurve SpiralLead(Arc arc, double pitch, double stepover, double stepdown, double safeclearence)
                 {
                     PolyCurve result = new PolyCurve();
                     double rmin = 0.4 * Cutter.TotalRadius();
@@ -1228,7 +1228,7 @@ namespace valvilin
                     NurbsCurve crvSpiral = NurbsCurve.CreateSpiral(arc.Center, arc.Plane.ZAxis, arc.StartPoint, 0.0, num, rmin, arc.Radius);
                     if (crvSpiral != null)
                     {	
-                        NurbsCurve helix = MakeHelix(arc.Center, arc.Plane.ZAxis, crvSpiral.PointAtStart, pitch, stepdowm);
+                        NurbsCurve helix = MakeHelix(arc.Center, arc.Plane.ZAxis, crvSpiral.PointAtStart, pitch, stepdown);
                         if (helix != null)
                         {
                             if (helix.IsValid)
@@ -1249,8 +1249,7 @@ namespace valvilin
                 public double DistanceTo(Arc arc2)
                 {
                     //return minimum distance to arc2
-                    double d = Math.Abs(arc.Center.DistanceTo(arc2.MidPoint) - arc.Radius);
-                    return d;
+                    return Math.Abs(arc.Center.DistanceTo(arc2.MidPoint) - arc.Radius);
                 }
 
                 public Trochoidal(Arc arctp)
@@ -1394,8 +1393,7 @@ namespace valvilin
 
                 public double DistanceTo(TrochoidalCurve troch2)
                 {
-                    double d = this.EndTroch().DistanceTo(troch2.StartTroch().arc);
-                    return d;
+                    return this.EndTroch().DistanceTo(troch2.StartTroch().arc);
                 }
 
                 public double ClosestTo(TrochoidalCurve troch2)
