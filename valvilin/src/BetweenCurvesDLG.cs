@@ -14,9 +14,9 @@ public partial class BetweenCurvesDLG : Form
         DarkModeHelper.ApplyRhinoTheme(this);
     }
 
-    public void DefaultSettings(double d, double tool, double offset)
+    public void DefaultSettings(double d, double tol, double offset)
     {
-        double step = 2.0 * Math.Sqrt(d * tool - tool * tool);
+        double step = 2.0 * Math.Sqrt(d * tol - tol * tol);
         Stock_To_Leave.Text = Util.DoubleToStr(offset);
         dxy.Text = Util.DoubleToStr(step);
         Safe_Clearance.Text = Util.DoubleToStr(0.5 * d);

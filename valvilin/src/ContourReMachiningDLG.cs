@@ -14,9 +14,9 @@ public partial class ContourReMachiningDLG : Form
         DarkModeHelper.ApplyRhinoTheme(this);
     }
 
-    public void DefaultSettings(double d, double tool, double offset)
+    public void DefaultSettings(double d, double tol, double offset)
     {
-        double step = 2.0 * Math.Sqrt(d * tool - tool * tool);
+        double step = 2.0 * Math.Sqrt(d * tol - tol * tol);
         PrevD.Text = Util.DoubleToStr(1.25 * d);
         PrevR.Text = Util.DoubleToStr(0.625 * d);
         OverLap.Text = Util.DoubleToStr(step);

@@ -48,12 +48,12 @@ namespace valvilin
             DarkModeHelper.ApplyRhinoTheme(this);
         }
 
-    public void DefaultSettings(double d, double tool, double offset)
+    public void DefaultSettings(double d, double tol, double offset)
     {
         this.Stock_To_Leave.Text = Util.DoubleToStr(offset);
         // The value is the chord 2·√(d·tool − tool²). With d=10 and tool=1 it gives 2·√9 = 6. Ramp
         // depth takes the same value. tool=d gives 0, and tool>d gives NaN.
-        double step = 2.0 * Math.Sqrt(d * tool - tool * tool);
+        double step = 2.0 * Math.Sqrt(d * tol - tol * tol);
         this.StepOver.Text = Util.DoubleToStr(step);
         this.Ramp_depth.Text = Util.DoubleToStr(step);
         this.Ramp_angle.Text = "45";

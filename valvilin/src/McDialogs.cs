@@ -203,27 +203,27 @@ namespace valvilin
         /// Only pushes defaults when Mc.Cutter.PrevCutter is false. The casts assume each McDlg
         /// index holds the matching dialog type, in the order InitToolPathDialogs adds them.
         /// </summary>
-        public static void SetDefaultSettings(double d, double tool, double offset)
+        public static void SetDefaultSettings(double d, double tol, double offset)
         {
             if (!Mc.Cutter.PrevCutter.get)
             {
-                (MC_Dlgs[(int)McDlg.Roughing].dlg as RoughingDLG).DefaultSettings(d, tool, offset);
-                (MC_Dlgs[(int)McDlg.Zlevel].dlg as ZlevelDLG).DefaultSettings(d, tool, offset);
-                (MC_Dlgs[(int)McDlg.Planar].dlg as PlanarDLG).DefaultSettings(d, tool, offset);
-                (MC_Dlgs[(int)McDlg.PencilTrace].dlg as PencilTraceDLG).DefaultSettings(d, tool, offset);
-                (MC_Dlgs[(int)McDlg.Profiling].dlg as ProfilingDLG).DefaultSettings(d, tool, offset);
-                (MC_Dlgs[(int)McDlg.Pocketing].dlg as PocketingDLG).DefaultSettings(d, tool, offset);
-                (MC_Dlgs[(int)McDlg.Facing].dlg as FacingDLG).DefaultSettings(d, tool, offset);
-                (MC_Dlgs[(int)McDlg.Re_Roughing].dlg as Re_RoughingDLG).DefaultSettings(d, tool, offset);
-                (MC_Dlgs[(int)McDlg.Re_Zlevel].dlg as ZlevelReMachiningDLG).DefaultSettings(d, tool, offset);
-                (MC_Dlgs[(int)McDlg.Re_Planar].dlg as PlanarReMachiningDLG).DefaultSettings(d, tool, offset);
-                (MC_Dlgs[(int)McDlg.Re_Contour].dlg as ContourReMachiningDLG).DefaultSettings(d, tool, offset);
-                (MC_Dlgs[(int)McDlg.AlongCurves].dlg as AlongCurvesDLG).DefaultSettings(d, tool, offset);
-                (MC_Dlgs[(int)McDlg.ProjectCurves].dlg as ProjectCurvesDLG).DefaultSettings(d, tool, offset);
-                (MC_Dlgs[(int)McDlg.BetweenCurves].dlg as BetweenCurvesDLG).DefaultSettings(d, tool, offset);
-                (MC_Dlgs[(int)McDlg.FromBoundaryCurves].dlg as FromBoundaryCurvesDLG).DefaultSettings(d, tool, offset);
-                (MC_Dlgs[(int)McDlg.FiveAxisProfiling].dlg as FiveAxisProfilingDLG).DefaultSettings(d, tool, offset);
-                (MC_Dlgs[(int)McDlg.Profiling2D].dlg as Profiling2DDLG).DefaultSettings(d, tool, offset);
+                (MC_Dlgs[(int)McDlg.Roughing].dlg as RoughingDLG).DefaultSettings(d, tol, offset);
+                (MC_Dlgs[(int)McDlg.Zlevel].dlg as ZlevelDLG).DefaultSettings(d, tol, offset);
+                (MC_Dlgs[(int)McDlg.Planar].dlg as PlanarDLG).DefaultSettings(d, tol, offset);
+                (MC_Dlgs[(int)McDlg.PencilTrace].dlg as PencilTraceDLG).DefaultSettings(d, tol, offset);
+                (MC_Dlgs[(int)McDlg.Profiling].dlg as ProfilingDLG).DefaultSettings(d, tol, offset);
+                (MC_Dlgs[(int)McDlg.Pocketing].dlg as PocketingDLG).DefaultSettings(d, tol, offset);
+                (MC_Dlgs[(int)McDlg.Facing].dlg as FacingDLG).DefaultSettings(d, tol, offset);
+                (MC_Dlgs[(int)McDlg.Re_Roughing].dlg as Re_RoughingDLG).DefaultSettings(d, tol, offset);
+                (MC_Dlgs[(int)McDlg.Re_Zlevel].dlg as ZlevelReMachiningDLG).DefaultSettings(d, tol, offset);
+                (MC_Dlgs[(int)McDlg.Re_Planar].dlg as PlanarReMachiningDLG).DefaultSettings(d, tol, offset);
+                (MC_Dlgs[(int)McDlg.Re_Contour].dlg as ContourReMachiningDLG).DefaultSettings(d, tol, offset);
+                (MC_Dlgs[(int)McDlg.AlongCurves].dlg as AlongCurvesDLG).DefaultSettings(d, tol, offset);
+                (MC_Dlgs[(int)McDlg.ProjectCurves].dlg as ProjectCurvesDLG).DefaultSettings(d, tol, offset);
+                (MC_Dlgs[(int)McDlg.BetweenCurves].dlg as BetweenCurvesDLG).DefaultSettings(d, tol, offset);
+                (MC_Dlgs[(int)McDlg.FromBoundaryCurves].dlg as FromBoundaryCurvesDLG).DefaultSettings(d, tol, offset);
+                (MC_Dlgs[(int)McDlg.FiveAxisProfiling].dlg as FiveAxisProfilingDLG).DefaultSettings(d, tol, offset);
+                (MC_Dlgs[(int)McDlg.Profiling2D].dlg as Profiling2DDLG).DefaultSettings(d, tol, offset);
                 // The drive surface height follows the cutter's CurveStep, and the depth is the
                 // negative of Mc.Cutter.fl.
                 McDriveSurface.SrfHeight = Mc.Cutter.CurveStep();

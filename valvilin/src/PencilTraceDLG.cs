@@ -13,7 +13,7 @@ public partial class PencilTraceDLG : Form
         DarkModeHelper.ApplyRhinoTheme(this);
     }
 
-    public void DefaultSettings(double d, double tool, double offset)
+    public void DefaultSettings(double d, double tol, double offset)
     {
         Stock_To_Leave.Text = Util.DoubleToStr(offset);
         Safe_Clearance.Text = Util.DoubleToStr(0.5 * d);

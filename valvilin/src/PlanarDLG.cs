@@ -12,11 +12,11 @@ public partial class PlanarDLG : Form
         DarkModeHelper.ApplyRhinoTheme(this);
     }
 
-    public void DefaultSettings(double d, double tool, double offset)
+    public void DefaultSettings(double d, double tol, double offset)
     {
         // Chord of a circle of diameter d at height tool; d=10, tool=0.1 gives 2*sqrt(0.99) ≈
         // 1.99. tool above d makes Sqrt NaN.
-        double step = 2.0 * Math.Sqrt(d * tool - tool * tool);
+        double step = 2.0 * Math.Sqrt(d * tol - tol * tol);
         StepOver.Text = Util.DoubleToStr(step);
         Angle_Limit.Text = Util.DoubleToStr(45);
         Stock_To_Leave.Text = Util.DoubleToStr(offset);

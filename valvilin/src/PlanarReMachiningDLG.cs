@@ -73,11 +73,11 @@ namespace valvilin
         /// Overwrites every text field from d, tool and offset. The direction, join and
         /// start-from-outside choices are left as they are.
         /// </summary>
-        public void DefaultSettings(double d, double tool, double offset)
+        public void DefaultSettings(double d, double tol, double offset)
         {
             // Tool must lie between 0 and d, otherwise the square root gets a negative argument
             // and gives NaN. Example: d = 10, tool = 1 gives 2 × √9 = 6.
-            double overlap = 2 * Math.Sqrt(d * tool - tool * tool);
+            double overlap = 2 * Math.Sqrt(d * tol - tol * tol);
 
             PrevD.Text = Util.DoubleToStr(1.25 * d);
             // The radius is always half the diameter above. Example: d = 8 gives diameter 10 and

@@ -26,9 +26,9 @@ public partial class Profiling2DDLG : Form
     /// The values that follow the cutter (diameter d, step parameter tool); Top and Bottom belong to the
     /// part, and the stock is in the cutter's offset.
     /// </summary>
-    public void DefaultSettings(double d, double tool, double offset)
+    public void DefaultSettings(double d, double tol, double offset)
     {
-        double step = 2.0 * Math.Sqrt(d * tool - tool * tool);
+        double step = 2.0 * Math.Sqrt(d * tol - tol * tol);
         dz.Text = Util.DoubleToStr(step);
         Safe_Clearance.Text = Util.DoubleToStr(0.5 * d);
     }

@@ -52,7 +52,7 @@ namespace valvilin
         /// d and tool come from the caller. Stock to leave is set to offset, and both step fields
         /// start at 0.
         /// </summary>
-        public void DefaultSettings(double d, double tool, double offset)
+        public void DefaultSettings(double d, double tol, double offset)
         {
             Stock_To_Leave.Text = Util.DoubleToStr(offset);
             RaizeZ.Text = "0";
@@ -60,7 +60,7 @@ namespace valvilin
             // This is 2·sqrt(tool·(d − tool)), the chord of a circle of diameter d at depth tool.
             // For example, d = 10 and tool = 1 give 2·sqrt(9) = 6. If tool equals d the result is
             // 0, and if tool is greater than d or negative the result is NaN.
-            double rampDepth = 2d * Math.Sqrt(d * tool - tool * tool);
+            double rampDepth = 2d * Math.Sqrt(d * tol - tol * tol);
             Ramp_depth.Text = Util.DoubleToStr(rampDepth);
             Ramp_angle.Text = "45";
             // Half of d, so d = 10 gives 5.

@@ -18,9 +18,9 @@ public partial class RoughingDLG : Form
     /// The values that follow the cutter (diameter d, step parameter tool, stock offset); Top and Bottom
     /// belong to the part and are left as they are.
     /// </summary>
-    public void DefaultSettings(double d, double tool, double offset)
+    public void DefaultSettings(double d, double tol, double offset)
     {
-        double step = 2.0 * Math.Sqrt(d * tool - tool * tool);
+        double step = 2.0 * Math.Sqrt(d * tol - tol * tol);
         Stock_To_Leave.Text = Util.DoubleToStr(offset);
         dz.Text = Util.DoubleToStr(step);
         dxy.Text = Util.DoubleToStr(step);

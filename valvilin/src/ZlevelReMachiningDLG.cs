@@ -19,9 +19,9 @@ public partial class ZlevelReMachiningDLG : Form
     /// The values that follow the cutter (diameter d, step parameter tool, stock offset); Top and Bottom
     /// belong to the part and are left as they are.
     /// </summary>
-    public void DefaultSettings(double d, double tool, double offset)
+    public void DefaultSettings(double d, double tol, double offset)
     {
-        double step = 2.0 * Math.Sqrt(d * tool - tool * tool);
+        double step = 2.0 * Math.Sqrt(d * tol - tol * tol);
         PrevD.Text = Util.DoubleToStr(1.25 * d);
         PrevR.Text = Util.DoubleToStr(0.625 * d);
         OverLap.Text = Util.DoubleToStr(step);
